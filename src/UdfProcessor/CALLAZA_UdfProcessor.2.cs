@@ -1,0 +1,7 @@
+namespace CALLAZA.Base.UdfProcessor
+{
+    /// <summary>
+    /// Handler signature for inserting events, taking the sender and the event arguments.
+    /// </summary>
+    public delegate void callaza_InsertingEventHandler(object sender, CALLAZA_InsertingEventArgs callaza_EventArgs);
+}
