@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using Npgsql;
+using SAPbobsCOM;
+using Xunit;
+
+namespace CALLAZA.Base.Tests
+{
+    /// <summary>
+    /// The stand-in company connected to the PostgreSQL database that the CALLAZA_PG_HOST, _DB, _USER
+    /// and _PASSWORD variables name, shared by the tests of the "PostgreSQL" collection (which run one
+    /// after another), and a second connection of its own to read back what they wrote.
+    /// </summary>
+    public class PgCompany
+    {
+        public PgCompany()
+        {
+            Company = new Company { Server = Setting("HOST", "127.0.0.1"), CompanyDB = Setting("DB", "callaza"), DbUserName = Setting("USER", "callaza"), DbPassword = Setting("PASSWORD", "callaza") };
+            if (Company.Connect() != 0)
+            {
+                Company.GetLastError(out int code, out string message);
+                throw new InvalidOperationException("Connect: " + message);
+            }
+        }
+
+        public Company Company { get; }
+
+        /// <summary>
+        /// The rows of a query with positional parameters ($1, ...), run on a connection of its own.
+        /// </summary>
+        public List<object[]> Rows(string sql, params object[] values)
+        {
+            var rows = new List<object[]>();
+            var csb = new NpgsqlConnectionStringBuilder { Host = Company.Server, Database = Company.CompanyDB, Username = Company.DbUserName, Password = Company.DbPassword, SearchPath = "dbo,public" };
+            using (var connection = new NpgsqlConnection(csb.ConnectionString))
+            {
+                connection.Open();
+                using (var command = new NpgsqlCommand(sql, connection))
+                {
+                    foreach (object value in values)
+                        command.Parameters.Add(new NpgsqlParameter { Value = value });
+                    using (var reader = command.ExecuteReader())
+                        while (reader.Read())
+                        {
+                            var row = new object[reader.FieldCount];
+                            reader.GetValues(row);
+                            rows.Add(row);
+                        }
+                }
+            }
+            return rows;
+        }
+
+        public static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+        }
+
+        private static string Setting(string name, string fallback)
+        {
+            string value = Environment.GetEnvironmentVariable("CALLAZA_PG_" + name);
+            return string.IsNullOrEmpty(value) ? fallback : value;
+        }
+    }
+
+    [CollectionDefinition("PostgreSQL")]
+    public class PostgreSqlCollection : ICollectionFixture<PgCompany>
+    {
+    }
+}
