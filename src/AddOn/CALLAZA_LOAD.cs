@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CALLAZA.Base.Form;
-using CALLAZA.Base.DataBase;
 using SAPbouiCOM;
 
 namespace CALLAZA.Base.AddOn

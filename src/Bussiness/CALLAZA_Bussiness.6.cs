@@ -422,7 +422,7 @@ namespace CALLAZA.Base.Bussiness
 			String errMsg = "";
 			Documents oDocs = null;
 			Payments oPa = null;
-			JournalEntries oJe = null;
+			SAPbobsCOM.JournalEntries oJe = null;
 			Users oUser = null;
 			ChartOfAccounts oChartOfAccounts = null;
 
@@ -442,7 +442,7 @@ namespace CALLAZA.Base.Bussiness
 						break;
 					case "oJournalEntries":
 						errMsg = "CALLAZA_m_ObjectPermission_03";
-						oJe = (JournalEntries)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oJournalEntries);
+						oJe = (SAPbobsCOM.JournalEntries)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oJournalEntries);
 						s = true;
 						break;
 					case "oDownPayments":

@@ -6,6 +6,7 @@ using System.Threading;
 
 using SAPbobsCOM;
 using SAPbouiCOM;
+using callaza_enum_Parse = CALLAZA.Base.Form.CALLAZA_Form.callaza_enum_Parse;
 
 namespace CALLAZA.Base.Bussiness
 {

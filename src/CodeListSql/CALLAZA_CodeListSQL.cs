@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using CALLAZA.Base.AddOn;
 using CALLAZA.Base.DataSupply;
 using CALLAZA.Base.Bussiness;
-using CALLAZA.Base.Common.Functions;
-using CALLAZA.Base.resource;
 using CALLAZA.Base.UpgradeLog;
 
 namespace CALLAZA.Base.CodeListSql
@@ -244,7 +242,7 @@ namespace CALLAZA.Base.CodeListSql
                                     bInsert = false;
 
                                     // zber informácii pre progressbar
-                                    callaza_a_iIncrementCount = callaza_a_iIncrementCount + this.callaza_i_clsAddOn.CALLAZA_m_ParseInt(drSchemaCL[0]["Records"].ToString()) + 1;
+                                    callaza_a_iIncrementCount = callaza_a_iIncrementCount + this.callaza_i_clsAddOn.CALLAZA_p_Bussiness.CALLAZA_m_ParseInt(drSchemaCL[0]["Records"].ToString()) + 1;
                                 }
                             }
                         }

@@ -1256,50 +1256,6 @@ namespace CALLAZA.Base.DBGenerSql
     #endregion
 
     #region Metodos Creadores de Objetos
-    /// <summary>
-    /// Checks whether a procedure, scalar function, index or view with the given name exists. Type
-    /// letters are "P", "F", "I" and "V".
-    /// </summary>
-    private System.Boolean CALLAZA_m_VerifyDBObject(System.String callaza_a_sType, System.String callaza_a_sName)
-    {
-      System.Boolean callaza_o_bReturn = false;
-
-      System.String callaza_o_sSQLCommand_Procedure = "SELECT COUNT(*) AS cnt FROM dbo.sysobjects WHERE id=OBJECT_ID(N'[dbo].[callaza_parameter]') AND OBJECTPROPERTY(id, N'IsProcedure')=1";
-      System.String callaza_o_sSQLCommand_Function = "SELECT COUNT(*) AS cnt FROM dbo.sysobjects WHERE id=OBJECT_ID(N'[dbo].[callaza_parameter]') AND OBJECTPROPERTY(id, N'IsScalarFunction')=1";
-      // The index lookup matches on name alone, case-insensitively, across every table. An index
-      // with the same name on another table therefore also counts as existing.
-      System.String callaza_o_sSQLCommand_Index = "SELECT COUNT(*) AS cnt FROM dbo.sysindexes WHERE UPPER(name)=UPPER(N'callaza_parameter')";
-      System.String callaza_o_sSQLCommand_View = "SELECT COUNT(*) AS cnt FROM dbo.sysobjects WHERE id=OBJECT_ID(N'[dbo].[callaza_parameter]') AND OBJECTPROPERTY(id, N'IsView')=1";
-      try
-      {
-        System.String callaza_o_sSQLCommand = "";
-        switch (callaza_a_sType)
-        {
-          case "P":
-            callaza_o_sSQLCommand = callaza_o_sSQLCommand_Procedure.Replace("callaza_parameter", callaza_a_sName);
-            break;
-          case "F":
-            callaza_o_sSQLCommand = callaza_o_sSQLCommand_Function.Replace("callaza_parameter", callaza_a_sName);
-            break;
-          case "I":
-            callaza_o_sSQLCommand = callaza_o_sSQLCommand_Index.Replace("callaza_parameter", callaza_a_sName);
-            break;
-          case "V":
-            callaza_o_sSQLCommand = callaza_o_sSQLCommand_View.Replace("callaza_parameter", callaza_a_sName);
-            break;
-        }
-        // COUNT(*) returns "0" when the object is absent. Any other value, including an empty
-        // result, counts as present.
-        if (callaza_i_clsAddOn.CALLAZA_p_Bussiness.CALLAZA_m_GetFirstValueFromRecord(callaza_o_sSQLCommand) != "0")
-          callaza_o_bReturn = true;
-      }
-      catch (System.Exception callaza_a_eError)
-      {
-        throw new System.Exception("VerifyDBObject ::(" + callaza_a_sType + ") " + callaza_a_eError.Message);
-      }
-
-      return callaza_o_bReturn;
-    }
 
     /// <summary>
     /// Drops the named object if it exists, then runs its packaged create script. Any SQL error is
@@ -1343,7 +1299,7 @@ namespace CALLAZA.Base.DBGenerSql
 
         // Existing objects are dropped and recreated instead of altered, so the packaged content
         // must be a full CREATE statement. Any permissions granted on the old object are lost.
-        if (CALLAZA_m_VerifyDBObject(callaza_a_sType, callaza_o_sObjectName))
+        if (callaza_i_clsAddOn.CALLAZA_p_Bussiness.CALLAZA_m_VerifyDBObject(callaza_a_sType, callaza_o_sObjectName))
         {
           callaza_o_sSQLCommandDrop = callaza_o_sSQLCommandDrop.Replace("callaza_parameter", callaza_o_sObjectName);
           // The drop is wrapped as EXEC ('...') so it runs as its own batch. The object name goes

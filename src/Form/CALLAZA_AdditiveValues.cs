@@ -1,4 +1,3 @@
-using CALLAZA.Base.DataBase;
 using SAPbouiCOM;
 using System;
 using System.Collections;

@@ -1,6 +1,5 @@
 using System;
 using SAPbouiCOM;
-using CALLAZA.Base.DataBase;
 
 namespace CALLAZA.Base.Form
 {

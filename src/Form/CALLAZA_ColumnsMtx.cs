@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using CALLAZA.Base.DataBase;
 
 namespace CALLAZA.Base.Form
 {

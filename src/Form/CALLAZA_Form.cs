@@ -698,7 +698,7 @@ namespace CALLAZA.Base.Form
         /// Method - Assign custom SAP window.
         /// </summary>
         ///
-        internal void CALLAZA_m_AssignSboForm()
+        public void CALLAZA_m_AssignSboForm()
         {
             try
             {

@@ -131,7 +131,7 @@ namespace CALLAZA.Base.Menu
         /// </summary>
         protected void CALLAZA_m_FreezeMenu(bool bFreeze)
         {
-            Form menuForm = callaza_i_clsAddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(169, 1);
+            SAPbouiCOM.Form menuForm = callaza_i_clsAddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(169, 1);
 
             if (bFreeze)
             {

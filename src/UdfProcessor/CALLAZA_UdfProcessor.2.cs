@@ -1,3 +1,5 @@
+using CALLAZA.Base.DBGenerSql;
+
 namespace CALLAZA.Base.UdfProcessor
 {
     /// <summary>

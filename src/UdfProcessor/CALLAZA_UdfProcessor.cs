@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.IO;
+using CALLAZA.Base.DBGenerSql;
 
 namespace CALLAZA.Base.UdfProcessor
 {

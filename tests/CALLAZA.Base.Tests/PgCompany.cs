@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using CALLAZA.Base.AddOn;
+using CALLAZA.Base.MainAddOn;
 using Npgsql;
 using SAPbobsCOM;
 using Xunit;
@@ -49,6 +51,16 @@ namespace CALLAZA.Base.Tests
                 }
             }
             return rows;
+        }
+
+        /// <summary>
+        /// A segment as an add-on program makes it: the main add-on holds a new stand-in client and
+        /// this company.
+        /// </summary>
+        public CALLAZA_AddOn Segment(string mode = "RELEASE")
+        {
+            var main = new CALLAZA_MainAddOn { CALLAZA_p_AddOnName = "CALLAZA_TESTS", CALLAZA_p_AddOnCode = "CT", CALLAZA_p_Application = new SAPbouiCOM.Application(), CALLAZA_p_SboCompany = Company, CALLAZA_p_ApplicationMode = mode, CALLAZA_p_CLCReq = "SK" };
+            return new CALLAZA_AddOn(main, "CALLAZA_TESTSEGMENT", "TS");
         }
 
         public static string Unique(string prefix)
