@@ -1095,8 +1095,8 @@ namespace CALLAZA.Base.Bussiness
         /// <returns></returns>
         public string CALLAZA_m_TransformNumberToString(decimal callaza_a_dValue, int callaza_a_iDecimals, bool callaza_a_bSAP)
         {
-            // decimal.ToString uses the current culture, while the code below looks only for ".".
-            // Under a comma culture, "." is not found and one is appended.
+            // The US culture makes decimal.ToString write the "." that the code below looks for.
+            this.CALLAZA_p_AddOn.CALLAZA_m_SetCultureInfoUS();
             string functionReturnValue = CALLAZA_m_ZaokruhliMatematicky(callaza_a_dValue, callaza_a_iDecimals).ToString();
 
             if (callaza_a_iDecimals != 0)

@@ -350,6 +350,7 @@ namespace CALLAZA.Base.StoredProcs
                     {
                         callaza_i_sboRecordset = (Recordset)callaza_i_sboCompany.GetBusinessObject(BoObjectTypes.BoRecordset);
 
+                        callaza_i_clsAddOn.CALLAZA_m_SetCultureInfoUS();
                         int wCountParams = callaza_a_alParams.Count;
                         for (int index = 0; index < wCountParams; index++)
                         {
@@ -369,15 +370,12 @@ namespace CALLAZA.Base.StoredProcs
                                     wArrParams = wArrParams + callaza_a_alParams[index].ToString() + wTerm;
                                     break;
                                 case "D":
-                                    // D is written with ToString under the US culture set below,
+                                    // D is written with ToString under the US culture set above,
                                     // so a decimal point is used, not a comma.
                                     wArrParams = wArrParams + callaza_a_alParams[index].ToString() + wTerm;
                                     break;
                             }
                         }
-                        // The culture is set after the argument text is built, so D values are
-                        // formatted under whatever culture was current before this line.
-                        callaza_i_clsAddOn.CALLAZA_m_SetCultureInfoUS();
                         string wSQLCommand = "EXEC " + callaza_a_sNameSP + wArrParams;
                         callaza_i_sboRecordset.DoQuery(wSQLCommand);
 
