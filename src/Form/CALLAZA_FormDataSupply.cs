@@ -76,13 +76,15 @@ namespace CALLAZA.Base.Form
         }
         
         /// <summary>
-        /// Runs the query, keeps the select text for later refreshes and clears every changed flag;
-        /// it does not show a row.
+        /// Runs the query, keeps the select text for later refreshes, forgets the rows of the last
+        /// query and clears every changed flag; it does not show a row.
         /// </summary>
         public void CALLAZA_m_GetDataSupply(string callaza_a_sDataSupplySelect)
         {
             callaza_i_sDataSupplySelect = callaza_a_sDataSupplySelect;
             CALLAZA_m_RetrieveDataSupply(callaza_i_sDataSupplySelect);
+            callaza_i_iCurrentRecord = -1;
+            callaza_i_iLastSelectedRecord = -1;
 
             callaza_i_clsForm.CALLAZA_p_Items.CALLAZA_m_ResetItemsChangedProperty();
         }
