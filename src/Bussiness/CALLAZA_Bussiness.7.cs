@@ -73,7 +73,7 @@ namespace CALLAZA.Base.Bussiness
                 CALLAZA_p_AddOn.CALLAZA_p_SboApplication.ActivateMenuItem("1537");
                 // The Chart of Accounts form opened by the menu item is taken as the first form of
                 // type 804.
-                SAPbouiCOM.Form callaza_l_sboCHARTOFACCOUNT = CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(804, 0);
+                SAPbouiCOM.Form callaza_l_sboCHARTOFACCOUNT = CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(804, 1);
                 // The form is frozen while it is filled; if any later step throws, the form stays
                 // frozen because Freeze(false) is not reached.
                 callaza_l_sboCHARTOFACCOUNT.Freeze(true);
@@ -919,7 +919,7 @@ namespace CALLAZA.Base.Bussiness
             try
             {
                 // Only the first open form of the given type is addressed.
-                CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(callaza_a_iForm, 0).Items.Item(callaza_a_sItemName).Enabled = false;
+                CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(callaza_a_iForm, 1).Items.Item(callaza_a_sItemName).Enabled = false;
             }
             catch (Exception ex)
             {
@@ -941,7 +941,7 @@ namespace CALLAZA.Base.Bussiness
             try
             {
                 // Focus is given by clicking the item on the first open form of the given type.
-                CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(callaza_a_iForm, 0).Items.Item(callaza_a_sItemName).Click();
+                CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(callaza_a_iForm, 1).Items.Item(callaza_a_sItemName).Click();
             }
             catch (Exception ex)
             {

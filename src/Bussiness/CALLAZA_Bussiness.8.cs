@@ -408,14 +408,11 @@ namespace CALLAZA.Base.Bussiness
                 }
 
                 bool callaza_l_bResult = true;
-                // Arguments bind by position. Here the report key fills the callee's
-                // callaza_a_sMenuItem parameter, and the menu item fills callaza_a_sRpt. Keep this
-                // order when changing either signature.
-                if (this.CALLAZA_m_ExistRptSAPMenu(callaza_l_sRpt, callaza_l_sLng, callaza_l_sName, callaza_l_sMenuItem, callaza_l_sVersion, out callaza_l_sLayoutCode) == false)
+                if (this.CALLAZA_m_ExistRptSAPMenu(callaza_l_sMenuItem, callaza_l_sLng, callaza_l_sName, callaza_l_sRpt, callaza_l_sVersion, out callaza_l_sLayoutCode) == false)
                 {
                     // A menu entry is inserted only when the check neither found nor updated one.
                     // The layout code it found is reused as the menu's object key.
-                    callaza_l_bResult = this.CALLAZA_m_AddRptSAPMenu(callaza_l_sRpt, callaza_l_sFather, callaza_l_sName, callaza_l_sLng, callaza_l_sMenuItem, callaza_l_sVersion, callaza_l_sPos, callaza_l_sLayoutCode);
+                    callaza_l_bResult = this.CALLAZA_m_AddRptSAPMenu(callaza_l_sMenuItem, callaza_l_sFather, callaza_l_sName, callaza_l_sLng, callaza_l_sRpt, callaza_l_sVersion, callaza_l_sPos, callaza_l_sLayoutCode);
                 }
                 if (callaza_l_bResult)
                     callaza_a_alReturn.Add(callaza_l_sName + "...T");

@@ -42,7 +42,7 @@ namespace SAPbobsCOM
         public string DbPassword { get; set; }
 
         /// <summary>
-        /// The company user's code (OUSR.UserCode); the database user when not set before Connect.
+        /// The company user's code (OUSR.USER_CODE); the database user when not set before Connect.
         /// </summary>
         public string UserName { get; set; }
 
@@ -93,8 +93,8 @@ namespace SAPbobsCOM
 
                 if (string.IsNullOrEmpty(UserName))
                     UserName = DbUserName;
-                CALLAZA_m_Execute("INSERT INTO \"OUSR\" (\"UserCode\", \"UserName\") VALUES ($1, $1) ON CONFLICT DO NOTHING", UserName);
-                UserSignature = Convert.ToInt32(CALLAZA_m_Scalar("SELECT \"USERID\" FROM \"OUSR\" WHERE \"UserCode\" = $1", UserName));
+                CALLAZA_m_Execute("INSERT INTO \"OUSR\" (\"USER_CODE\", \"U_NAME\") VALUES ($1, $1) ON CONFLICT DO NOTHING", UserName);
+                UserSignature = Convert.ToInt32(CALLAZA_m_Scalar("SELECT \"USERID\" FROM \"OUSR\" WHERE \"USER_CODE\" = $1", UserName));
                 CompanyName = Convert.ToString(CALLAZA_m_Scalar("SELECT \"CompanyName\" FROM \"OADM\" LIMIT 1"));
                 return 0;
             }

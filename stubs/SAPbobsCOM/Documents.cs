@@ -190,7 +190,7 @@ namespace SAPbobsCOM
             callaza_i_row = new CALLAZA_Row(callaza_a_sboCompany, "OUSR", "USERID");
         }
 
-        public string UserName { get { return callaza_i_row.CALLAZA_m_S("UserName"); } }
+        public string UserName { get { return callaza_i_row.CALLAZA_m_S("U_NAME"); } }
         public string eMail { get { return callaza_i_row.CALLAZA_m_S("eMail"); } }
         public string MobilePhoneNumber { get { return callaza_i_row.CALLAZA_m_S("MobilePhoneNumber"); } }
 

@@ -103,8 +103,8 @@ namespace SAPbobsCOM
 
         public string Description
         {
-            get { return callaza_i_row.CALLAZA_m_S("Description"); }
-            set { callaza_i_row["Description"] = value; }
+            get { return callaza_i_row.CALLAZA_m_S("Descr"); }
+            set { callaza_i_row["Descr"] = value; }
         }
 
         public string DefaultValue
