@@ -79,6 +79,31 @@ namespace CALLAZA.Base.Tests
             }
         }
 
+        [Fact]
+        public void CheckBeforeActionsRecreatesAndRunsItsProcedureOrRunsACommand()
+        {
+            CALLAZA_AddOn segment = pg.Segment();
+            string name = "sp_" + segment.CALLAZA_p_PrefixNamespace + segment.CALLAZA_p_AddOnCode + "_SelectBeforeActions";
+            string check = "CREATE FUNCTION \"" + name + "\"() RETURNS TABLE(\"CALLAZA_ErrCode\" text, \"CALLAZA_ErrMsg\" text) LANGUAGE sql AS $$ "
+                + "SELECT CASE WHEN count(*) = 0 THEN '0' ELSE '3' END, 'open documents: ' || count(*) FROM \"OIGE\" WHERE \"Comments\" = 'blocking' $$";
+            try
+            {
+                Assert.True(segment.CALLAZA_p_Bussiness.m_CheckBeforeActions(check, out string message), message);
+
+                Assert.True(segment.CALLAZA_p_Bussiness.m_CheckBeforeActions("INSERT INTO \"OIGE\" (\"Comments\") VALUES ('blocking')", out message), message);
+                Assert.False(segment.CALLAZA_p_Bussiness.m_CheckBeforeActions(check, out message));
+                Assert.Equal("open documents: 1", message);
+
+                Assert.False(segment.CALLAZA_p_Bussiness.m_CheckBeforeActions("DELETE FROM \"NOSUCH\"", out message));
+                Assert.NotEqual("", message);
+            }
+            finally
+            {
+                pg.Rows("DELETE FROM \"OIGE\" WHERE \"Comments\" = 'blocking'");
+                pg.Rows("DROP FUNCTION IF EXISTS \"" + name + "\"");
+            }
+        }
+
         /// <summary>
         /// A procedure whose status is an error for a negative number, and whose rows echo its arguments.
         /// </summary>
