@@ -1743,7 +1743,7 @@ namespace CALLAZA.Base.DBGenerSql
                   }
                   else
                   {
-                    callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sCode + callaza_i_sDistance + callaza_i_sExist, callaza_i_sDistance);
+                    callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sCode + callaza_i_sDistance + callaza_i_sGenOK, callaza_i_sDistance);
                   }
                 }
                 else

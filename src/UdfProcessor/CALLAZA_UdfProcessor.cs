@@ -307,9 +307,7 @@ namespace CALLAZA.Base.UdfProcessor
                             htParams["ForceRefresh"] = drCl["ForceRefresh"].ToString();
 
                             sQCode = drCl["QCode"].ToString();
-                            // sQName here still holds the value left by an earlier bare-query row,
-                            // or the empty string, because it is not read from the current row in
-                            // this branch.
+                            sQName = drCl["QName"].ToString();
                             sMessage = sMessage + ":" + sQName + " (" + sQCode + ")";
 
                             string sFieldNameParams = sCurrentFieldName;
@@ -333,7 +331,12 @@ namespace CALLAZA.Base.UdfProcessor
                                 {
                                     // The form id is taken from the first column of the child row
                                     // by position, so the column order in the XSD matters.
-                                    alFormId.Add(drForm.ItemArray.GetValue(0).ToString());
+                                    sCurrentFormID = drForm.ItemArray.GetValue(0).ToString();
+                                    if (sCurrentFormID.Equals("SelectFormId") == true)
+                                    {
+                                        sCurrentFormID = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sQueryFormId.Replace("callaza_parameter", sTableNameFormatted.Replace("'", "''")));
+                                    }
+                                    alFormId.Add(sCurrentFormID);
                                 }
 
                                 CALLAZA_m_RemoveFormattedSearches(sFieldNameParams, htParams, alFormId);
@@ -450,11 +453,9 @@ namespace CALLAZA.Base.UdfProcessor
                         // a failing row is logged but not counted.
                         callaza_a_iIncrementCount++;
                         lIncrementCount = callaza_a_iIncrementCount;
+                        sCtrlemp = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenOK), callaza_i_sDistance);
                         CALLAZA_InsertingEventArgs eventArgs = new CALLAZA_InsertingEventArgs(lMaxCounter, lIncrementCount, sMessage, sCtrlemp);
                         CALLAZA_m_OnInserting(eventArgs);
-                        // sCtrlemp returned here is handed to the next row's progress event, so
-                        // each event carries the aligned text of the previous row.
-                        sCtrlemp = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenOK), callaza_i_sDistance);
                     }
                     catch
                     {

@@ -322,7 +322,7 @@ namespace SAPbobsCOM
         private static readonly Regex callaza_i_rxExecText = new Regex(@"^\s*EXEC(?:UTE)?\s*\(\s*N?'(.*)'\s*\)\s*;?\s*$", callaza_i_opt);
         private static readonly Regex callaza_i_rxExecName = new Regex(@"^\s*EXEC(?:UTE)?\s+([^\s(;]+)(.*?);?\s*$", callaza_i_opt);
         private static readonly Regex callaza_i_rxAnsiNulls = new Regex(@"^\s*SET\s+ANSI_NULLS\b", callaza_i_opt);
-        private static readonly Regex callaza_i_rxBracket = new Regex(@"'(?:[^']|'')*'|\[([^\]]*)\]", callaza_i_opt);
+        private static readonly Regex callaza_i_rxBracket = new Regex(@"'(?:[^']|'')*'|""[^""]*""|\[([^\]]*)\]|(?-i:\b(U_\w+))", callaza_i_opt);
         private static readonly Regex callaza_i_rxDropProcedure = new Regex(@"^(\s*)DROP\s+PROC(?:EDURE)?\b", callaza_i_opt);
         private static readonly Regex callaza_i_rxDropIndex = new Regex(@"^(\s*DROP\s+INDEX\s+)\S+?\.(\S+)", callaza_i_opt);
         private static readonly Regex callaza_i_rxConvert = new Regex(@"CONVERT\s*\(\s*DATETIME\s*,\s*((?:'(?:[^']|'')*'|[^,()'])+?)\s*,\s*(?:112|120)\s*\)", callaza_i_opt);
@@ -338,8 +338,9 @@ namespace SAPbobsCOM
                 return CALLAZA_m_Adapt(callaza_l_match.Groups[1].Value.Replace("''", "'"));
             if (callaza_i_rxAnsiNulls.IsMatch(callaza_a_sSql))
                 return null;
-            // [x] outside literals becomes "x".
-            string callaza_l_sSql = callaza_i_rxBracket.Replace(callaza_a_sSql, m => m.Groups[1].Success ? "\"" + m.Groups[1].Value + "\"" : m.Value);
+            // [x] outside literals becomes "x"; so does a user field U_x named without quotes, as the
+            // host's names ignore case and PostgreSQL folds unquoted ones to lower case.
+            string callaza_l_sSql = callaza_i_rxBracket.Replace(callaza_a_sSql, m => m.Groups[1].Success || m.Groups[2].Success ? "\"" + m.Groups[1].Value + m.Groups[2].Value + "\"" : m.Value);
             // EXEC name args runs SELECT * FROM name(args); the name keeps its case, as it is quoted.
             callaza_l_match = callaza_i_rxExecName.Match(callaza_l_sSql);
             if (callaza_l_match.Success)
