@@ -308,7 +308,7 @@ namespace CALLAZA.Base.Tests
 
         private string[] Fields(string table)
         {
-            return pg.Rows("SELECT concat_ws(' ', \"AliasID\", \"Description\", \"Type\", \"EditSize\", \"DefaultValue\") FROM \"CUFD\" WHERE \"TableID\" = $1 ORDER BY \"FieldID\"", table).Select(r => (string)r[0]).ToArray();
+            return pg.Rows("SELECT concat_ws(' ', \"AliasID\", \"Descr\", \"Type\", \"EditSize\", \"DefaultValue\") FROM \"CUFD\" WHERE \"TableID\" = $1 ORDER BY \"FieldID\"", table).Select(r => (string)r[0]).ToArray();
         }
 
         private int ColumnSize(string table, string column)
