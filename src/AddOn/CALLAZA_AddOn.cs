@@ -46,7 +46,7 @@ namespace CALLAZA.Base.AddOn
         private string callaza_i_sDFLicenceICO = "";
         private bool callaza_i_bRptSAPMenu;
         private Hashtable callaza_i_htRptSAPMenus = new Hashtable();
-        private string callaza_i_sFormsDirectoryPath = "";
+        private string callaza_i_sFormsDirectoryPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Forms") + Path.DirectorySeparatorChar;
         private string callaza_i_sFormSrfExtension = ".srf";
         private string callaza_i_sFormDataSourceExtension = ".xml";
         private string callaza_i_sSqlSourceDirectoryPath = "";
@@ -272,6 +272,11 @@ namespace CALLAZA.Base.AddOn
 
         #region Properties - files and tables
 
+        /// <summary>
+        /// Directory of the forms' layout and data-source files, ending with a separator. It must hold
+        /// the loading window's layout CALLAZA_LOAD too; by default it is the output's Forms folder,
+        /// where the build puts that layout.
+        /// </summary>
         public string CALLAZA_p_FormsDirectoryPath
         {
             get { return callaza_i_sFormsDirectoryPath; }
@@ -546,6 +551,8 @@ namespace CALLAZA.Base.AddOn
 
                 if (pVal.EventType == BoEventTypes.et_FORM_UNLOAD && !pVal.BeforeAction)
                 {
+                    // A modal child that unloads frees its parent.
+                    callaza_l_clsForm.CALLAZA_m_ModalClose();
                     callaza_i_htFormsCollection.Remove(FormUID);
                     if (callaza_i_clsCurrentForm == callaza_l_clsForm)
                     {

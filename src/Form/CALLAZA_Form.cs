@@ -116,8 +116,7 @@ namespace CALLAZA.Base.Form
                 clsModalChild.CALLAZA_m_ModalCloseChildren(true);
                 if (bCloseSelf)
                 {
-                    // The form closes itself only when asked. The else branch below closes the
-                    // form whenever it has no child, whatever bCloseSelf says.
+                    // The form closes itself only when asked.
                     CALLAZA_p_SboForm.Close();
                 }
                 // The form is unlinked from its own parent last, so the parent's child pointer is
@@ -126,7 +125,7 @@ namespace CALLAZA.Base.Form
             }
             else
             {
-                CALLAZA_p_SboForm.Close();
+                if (bCloseSelf) { CALLAZA_p_SboForm.Close(); }
                 CALLAZA_m_ModalClose();
             }
         }
@@ -189,7 +188,8 @@ namespace CALLAZA.Base.Form
                 else if (pVal.EventType == BoEventTypes.et_FORM_CLOSE ||
                  pVal.EventType == BoEventTypes.et_FORM_UNLOAD)
                 {
-                    CALLAZA_m_ModalCloseChildren(true);
+                    // The form itself is already closing: only its children are closed here.
+                    CALLAZA_m_ModalCloseChildren(false);
                     return false;
                 }
                 else if (pVal.EventType == BoEventTypes.et_FORM_ACTIVATE)
