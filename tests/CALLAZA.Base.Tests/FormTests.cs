@@ -14,7 +14,7 @@ using Xunit;
 namespace CALLAZA.Base.Tests
 {
     /// <summary>
-    /// An add-on's form: layout and data sources in Forms/CT_FORM.srf and .xml; it records the
+    /// An add-on's form: layout and data sources in Forms/CT_ROUT.srf and .xml; it records the
     /// handlers that run ("name:B" before, "name:A" after) and stops or fails the one named.
     /// </summary>
     public class CtForm : CALLAZA_Form
@@ -22,7 +22,7 @@ namespace CALLAZA.Base.Tests
         public readonly List<string> Log = new List<string>();
         public string Stop, Fail;
 
-        public CtForm(CALLAZA_AddOn addOn, object parent = null) : base(addOn, "CT_FORM", parent) { }
+        public CtForm(CALLAZA_AddOn addOn, object parent = null) : base(addOn, "CT_ROUT", parent) { }
 
         public static CtForm Open(CALLAZA_AddOn addOn, object parent = null)
         {
@@ -163,8 +163,8 @@ namespace CALLAZA.Base.Tests
             Assert.True(new CALLAZA_DBGenerSQL(segment, pg.Company, ref log).CALLAZA_m_DBGenerCompany(new Hashtable { { "COMPANY_DS", package } }, 100, ref done));
             pg.Rows("DELETE FROM \"@CALLAZA_VV\" WHERE \"Code\" LIKE 'CT%'");
             foreach (var row in new[] { new[] { "CTD1", "CT_DS", "", "", "", "B", D50 }, new[] { "CTD2", "CT_DS", "", "", "", "C", D51 },
-                new[] { "CTI1", "CT_FORM", "cmbKind", "", "EN", "W", D50 }, new[] { "CTI2", "CT_FORM", "cmbKind", "", "EN", "X", D51 },
-                new[] { "CTI3", "CT_FORM", "cmbKind", "", "SK", "Z", "Zet" }, new[] { "CTC1", "CT_FORM", "mtx", "colKind", "EN", "Y", D51 } })
+                new[] { "CTI1", "CT_ROUT", "cmbKind", "", "EN", "W", D50 }, new[] { "CTI2", "CT_ROUT", "cmbKind", "", "EN", "X", D51 },
+                new[] { "CTI3", "CT_ROUT", "cmbKind", "", "SK", "Z", "Zet" }, new[] { "CTC1", "CT_ROUT", "mtx", "colKind", "EN", "Y", D51 } })
                 pg.Rows("INSERT INTO \"@CALLAZA_VV\" (\"Code\", \"Name\", \"U_CALLAZA_FORM\", \"U_CALLAZA_ITEM\", \"U_CALLAZA_COL\", \"U_CALLAZA_LNG\", \"U_CALLAZA_KOD\", \"U_CALLAZA_POPIS\") VALUES ($1, $1, $2, $3, $4, $5, $6, $7)", row.Cast<object>().ToArray());
             vvReady = true;
         }
@@ -180,7 +180,7 @@ namespace CALLAZA.Base.Tests
             var segment = pg.Segment();
             var app = segment.CALLAZA_p_SboApplication;
             CtForm first = CtForm.Open(segment), second = CtForm.Open(segment);
-            Assert.Equal(new[] { "CT_FORM_1", "CT_FORM_2" }, segment.CALLAZA_p_FormsCollection.Keys.Cast<string>().OrderBy(k => k));
+            Assert.Equal(new[] { "CT_ROUT_1", "CT_ROUT_2" }, segment.CALLAZA_p_FormsCollection.Keys.Cast<string>().OrderBy(k => k));
 
             first.CALLAZA_p_SboForm.Select();
             Assert.Same(first, segment.CALLAZA_p_CurrentForm);
@@ -202,7 +202,7 @@ namespace CALLAZA.Base.Tests
             first.CALLAZA_p_SboForm.Select();
             first.CALLAZA_p_SboForm.Close();
             Assert.Null(segment.CALLAZA_p_CurrentForm);
-            Assert.Equal(new[] { "CT_FORM_2" }, segment.CALLAZA_p_FormsCollection.Keys.Cast<string>());
+            Assert.Equal(new[] { "CT_ROUT_2" }, segment.CALLAZA_p_FormsCollection.Keys.Cast<string>());
         }
 
         [Fact]
@@ -215,8 +215,8 @@ namespace CALLAZA.Base.Tests
             // The loading window was open while the form loaded, and is gone with its registration.
             Assert.Equal("load Loading the form, please wait ... True", form.Log.Single());
             Assert.Null(form.CALLAZA_p_LoadingForm);
-            Assert.Equal("CT_FORM_1", segment.CALLAZA_p_FormsCollection.Keys.Cast<string>().Single());
-            Assert.Equal(new[] { "CT_FORM_1" }, segment.CALLAZA_p_SboApplication.Forms.Cast<SAPbouiCOM.Form>().Select(f => f.UniqueID));
+            Assert.Equal("CT_ROUT_1", segment.CALLAZA_p_FormsCollection.Keys.Cast<string>().Single());
+            Assert.Equal(new[] { "CT_ROUT_1" }, segment.CALLAZA_p_SboApplication.Forms.Cast<SAPbouiCOM.Form>().Select(f => f.UniqueID));
             Assert.True(sbo.Visible);
 
             // Items and matrices wrapped, user data sources bound, keys, mandatory texts and mappings.
@@ -332,7 +332,7 @@ namespace CALLAZA.Base.Tests
             Assert.Equal(new[] { "CT_MENU:B", "CT_MENU:B", "CT_MENU:A" }, menu.Log);
             Assert.Equal(new[] { "CT_MENU:B", "CT_MENU:B", "CT_MENU:A" }, second.Log);
             Assert.True(menu.Opened.CALLAZA_p_SboForm.Visible);
-            Assert.Same(menu.Opened, segment.CALLAZA_p_FormsCollection["CT_FORM_1"]);
+            Assert.Same(menu.Opened, segment.CALLAZA_p_FormsCollection["CT_ROUT_1"]);
         }
 
         [Fact]
@@ -454,9 +454,9 @@ namespace CALLAZA.Base.Tests
             Assert.Equal(new[] { "A|Alpha", "B|" + D50, "C|" + Cut }, Values(column.ValidValues));
 
             // The segment's valid-values table, by form, item (and column) and language.
-            form.CALLAZA_m_SetItemValidValuesDB(combo, "CT_FORM", "cmbKind", true);
+            form.CALLAZA_m_SetItemValidValuesDB(combo, "CT_ROUT", "cmbKind", true);
             Assert.Equal(new[] { "W|" + D50, "X|" + Cut }, Values(combo.ValidValues));
-            form.CALLAZA_m_SetColumnValidValuesDB(matrix, "colKind", "CT_FORM", "mtx", false);
+            form.CALLAZA_m_SetColumnValidValuesDB(matrix, "colKind", "CT_ROUT", "mtx", false);
             Assert.Equal(new[] { "A|Alpha", "B|" + D50, "C|" + Cut, "Y|" + Cut }, Values(column.ValidValues));
 
             // Any query with the columns Kod and Popis.
@@ -479,17 +479,17 @@ namespace CALLAZA.Base.Tests
             memory.SetLength(0);
 
             app.RaiseItemEvent(sbo, BoEventTypes.et_KEY_DOWN, "txtCode", "", 2);
-            Assert.Equal("FormUID: CT_FORM_1, Item: txtCode, ItemEvent : et_KEY_DOWN", app.StatusBar.Text);
+            Assert.Equal("FormUID: CT_ROUT_1, Item: txtCode, ItemEvent : et_KEY_DOWN", app.StatusBar.Text);
             app.RaiseFormDataEvent(sbo, BoEventTypes.et_FORM_DATA_ADD, "CT", "7");
-            Assert.Equal("FormUID: CT_FORM_1, FormDataEvent : et_FORM_DATA_ADD", app.StatusBar.Text);
+            Assert.Equal("FormUID: CT_ROUT_1, FormDataEvent : et_FORM_DATA_ADD", app.StatusBar.Text);
             app.RaiseRightClickEvent(sbo, "mtx", "colKind", 3);
-            Assert.Equal("FormUID: CT_FORM_1, RightClickEvent : et_RIGHT_CLICK", app.StatusBar.Text);
+            Assert.Equal("FormUID: CT_ROUT_1, RightClickEvent : et_RIGHT_CLICK", app.StatusBar.Text);
 
             string[][] lines = System.Text.Encoding.UTF8.GetString(memory.ToArray()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split('\t')).ToArray();
             Assert.Equal(6, lines.Length);
-            Assert.Equal(new[] { "TS", "Item Event      ", "et_KEY_DOWN         ", "True ", "False", "CT_FORM             ", "1 ", "txtCode   ", "          ", "2  ", "CT_FORM_1      ", "1" }, lines[0].Skip(1));
-            Assert.Equal(new[] { "TS", "FormData Event  ", "et_FORM_DATA_ADD    ", "False", "True ", "CT_FORM             ", "Obj. Type=CT; 7", "", "", "", "CT_FORM_1" }, lines[3].Skip(1));
-            Assert.Equal(new[] { "TS", "RightClick Event", "et_RIGHT_CLICK      ", "True ", "     ", new string(' ', 20), "  ", "mtx       ", "colKind   ", "3  ", "CT_FORM_1      " }, lines[4].Skip(1));
+            Assert.Equal(new[] { "TS", "Item Event      ", "et_KEY_DOWN         ", "True ", "False", "CT_ROUT             ", "1 ", "txtCode   ", "          ", "2  ", "CT_ROUT_1      ", "1" }, lines[0].Skip(1));
+            Assert.Equal(new[] { "TS", "FormData Event  ", "et_FORM_DATA_ADD    ", "False", "True ", "CT_ROUT             ", "Obj. Type=CT; 7", "", "", "", "CT_ROUT_1" }, lines[3].Skip(1));
+            Assert.Equal(new[] { "TS", "RightClick Event", "et_RIGHT_CLICK      ", "True ", "     ", new string(' ', 20), "  ", "mtx       ", "colKind   ", "3  ", "CT_ROUT_1      " }, lines[4].Skip(1));
             Assert.True(DateTime.TryParseExact(lines[0][0], "yyyy.MM.dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out _));
         }
 
