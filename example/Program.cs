@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using CALLAZA.Base.AddOn;
@@ -85,6 +86,7 @@ namespace CALLAZA.Base.Example
                 CALLAZA_p_PrefixNamespace = "EX",
                 CALLAZA_p_SqlSourceDirectoryPath = Path.Combine(baseDir, "Sql") + Path.DirectorySeparatorChar
             };
+            main.CALLAZA_p_Segments[main.CALLAZA_p_AddOnCode] = new List<CALLAZA_Segment> { new CALLAZA_Segment { CALLAZA_p_Code = segment.CALLAZA_p_AddOnCode, CALLAZA_p_Class = segment } };
             Console.WriteLine("Segment " + segment.CALLAZA_p_AddOnCode + ": dates " + segment.CALLAZA_p_DateFormat + " with '" + segment.CALLAZA_p_DateSeparator + "', decimal separator '" + segment.CALLAZA_p_DecimalSeparator + "'");
 
             // 3. Its table, created from its package.
