@@ -80,16 +80,14 @@ CREATE TABLE IF NOT EXISTS "CSHS" (
 -- user menu entries that point at them.
 CREATE TABLE IF NOT EXISTS "RDOC" (
     "DocCode" varchar(8) PRIMARY KEY, "DocName" varchar(100), "Remarks" varchar(254), "Language" int,
-    "TypeCode" varchar(4), "Author" varchar(155), "Category" int, "Template" bytea,
-    "U_CALLAZA_CODE" varchar(100));
+    "TypeCode" varchar(4), "Author" varchar(155), "Category" int, "Template" bytea);
 CREATE SEQUENCE IF NOT EXISTS "RDOC_DocCode";
 CREATE TABLE IF NOT EXISTS "OCMN" (
     "GUID" varchar(36) PRIMARY KEY, "Name" varchar(100), "Father" varchar(36), "MenuUID" varchar(36),
     "ObjectKey" varchar(8), "SortOrder" int);
 INSERT INTO "CUFD" ("TableID", "FieldID", "AliasID", "Descr", "Type", "SubType", "EditSize")
     VALUES ('OQCN', 0, 'CALLAZA_CODE', 'CALLAZA code', 0, 0, 50),
-           ('OUQR', 0, 'CALLAZA_CODE', 'CALLAZA code', 0, 0, 50),
-           ('RDOC', 0, 'CALLAZA_CODE', 'CALLAZA code', 0, 0, 100)
+           ('OUQR', 0, 'CALLAZA_CODE', 'CALLAZA code', 0, 0, 50)
     ON CONFLICT DO NOTHING;
 
 -- Currencies.

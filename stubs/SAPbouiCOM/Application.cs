@@ -229,7 +229,6 @@ namespace SAPbouiCOM
     {
         internal Menus callaza_i_owner;
         public string UID { get; internal set; }
-        public string String { get; set; }
         public bool Enabled { get; set; }
         public Menus SubMenus { get; internal set; }
     }
@@ -254,7 +253,6 @@ namespace SAPbouiCOM
         public MenuItem AddEx(MenuCreationParams oParams)
         {
             MenuItem callaza_l_menu = CALLAZA_m_Add(oParams.UniqueID);
-            callaza_l_menu.String = oParams.String;
             callaza_l_menu.Enabled = oParams.Enabled;
             return callaza_l_menu;
         }

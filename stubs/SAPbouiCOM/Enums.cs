@@ -5,9 +5,9 @@ namespace SAPbouiCOM
 {
     public enum BoFormItemTypes
     {
-        it_BUTTON = 4, it_STATIC = 8, it_EDIT = 16, it_FOLDER = 99, it_RECTANGLE = 100, it_ACTIVE_X = 102,
+        it_BUTTON = 4, it_STATIC = 8, it_EDIT = 16, it_FOLDER = 99,
         it_PANE_COMBO_BOX = 104, it_COMBO_BOX = 113, it_LINKED_BUTTON = 116, it_PICTURE = 117, it_EXTEDIT = 118,
-        it_CHECK_BOX = 121, it_OPTION_BUTTON = 122, it_MATRIX = 127, it_GRID = 128, it_BUTTON_COMBO = 129
+        it_CHECK_BOX = 121, it_OPTION_BUTTON = 122, it_MATRIX = 127
     }
 
     public enum BoDataType
@@ -41,7 +41,7 @@ namespace SAPbouiCOM
     public enum BoSearchKey { psk_Index, psk_ByValue, psk_ByDescription }
     public enum BoMatrixSelect { ms_None = 0, ms_Single = 1, ms_Auto = 2 }
     public enum BoOrderType { ot_SelectionOrder, ot_RowOrder }
-    public enum BoMessageTime { bmt_Short, bmt_Medium, bmt_Long }
+    public enum BoMessageTime { bmt_Short }
     public enum BoStatusBarMessageType { smt_None, smt_Warning, smt_Error, smt_Success }
     public enum BoMenuType { mt_STRING }
     public enum BoCreatableObjectType { cot_MenuCreationParams, cot_ChooseFromListCreationParams }

@@ -229,7 +229,7 @@ namespace SAPbouiCOM
         public ChooseFromList Add(ChooseFromListCreationParams CreationParams)
         {
             if (callaza_i_list.Exists(c => c.UniqueID == CreationParams.UniqueID)) throw new Exception("ChooseFromList - already exists: " + CreationParams.UniqueID);
-            ChooseFromList callaza_l_cfl = new ChooseFromList { UniqueID = CreationParams.UniqueID, ObjectType = CreationParams.ObjectType };
+            ChooseFromList callaza_l_cfl = new ChooseFromList { UniqueID = CreationParams.UniqueID };
             callaza_i_list.Add(callaza_l_cfl);
             return callaza_l_cfl;
         }
@@ -242,7 +242,6 @@ namespace SAPbouiCOM
         Conditions callaza_i_conditions = new Conditions();
 
         public string UniqueID { get; internal set; }
-        public string ObjectType { get; internal set; }
 
         /// <summary>A copy of the conditions; SetConditions stores them.</summary>
         public Conditions GetConditions()
@@ -258,8 +257,6 @@ namespace SAPbouiCOM
     public class Conditions
     {
         internal readonly List<Condition> callaza_i_list = new List<Condition>();
-
-        public int Count { get { return callaza_i_list.Count; } }
 
         public Condition Add()
         {

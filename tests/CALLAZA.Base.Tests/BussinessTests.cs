@@ -19,7 +19,6 @@ namespace CALLAZA.Base.Tests
     [Collection("PostgreSQL")]
     public class BussinessTests
     {
-        private static bool tablesMade;
         private readonly PgCompany pg;
         private readonly CALLAZA_AddOn sg;
         private readonly CALLAZA_Bussiness bu;
@@ -30,15 +29,7 @@ namespace CALLAZA.Base.Tests
             sg = pg.Segment();
             sg.CALLAZA_p_PrefixNamespace = "CALLAZA";
             bu = sg.CALLAZA_p_Bussiness;
-            if (!tablesMade)
-            {
-                var package = new DataSet();
-                package.ReadXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBGenerSql", "Package", "CALLAZA_Base_Company.xml"));
-                var log = new StreamWriter(new MemoryStream());
-                int counter = 0;
-                Assert.True(new CALLAZA_DBGenerSQL(sg, pg.Company, ref log).CALLAZA_m_DBGenerCompany(new Hashtable { { "COMPANY_DS", package } }, 100, ref counter), sg.CALLAZA_p_SboApplication.MessageBoxText);
-                tablesMade = true;
-            }
+            pg.FrameworkTables();
         }
 
         [Fact]

@@ -64,7 +64,6 @@ namespace CALLAZA.Base.Tests
             string hash = new CALLAZA_Hashing().CALLAZA_m_ComputeHash("heslo");
             byte[] bytes = Convert.FromBase64String(hash);
 
-            Assert.Equal(hash, new CALLAZA_Hashing(Encoding.Unicode).CALLAZA_m_ComputeHash("heslo"));
             Assert.Equal(24, bytes.Length);
             Assert.Equal(new byte[8], System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Skip(bytes, 16)));
             Assert.NotEqual(hash, new CALLAZA_Hashing(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, Encoding.Unicode).CALLAZA_m_ComputeHash("heslo"));

@@ -154,13 +154,7 @@ namespace CALLAZA.Base.Tests
             this.pg = pg;
             if (vvReady) return;
             // The framework's own package creates the valid-values table; the rows are this test's.
-            var segment = pg.Segment();
-            segment.CALLAZA_p_PrefixNamespace = "CALLAZA";
-            var package = new DataSet();
-            package.ReadXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBGenerSql", "Package", "CALLAZA_Base_Company.xml"));
-            StreamWriter log = null;
-            int done = 0;
-            Assert.True(new CALLAZA_DBGenerSQL(segment, pg.Company, ref log).CALLAZA_m_DBGenerCompany(new Hashtable { { "COMPANY_DS", package } }, 100, ref done));
+            pg.FrameworkTables();
             pg.Rows("DELETE FROM \"@CALLAZA_VV\" WHERE \"Code\" LIKE 'CT%'");
             foreach (var row in new[] { new[] { "CTD1", "CT_DS", "", "", "", "B", D50 }, new[] { "CTD2", "CT_DS", "", "", "", "C", D51 },
                 new[] { "CTI1", "CT_ROUT", "cmbKind", "", "EN", "W", D50 }, new[] { "CTI2", "CT_ROUT", "cmbKind", "", "EN", "X", D51 },

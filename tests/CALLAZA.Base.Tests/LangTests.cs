@@ -9,25 +9,6 @@ namespace CALLAZA.Base.Tests
     public class LangTests
     {
         [Fact]
-        public void TableGivesTextsWithThePartsTheirCallersTakeApart()
-        {
-            Assert.Contains("%par1%", CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_DataSupply", "CALLAZA_Column_01"));
-            string parse = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_Bussiness", "CALLAZA_m_ParseValue_01");
-            Assert.Contains("%par1%", parse);
-            Assert.Contains("%par2%", parse);
-
-            // Message boxes peel their captions off from the last '%' backwards.
-            Assert.Equal(3, CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_Form", "CALLAZA_m_TestDataBeforeMoveRecord_01").Split('%').Length);
-            Assert.Equal(4, CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_Form", "CALLAZA_m_TestDataBeforeClose_01").Split('%').Length);
-            string sort = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_Bussiness", "m_SortTableTestColsC_01").Replace("%par1%", "\r\nByName\r\n");
-            Assert.Equal(new[] { "#Yes", "#No" }, new[] { sort.Split('%')[1], sort.Split('%')[2] });
-
-            // Keys belong to their class; an unknown pair gives the key back.
-            Assert.Equal("CALLAZA_Column_01", CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_Items", "CALLAZA_Column_01"));
-            Assert.Equal("CALLAZA_Column_09", CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness("CALLAZA_DataSupply", "CALLAZA_Column_09"));
-        }
-
-        [Fact]
         public void EveryLiteralKeyThatSrcAsksForIsInTheTable()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;

@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
+using System.Data;
+using System.IO;
 using System.Collections.Generic;
 using CALLAZA.Base.AddOn;
+using CALLAZA.Base.DBGenerSql;
 using CALLAZA.Base.MainAddOn;
 using Npgsql;
 using SAPbobsCOM;
@@ -26,6 +30,8 @@ namespace CALLAZA.Base.Tests
         }
 
         public Company Company { get; }
+
+        private bool frameworkTables;
 
         /// <summary>
         /// The rows of a query with positional parameters ($1, ...), run on a connection of its own.
@@ -61,6 +67,23 @@ namespace CALLAZA.Base.Tests
         {
             var main = new CALLAZA_MainAddOn { CALLAZA_p_AddOnName = "CALLAZA_TESTS", CALLAZA_p_AddOnCode = "CT", CALLAZA_p_Application = new SAPbouiCOM.Application(), CALLAZA_p_SboCompany = Company, CALLAZA_p_ApplicationMode = mode, CALLAZA_p_CLCReq = "SK" };
             return new CALLAZA_AddOn(main, "CALLAZA_TESTSEGMENT", "TS");
+        }
+
+        /// <summary>
+        /// The framework's own tables, created once per run from its shipped package by
+        /// CALLAZA_m_DBGenerCompany, as a segment with the prefix CALLAZA creates them.
+        /// </summary>
+        public void FrameworkTables()
+        {
+            if (frameworkTables) return;
+            CALLAZA_AddOn segment = Segment();
+            segment.CALLAZA_p_PrefixNamespace = "CALLAZA";
+            var package = new DataSet();
+            package.ReadXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBGenerSql", "Package", "CALLAZA_Base_Company.xml"));
+            StreamWriter log = null;
+            int done = 0;
+            Assert.True(new CALLAZA_DBGenerSQL(segment, Company, ref log).CALLAZA_m_DBGenerCompany(new Hashtable { { "COMPANY_DS", package } }, 100, ref done), segment.CALLAZA_p_SboApplication.MessageBoxText);
+            frameworkTables = true;
         }
 
         public static string Unique(string prefix)

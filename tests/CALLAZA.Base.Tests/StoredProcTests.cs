@@ -86,6 +86,7 @@ namespace CALLAZA.Base.Tests
             string name = "sp_" + segment.CALLAZA_p_PrefixNamespace + segment.CALLAZA_p_AddOnCode + "_SelectBeforeActions";
             string check = "CREATE FUNCTION \"" + name + "\"() RETURNS TABLE(\"CALLAZA_ErrCode\" text, \"CALLAZA_ErrMsg\" text) LANGUAGE sql AS $$ "
                 + "SELECT CASE WHEN count(*) = 0 THEN '0' ELSE '3' END, 'open documents: ' || count(*) FROM \"OIGE\" WHERE \"Comments\" = 'blocking' $$";
+            pg.Rows("DELETE FROM \"OIGE\" WHERE \"Comments\" = 'blocking'");
             try
             {
                 Assert.True(segment.CALLAZA_p_Bussiness.m_CheckBeforeActions(check, out string message), message);

@@ -278,11 +278,9 @@ namespace CALLAZA.Base.Tests
         private void CreateTables(CALLAZA_AddOn segment)
         {
             int count = 0;
-            segment.CALLAZA_p_PrefixNamespace = "CALLAZA";
-            var ht = new Hashtable { ["COMPANY_DS"] = Package(Path.Combine("..", "DBGenerSql", "Package", "CALLAZA_Base_Company.xml")) };
-            Assert.True(Generator(segment).CALLAZA_m_DBGenerCompany(ht, 0, ref count));
+            pg.FrameworkTables();
             segment.CALLAZA_p_PrefixNamespace = "CT8_";
-            ht["COMPANY_DS"] = Package("company.xml");
+            var ht = new Hashtable { ["COMPANY_DS"] = Package("company.xml") };
             Assert.True(Generator(segment).CALLAZA_m_DBGenerCompany(ht, 0, ref count));
         }
 
