@@ -264,6 +264,15 @@ namespace SAPbobsCOM
         }
 
         /// <summary>
+        /// Puts the host's values of the reader's current row into the dictionary, by column name.
+        /// </summary>
+        internal static void CALLAZA_m_ReadRow(NpgsqlDataReader callaza_a_reader, Dictionary<string, object> callaza_a_dcValues)
+        {
+            for (int i = 0; i < callaza_a_reader.FieldCount; i++)
+                callaza_a_dcValues[callaza_a_reader.GetName(i)] = CALLAZA_m_FromDb(callaza_a_reader.GetValue(i), callaza_a_reader.GetFieldType(i));
+        }
+
+        /// <summary>
         /// The host's value of a database value of the given column type (null: take it from the value).
         /// </summary>
         internal static object CALLAZA_m_FromDb(object callaza_a_oValue, Type callaza_a_type)

@@ -321,8 +321,7 @@ namespace SAPbobsCOM
             {
                 if (!callaza_l_reader.Read())
                     return false;
-                for (int i = 0; i < callaza_l_reader.FieldCount; i++)
-                    callaza_i_dcValues[callaza_l_reader.GetName(i)] = CALLAZA_Values.CALLAZA_m_FromDb(callaza_l_reader.GetValue(i), callaza_l_reader.GetFieldType(i));
+                CALLAZA_Values.CALLAZA_m_ReadRow(callaza_l_reader, callaza_i_dcValues);
             }
             object[] callaza_l_aoKey = new object[callaza_i_asKeys.Length];
             for (int i = 0; i < callaza_l_aoKey.Length; i++)
@@ -430,8 +429,7 @@ namespace SAPbobsCOM
                     while (callaza_l_reader.Read())
                     {
                         Dictionary<string, object> callaza_l_dcLine = new Dictionary<string, object>();
-                        for (int i = 0; i < callaza_l_reader.FieldCount; i++)
-                            callaza_l_dcLine[callaza_l_reader.GetName(i)] = CALLAZA_Values.CALLAZA_m_FromDb(callaza_l_reader.GetValue(i), callaza_l_reader.GetFieldType(i));
+                        CALLAZA_Values.CALLAZA_m_ReadRow(callaza_l_reader, callaza_l_dcLine);
                         callaza_l_lst.Add(callaza_l_dcLine);
                     }
                 return callaza_l_lst;
