@@ -24,7 +24,6 @@ namespace CALLAZA.Base.Bussiness
         /// </summary>
         public class CALLAZA_MatrixCompanyMapping
         {
-            private CALLAZA_Bussiness callaza_i_clsBussiness;
             private ArrayList callaza_i_alMatrixColumnNames = new ArrayList();
             private ArrayList callaza_i_alCompanyFieldsNames = new ArrayList();
             private ArrayList callaza_i_alAdditiveValues = new ArrayList();
@@ -32,7 +31,6 @@ namespace CALLAZA.Base.Bussiness
 
             public CALLAZA_MatrixCompanyMapping(CALLAZA_Bussiness callaza_a_clsBussiness)
             {
-                callaza_i_clsBussiness = callaza_a_clsBussiness;
             }
 
             public ArrayList CALLAZA_p_MatrixColumnNames
