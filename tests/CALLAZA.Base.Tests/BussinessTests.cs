@@ -181,27 +181,16 @@ namespace CALLAZA.Base.Tests
 
             // The key column of table X_TK is U_X_K.
             string prefix = PgCompany.Unique("CT");
-            UserTablesMD table = pg.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserTables);
-            table.TableName = prefix + "_TK";
-            table.TableDescription = "Keys";
-            Assert.Equal(0, table.Add());
+            pg.UserTable(prefix + "_TK", "Keys", Tuple.Create(prefix + "_K", BoFieldTypes.db_Numeric));
             try
             {
-                UserFieldsMD key = pg.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
-                key.TableName = "@" + prefix + "_TK";
-                key.Name = prefix + "_K";
-                key.Description = "Key";
-                key.Type = BoFieldTypes.db_Numeric;
-                Assert.Equal(0, key.Add());
                 Assert.Equal("1", bu.CALLAZA_m_GetUserTableNewPrimaryKey(prefix + "_TK"));
                 Exec("INSERT INTO \"@" + prefix + "_TK\" VALUES ('a', 'a', 7), ('b', 'b', 12)");
                 Assert.Equal("13", bu.CALLAZA_m_GetUserTableNewPrimaryKey(prefix + "_TK"));
             }
             finally
             {
-                Exec("DROP TABLE \"@" + prefix + "_TK\"");
-                Exec("DELETE FROM \"CUFD\" WHERE \"TableID\" = $1", "@" + prefix + "_TK");
-                Exec("DELETE FROM \"OUTB\" WHERE \"TableName\" = $1", prefix + "_TK");
+                pg.DropUserTable(prefix + "_TK");
             }
         }
 

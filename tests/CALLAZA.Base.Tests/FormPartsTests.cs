@@ -142,7 +142,7 @@ namespace CALLAZA.Base.Tests
             }
             finally
             {
-                DropTable();
+                pg.DropUserTable(Table);
             }
         }
 
@@ -192,7 +192,7 @@ namespace CALLAZA.Base.Tests
             }
             finally
             {
-                DropTable();
+                pg.DropUserTable(Table);
             }
         }
 
@@ -239,7 +239,7 @@ namespace CALLAZA.Base.Tests
             }
             finally
             {
-                DropTable();
+                pg.DropUserTable(Table);
             }
         }
 
@@ -308,21 +308,8 @@ namespace CALLAZA.Base.Tests
         /// </summary>
         private void NewTable()
         {
-            DropTable();
-            UserTablesMD tables = pg.Company.GetBusinessObject(BoObjectTypes.oUserTables);
-            tables.TableName = Table;
-            tables.TableDescription = "Form parts test";
-            Assert.Equal(0, tables.Add());
-            foreach (var field in new[] { Tuple.Create("CT_FRM", BoFieldTypes.db_Numeric), Tuple.Create("CT_NAME", BoFieldTypes.db_Alpha), Tuple.Create("CT_DAY", BoFieldTypes.db_Date), Tuple.Create("CT_QTY", BoFieldTypes.db_Float), Tuple.Create("CT_OK", BoFieldTypes.db_Alpha), Tuple.Create("CT_KIND", BoFieldTypes.db_Alpha), Tuple.Create("CT_NOTE", BoFieldTypes.db_Alpha) })
-            {
-                UserFieldsMD fields = pg.Company.GetBusinessObject(BoObjectTypes.oUserFields);
-                fields.TableName = "@" + Table;
-                fields.Name = field.Item1;
-                fields.Description = field.Item1;
-                fields.Type = field.Item2;
-                fields.EditSize = 50;
-                Assert.Equal(0, fields.Add());
-            }
+            pg.DropUserTable(Table);
+            pg.UserTable(Table, "Form parts test", Tuple.Create("CT_FRM", BoFieldTypes.db_Numeric), Tuple.Create("CT_NAME", BoFieldTypes.db_Alpha), Tuple.Create("CT_DAY", BoFieldTypes.db_Date), Tuple.Create("CT_QTY", BoFieldTypes.db_Float), Tuple.Create("CT_OK", BoFieldTypes.db_Alpha), Tuple.Create("CT_KIND", BoFieldTypes.db_Alpha), Tuple.Create("CT_NOTE", BoFieldTypes.db_Alpha));
         }
 
         private void Insert(int key, string name, DateTime day, decimal qty)
@@ -334,13 +321,6 @@ namespace CALLAZA.Base.Tests
         {
             var rows = pg.Rows("SELECT \"Name\", \"U_CT_FRM\", \"U_CT_NAME\", \"U_CT_DAY\", \"U_CT_QTY\", \"U_CT_OK\", \"U_CT_KIND\", \"U_CT_NOTE\" FROM \"@CT_TFRM\" WHERE \"Code\" = $1", code);
             return rows.Count == 0 ? null : rows[0].Select(v => v is DBNull ? "" : v).ToArray();
-        }
-
-        private void DropTable()
-        {
-            pg.Rows("DROP TABLE IF EXISTS \"@CT_TFRM\"");
-            pg.Rows("DELETE FROM \"CUFD\" WHERE \"TableID\" = $1", "@" + Table);
-            pg.Rows("DELETE FROM \"OUTB\" WHERE \"TableName\" = $1", Table);
         }
 
         #endregion

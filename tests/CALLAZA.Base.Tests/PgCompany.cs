@@ -86,6 +86,34 @@ namespace CALLAZA.Base.Tests
             frameworkTables = true;
         }
 
+        /// <summary>
+        /// A user table and its fields, made with the metadata objects.
+        /// </summary>
+        public void UserTable(string table, string description, params Tuple<string, BoFieldTypes>[] fields)
+        {
+            UserTablesMD tables = Company.GetBusinessObject(BoObjectTypes.oUserTables);
+            tables.TableName = table;
+            tables.TableDescription = description;
+            Assert.Equal(0, tables.Add());
+            foreach (var field in fields)
+            {
+                UserFieldsMD md = Company.GetBusinessObject(BoObjectTypes.oUserFields);
+                md.TableName = "@" + table;
+                md.Name = field.Item1;
+                md.Description = field.Item1;
+                md.Type = field.Item2;
+                md.EditSize = 50;
+                Assert.Equal(0, md.Add());
+            }
+        }
+
+        public void DropUserTable(string table)
+        {
+            Rows("DROP TABLE IF EXISTS \"@" + table + "\"");
+            Rows("DELETE FROM \"CUFD\" WHERE \"TableID\" = $1", "@" + table);
+            Rows("DELETE FROM \"OUTB\" WHERE \"TableName\" = $1", table);
+        }
+
         public static string Unique(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();

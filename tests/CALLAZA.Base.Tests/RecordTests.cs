@@ -42,7 +42,7 @@ namespace CALLAZA.Base.Tests
             }
             finally
             {
-                DropTable(table);
+                pg.DropUserTable(table);
             }
         }
 
@@ -81,30 +81,17 @@ namespace CALLAZA.Base.Tests
             }
             finally
             {
-                DropTable(table);
+                pg.DropUserTable(table);
             }
         }
 
         /// <summary>
-        /// A user table with a text, a number, a date and an amount field, made with the metadata objects.
+        /// A user table with a text, a number, a date and an amount field.
         /// </summary>
         private string NewTable()
         {
             string table = PgCompany.Unique("CT_REC");
-            UserTablesMD tables = pg.Company.GetBusinessObject(BoObjectTypes.oUserTables);
-            tables.TableName = table;
-            tables.TableDescription = "Record test";
-            Assert.Equal(0, tables.Add());
-            foreach (var field in new[] { Tuple.Create("TEXT", BoFieldTypes.db_Alpha), Tuple.Create("QTY", BoFieldTypes.db_Numeric), Tuple.Create("DAY", BoFieldTypes.db_Date), Tuple.Create("AMT", BoFieldTypes.db_Float) })
-            {
-                UserFieldsMD fields = pg.Company.GetBusinessObject(BoObjectTypes.oUserFields);
-                fields.TableName = "@" + table;
-                fields.Name = field.Item1;
-                fields.Description = field.Item1;
-                fields.Type = field.Item2;
-                fields.EditSize = 20;
-                Assert.Equal(0, fields.Add());
-            }
+            pg.UserTable(table, "Record test", Tuple.Create("TEXT", BoFieldTypes.db_Alpha), Tuple.Create("QTY", BoFieldTypes.db_Numeric), Tuple.Create("DAY", BoFieldTypes.db_Date), Tuple.Create("AMT", BoFieldTypes.db_Float));
             return table;
         }
 
@@ -112,13 +99,6 @@ namespace CALLAZA.Base.Tests
         {
             var rows = pg.Rows("SELECT \"Name\", \"U_TEXT\", \"U_QTY\", \"U_DAY\", \"U_AMT\" FROM \"@" + table + "\" WHERE \"Code\" = $1", code);
             return rows.Count == 0 ? null : rows[0];
-        }
-
-        private void DropTable(string table)
-        {
-            pg.Rows("DROP TABLE IF EXISTS \"@" + table + "\"");
-            pg.Rows("DELETE FROM \"CUFD\" WHERE \"TableID\" = $1", "@" + table);
-            pg.Rows("DELETE FROM \"OUTB\" WHERE \"TableName\" = $1", table);
         }
     }
 }
