@@ -94,10 +94,38 @@ namespace SAPbobsCOM
     }
 
     /// <summary>
+    /// The typed reads and writes of the values that a row or a line holds by column name.
+    /// </summary>
+    internal abstract class CALLAZA_TypedValues
+    {
+        internal abstract object this[string callaza_a_sColumn] { get; set; }
+
+        internal string CALLAZA_m_S(string callaza_a_sColumn)
+        {
+            return Convert.ToString(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
+        }
+
+        internal int CALLAZA_m_I(string callaza_a_sColumn)
+        {
+            return Convert.ToInt32(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
+        }
+
+        internal BoYesNoEnum CALLAZA_m_YN(string callaza_a_sColumn)
+        {
+            return CALLAZA_m_S(callaza_a_sColumn) == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO;
+        }
+
+        internal void CALLAZA_m_SetYN(string callaza_a_sColumn, BoYesNoEnum callaza_a_value)
+        {
+            this[callaza_a_sColumn] = callaza_a_value == BoYesNoEnum.tYES ? "Y" : "N";
+        }
+    }
+
+    /// <summary>
     /// One row of a table, by its key columns: the values it holds, read from and written to the
     /// database with parameters, converted to the types of the table's columns.
     /// </summary>
-    internal class CALLAZA_Row
+    internal class CALLAZA_Row : CALLAZA_TypedValues
     {
         #region --> Private Properties
 
@@ -142,7 +170,7 @@ namespace SAPbobsCOM
             }
         }
 
-        internal object this[string callaza_a_sColumn]
+        internal override object this[string callaza_a_sColumn]
         {
             get
             {
@@ -156,26 +184,6 @@ namespace SAPbobsCOM
                 CALLAZA_m_Type(callaza_a_sColumn);
                 callaza_i_dcValues[callaza_a_sColumn] = value;
             }
-        }
-
-        internal string CALLAZA_m_S(string callaza_a_sColumn)
-        {
-            return Convert.ToString(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
-        }
-
-        internal int CALLAZA_m_I(string callaza_a_sColumn)
-        {
-            return Convert.ToInt32(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
-        }
-
-        internal BoYesNoEnum CALLAZA_m_YN(string callaza_a_sColumn)
-        {
-            return CALLAZA_m_S(callaza_a_sColumn) == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO;
-        }
-
-        internal void CALLAZA_m_SetYN(string callaza_a_sColumn, BoYesNoEnum callaza_a_value)
-        {
-            this[callaza_a_sColumn] = callaza_a_value == BoYesNoEnum.tYES ? "Y" : "N";
         }
 
         /// <summary>
@@ -337,7 +345,7 @@ namespace SAPbobsCOM
     /// The lines of an object: there is always a current line (a new collection holds one empty line);
     /// Add appends a line and makes it current. Lines where nothing was set are not stored.
     /// </summary>
-    internal class CALLAZA_Lines
+    internal class CALLAZA_Lines : CALLAZA_TypedValues
     {
         private List<Dictionary<string, object>> callaza_i_lstLines = new List<Dictionary<string, object>> { new Dictionary<string, object>() };
         private int callaza_i_iCurrent;
@@ -347,7 +355,7 @@ namespace SAPbobsCOM
             get { return callaza_i_lstLines.Count; }
         }
 
-        internal object this[string callaza_a_sColumn]
+        internal override object this[string callaza_a_sColumn]
         {
             get
             {
@@ -357,34 +365,14 @@ namespace SAPbobsCOM
             set { callaza_i_lstLines[callaza_i_iCurrent][callaza_a_sColumn] = value; }
         }
 
-        internal string CALLAZA_m_S(string callaza_a_sColumn)
-        {
-            return Convert.ToString(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
-        }
-
         internal double CALLAZA_m_D(string callaza_a_sColumn)
         {
             return Convert.ToDouble(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
         }
 
-        internal int CALLAZA_m_I(string callaza_a_sColumn)
-        {
-            return Convert.ToInt32(this[callaza_a_sColumn], CultureInfo.InvariantCulture);
-        }
-
         internal DateTime CALLAZA_m_T(string callaza_a_sColumn)
         {
             return this[callaza_a_sColumn] == null ? CALLAZA_Values.CALLAZA_p_NullDate : (DateTime)this[callaza_a_sColumn];
-        }
-
-        internal BoYesNoEnum CALLAZA_m_YN(string callaza_a_sColumn)
-        {
-            return CALLAZA_m_S(callaza_a_sColumn) == "Y" ? BoYesNoEnum.tYES : BoYesNoEnum.tNO;
-        }
-
-        internal void CALLAZA_m_SetYN(string callaza_a_sColumn, BoYesNoEnum callaza_a_value)
-        {
-            this[callaza_a_sColumn] = callaza_a_value == BoYesNoEnum.tYES ? "Y" : "N";
         }
 
         internal void CALLAZA_m_Add()
