@@ -14,13 +14,7 @@ namespace SAPbouiCOM
 
         internal Forms(Application callaza_a_app) { callaza_i_app = callaza_a_app; }
 
-        public Form Item(object Index)
-        {
-            if (Index is int) return callaza_i_list[(int)Index];
-            Form callaza_l_form = CALLAZA_m_Find(Index.ToString());
-            if (callaza_l_form == null) throw new Exception("Form - Invalid Form: " + Index);
-            return callaza_l_form;
-        }
+        public Form Item(object Index) { return CALLAZA_Collection.CALLAZA_m_Item(callaza_i_list, Index, f => f.UniqueID, "Form - Invalid Form: "); }
 
         /// <summary>The Count-th open form (from 1) of the type; a system form is opened when asked for.</summary>
         public Form GetFormByTypeAndCount(int Type, int Count)
@@ -147,13 +141,7 @@ namespace SAPbouiCOM
             return callaza_l_uds;
         }
 
-        public UserDataSource Item(object Index)
-        {
-            if (Index is int) return callaza_i_list[(int)Index];
-            UserDataSource callaza_l_uds = callaza_i_list.Find(u => u.UID == Index.ToString());
-            if (callaza_l_uds == null) throw new Exception("UserDataSource - not found: " + Index);
-            return callaza_l_uds;
-        }
+        public UserDataSource Item(object Index) { return CALLAZA_Collection.CALLAZA_m_Item(callaza_i_list, Index, u => u.UID, "UserDataSource - not found: "); }
     }
 
     /// <summary>A named value of the form; ValueEx holds it in the client's raw format (dates yyyyMMdd).</summary>
@@ -176,13 +164,7 @@ namespace SAPbouiCOM
             return callaza_l_dbds;
         }
 
-        public DBDataSource Item(object Index)
-        {
-            if (Index is int) return callaza_i_list[(int)Index];
-            DBDataSource callaza_l_dbds = callaza_i_list.Find(d => d.TableName == Index.ToString());
-            if (callaza_l_dbds == null) throw new Exception("DBDataSource - not found: " + Index);
-            return callaza_l_dbds;
-        }
+        public DBDataSource Item(object Index) { return CALLAZA_Collection.CALLAZA_m_Item(callaza_i_list, Index, d => d.TableName, "DBDataSource - not found: "); }
     }
 
     /// <summary>A table of the company bound to the form. The stand-in knows no table layout, so

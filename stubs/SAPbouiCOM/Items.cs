@@ -21,17 +21,23 @@ namespace SAPbouiCOM
         string Value { get; set; }
     }
 
+    internal static class CALLAZA_Collection
+    {
+        /// <summary>The element at an int index, else the one whose key is the index's text; an unknown key is the error.</summary>
+        internal static T CALLAZA_m_Item<T>(List<T> callaza_a_list, object Index, Func<T, string> callaza_a_fnKey, string callaza_a_sError) where T : class
+        {
+            if (Index is int) return callaza_a_list[(int)Index];
+            T callaza_l_found = callaza_a_list.Find(e => callaza_a_fnKey(e) == Index.ToString());
+            if (callaza_l_found == null) throw new Exception(callaza_a_sError + Index);
+            return callaza_l_found;
+        }
+    }
+
     public class Items : IEnumerable
     {
         internal readonly List<Item> callaza_i_list = new List<Item>();
 
-        public Item Item(object Index)
-        {
-            if (Index is int) return callaza_i_list[(int)Index];
-            Item callaza_l_item = callaza_i_list.Find(i => i.UniqueID == Index.ToString());
-            if (callaza_l_item == null) throw new Exception("Item - Invalid item: " + Index);
-            return callaza_l_item;
-        }
+        public Item Item(object Index) { return CALLAZA_Collection.CALLAZA_m_Item(callaza_i_list, Index, i => i.UniqueID, "Item - Invalid item: "); }
 
         public IEnumerator GetEnumerator() { return callaza_i_list.GetEnumerator(); }
     }

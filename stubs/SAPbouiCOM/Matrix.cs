@@ -126,13 +126,7 @@ namespace SAPbouiCOM
 
         public int Count { get { return callaza_i_list.Count; } }
 
-        public Column Item(object Index)
-        {
-            if (Index is int) return callaza_i_list[(int)Index];
-            Column callaza_l_column = callaza_i_list.Find(c => c.UniqueID == Index.ToString());
-            if (callaza_l_column == null) throw new Exception("Column - Invalid column: " + Index);
-            return callaza_l_column;
-        }
+        public Column Item(object Index) { return CALLAZA_Collection.CALLAZA_m_Item(callaza_i_list, Index, c => c.UniqueID, "Column - Invalid column: "); }
 
         public IEnumerator GetEnumerator() { return callaza_i_list.GetEnumerator(); }
     }
