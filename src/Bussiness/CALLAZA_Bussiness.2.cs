@@ -547,34 +547,7 @@ namespace CALLAZA.Base.Bussiness
                             // So user has to give correct value in SAP but we have to compensate it
                             // If wrong value is given the value must exists anyway
                             // Otherwise all fail
-                            string callaza_l_sLocaleCode;
-                            // Month names are matched against the UI language's culture. Unlisted
-                            // languages fall back to Slovak names.
-                            switch(CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Language)
-                            {
-                                case SAPbouiCOM.BoLanguages.ln_Slovak_Sk:
-                                    callaza_l_sLocaleCode = "sk-SK";
-                                    break;
-
-                                case SAPbouiCOM.BoLanguages.ln_Czech_Cz:
-                                    callaza_l_sLocaleCode = "cs-CZ";
-                                    break;
-
-                                case SAPbouiCOM.BoLanguages.ln_English:
-                                case SAPbouiCOM.BoLanguages.ln_English_Sg:
-                                case SAPbouiCOM.BoLanguages.ln_English_Gb:
-                                case SAPbouiCOM.BoLanguages.ln_English_Cy:
-                                    callaza_l_sLocaleCode = "en-US";
-                                    break;
-
-                                default:
-                                    // defaultne tlacim na slovenske datumy
-                                    callaza_l_sLocaleCode = "sk-SK";
-                                    break;
-
-                            }
-
-                            string[] ar = new System.Globalization.CultureInfo(callaza_l_sLocaleCode, false).DateTimeFormat.MonthNames;
+                            string[] ar = new System.Globalization.CultureInfo(CALLAZA_m_GetMonthNamesLocaleCode(), false).DateTimeFormat.MonthNames;
                             // An exact-case match is tried first. IndexOf returns -1 on a miss, so
                             // i becomes 0 and triggers the uppercase retry.
                             int i = Array.IndexOf<string>(ar, callaza_l_sDateArray[1]) + 1;
@@ -614,6 +587,39 @@ namespace CALLAZA.Base.Bussiness
             }
 
             return callaza_l_sFunctionReturnValue;
+        }
+
+        /// <summary>
+        /// The culture whose month names the dt_DDMonthYYYY format uses, from the UI language.
+        /// Unlisted languages fall back to Slovak names.
+        /// </summary>
+        private string CALLAZA_m_GetMonthNamesLocaleCode()
+        {
+            string callaza_l_sLocaleCode;
+            switch(CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Language)
+            {
+                case SAPbouiCOM.BoLanguages.ln_Slovak_Sk:
+                    callaza_l_sLocaleCode = "sk-SK";
+                    break;
+
+                case SAPbouiCOM.BoLanguages.ln_Czech_Cz:
+                    callaza_l_sLocaleCode = "cs-CZ";
+                    break;
+
+                case SAPbouiCOM.BoLanguages.ln_English:
+                case SAPbouiCOM.BoLanguages.ln_English_Sg:
+                case SAPbouiCOM.BoLanguages.ln_English_Gb:
+                case SAPbouiCOM.BoLanguages.ln_English_Cy:
+                    callaza_l_sLocaleCode = "en-US";
+                    break;
+
+                default:
+                    // defaultne tlacim na slovenske datumy
+                    callaza_l_sLocaleCode = "sk-SK";
+                    break;
+
+            }
+            return callaza_l_sLocaleCode;
         }
 
         /// <summary>
@@ -690,10 +696,10 @@ namespace CALLAZA.Base.Bussiness
 
                         case "dt_DDMonthYYYY":
                         case "5":
-                            // Months stay numeric here, although parsing back in this format
-                            // expects a month name.
+                            // The month's name comes from the culture that the reading side
+                            // matches month names against.
                             callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
+                            callaza_l_sDateMonth = new System.Globalization.CultureInfo(CALLAZA_m_GetMonthNamesLocaleCode(), false).DateTimeFormat.MonthNames[int.Parse(callaza_l_sDateMM) - 1];
                             callaza_l_sDateYear = callaza_l_sDateYYYY;
                             break;
                     }

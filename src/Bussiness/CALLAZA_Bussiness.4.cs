@@ -33,12 +33,13 @@ namespace CALLAZA.Base.Bussiness {
             try {
                 string tableName = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).DataBind.TableName;
                 // A non-empty table name means the column is bound to a DB data source and the
-                // cell is written directly. Otherwise the bound user data source is changed and
-                // the line refreshed.
+                // cell is written directly. Otherwise the row is loaded, the bound user data
+                // source is changed and the line refreshed.
                 if (tableName != null && tableName != "") {
                     this.CALLAZA_m_SetMatrixCellValue(callaza_a_sboMatrix, callaza_a_oColumnIndex, callaza_a_iRow, (object)callaza_a_sValue);
                 } else {//When the column is connected with UserDataSource
                     string alias = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).DataBind.Alias;
+                    callaza_a_sboMatrix.GetLineData(callaza_a_iRow);//Loads the row, so that its other cells keep their values.
                     callaza_a_sboForm.DataSources.UserDataSources.Item(alias).ValueEx = callaza_a_sValue;//Changes value of the UserDataSource, but it does not update the Matrix cell unless you call SetLineData method afterwards.
                     callaza_a_sboMatrix.SetLineData(callaza_a_iRow);//Changes value in the Matrix cell in row of the Matrix.
                 }
@@ -255,14 +256,14 @@ namespace CALLAZA.Base.Bussiness {
                 foreach (System.Data.DataRow oRow in dtDataTable.Rows) {
                     foreach (System.Data.DataColumn oColumn in oRow.Table.Columns) {
                         //zistime, ci stlpec datatable existuje v mape na company fields
-                        if (this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.Contains(oColumn.ColumnName) == true) {
+                        if (callaza_a_clsMatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.Contains(oColumn.ColumnName) == true) {
                             // The same index links a matrix column name to its company field name
                             // and to its additive value, so the three mapping lists must stay
                             // aligned.
-                            int iIndex = this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.IndexOf(oColumn.ColumnName);//ziskame index stlpca matrixu z mapping collections
-                            string sCompanyFieldName = this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_CompanyFieldsNames[iIndex].ToString();//ziskame nazov usertable companyfieldu z mapping collections
+                            int iIndex = callaza_a_clsMatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.IndexOf(oColumn.ColumnName);//ziskame index stlpca matrixu z mapping collections
+                            string sCompanyFieldName = callaza_a_clsMatrixCompanyMapping.CALLAZA_p_CompanyFieldsNames[iIndex].ToString();//ziskame nazov usertable companyfieldu z mapping collections
 
-                            if (oColumn.ColumnName == this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_PrimaryKey) {//ak je stlpec primary key, tak hodnota stlpca sa dopocita zvacsenim o 1
+                            if (oColumn.ColumnName == callaza_a_clsMatrixCompanyMapping.CALLAZA_p_PrimaryKey) {//ak je stlpec primary key, tak hodnota stlpca sa dopocita zvacsenim o 1
                                 string sValue = "";
                                 if (callaza_a_Enum == callaza_enum_MatrixOperation.Add) {
                                     // Add generates the key as the current maximum of the key
@@ -289,7 +290,7 @@ namespace CALLAZA.Base.Bussiness {
                                 oRecord.CALLAZA_p_Code = sValue;
                                 oRecord.CALLAZA_p_Name = sValue;
                             } else {//ak ide ostatné stlpce matrixu než primary key, tak sa vstupna hodnota zaistup do prislusneho fieldu company
-                                string sAdditiveValue = this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_AdditiveValues[iIndex].ToString();
+                                string sAdditiveValue = callaza_a_clsMatrixCompanyMapping.CALLAZA_p_AdditiveValues[iIndex].ToString();
                                 // A non-empty additive value replaces whatever the row holds for
                                 // that column.
                                 if (sAdditiveValue != "") {
@@ -350,13 +351,13 @@ namespace CALLAZA.Base.Bussiness {
                 foreach (System.Data.DataRow oRow in callaza_a_dtDataTable.Rows) {
                     foreach (System.Data.DataColumn oColumn in oRow.Table.Columns) {
                         //zistime, ci stlpec datatable existuje v mape na company fields
-                        if (this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.Contains(oColumn.ColumnName) == true) {
-                            int iIndex = this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.IndexOf(oColumn.ColumnName);//ziskame index stlpca matrixu z mapping collections
-                            string sCompanyFieldName = this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_CompanyFieldsNames[iIndex].ToString();//ziskame nazov usertable companyfieldu z mapping collections
+                        if (callaza_a_clsMatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.Contains(oColumn.ColumnName) == true) {
+                            int iIndex = callaza_a_clsMatrixCompanyMapping.CALLAZA_p_MatrixColumnNames.IndexOf(oColumn.ColumnName);//ziskame index stlpca matrixu z mapping collections
+                            string sCompanyFieldName = callaza_a_clsMatrixCompanyMapping.CALLAZA_p_CompanyFieldsNames[iIndex].ToString();//ziskame nazov usertable companyfieldu z mapping collections
 
                             // Same key rule as the matrix version. Add reads the current maximum
                             // and adds one. Other operations keep the value from the row.
-                            if (oColumn.ColumnName == this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_PrimaryKey) {//ak je stlpec primary key, tak hodnota stlpca sa dopocita zvacsenim o 1
+                            if (oColumn.ColumnName == callaza_a_clsMatrixCompanyMapping.CALLAZA_p_PrimaryKey) {//ak je stlpec primary key, tak hodnota stlpca sa dopocita zvacsenim o 1
                                 string sValue = "";
                                 if (callaza_a_Enum == callaza_enum_MatrixOperation.Add) {
                                     string sSqlQuery = sSelectMaxColumnFromTableQuery.Replace("callaza_parameter(Column)", sCompanyFieldName);
@@ -372,7 +373,7 @@ namespace CALLAZA.Base.Bussiness {
                                 oRecord.CALLAZA_p_Code = sValue;
                                 oRecord.CALLAZA_p_Name = sValue;
                             } else {//ak ide ostatné stlpce matrixu než primary key, tak sa vstupna hodnota zaistup do prislusneho fieldu company
-                                string sAdditiveValue = this.CALLAZA_p_MatrixCompanyMapping.CALLAZA_p_AdditiveValues[iIndex].ToString();
+                                string sAdditiveValue = callaza_a_clsMatrixCompanyMapping.CALLAZA_p_AdditiveValues[iIndex].ToString();
                                 if (sAdditiveValue != "") {
                                     oRecord.CALLAZA_m_SetUserFieldAndValue(sCompanyFieldName, sAdditiveValue);
                                 } else {

@@ -660,7 +660,7 @@ namespace CALLAZA.Base.Bussiness
                 l_sValue = "";
                 callaza_a_clsItem.CALLAZA_p_ValueConverted = "";
             }
-            else if (callaza_a_iCharPressed >= 32 && l_sValue.Length <= l_iMaxLength)
+            else if (callaza_a_iCharPressed >= 32 && l_sValue.Length < l_iMaxLength)
             {
                 l_sValue += l_cPressed.ToString();
                 // The mask is added one star at a time, so it matches the value only while each

@@ -14,9 +14,10 @@ namespace CALLAZA.Base.DataSupply
         private int callaza_i_iLastRecord;
 		private int callaza_i_iPreLastRecord;
 		/// <summary>
-		/// Starts at 0, matching the cursor position of a freshly run query.
+		/// Starts at -1, so that the first read of row 0 moves the cursor to the first record
+		/// wherever the recordset stands.
 		/// </summary>
-		private int callaza_i_iLastIndex;
+		private int callaza_i_iLastIndex = -1;
 		private int callaza_i_iHalfIndex;
         private string callaza_i_sBaseFormName = "CALLAZA_DataSupply";
         #region Constructors
@@ -124,13 +125,13 @@ namespace CALLAZA.Base.DataSupply
 		}
 
 		/// <summary>
-		/// Returns the last record index (RecordCount - 1), not the position of the cursor.
+		/// Returns the index of the row the cursor is on, -1 before any row is read.
 		/// </summary>
 		public int CALLAZA_p_CurrentRowIndex
 		{
 			get
 			{
-				return callaza_i_iLastRecord;
+				return callaza_i_iLastIndex;
 			}
 		}
 		#endregion

@@ -3399,9 +3399,7 @@ namespace CALLAZA.Base.Form
             bool b_Return = false;
             try
             {
-                // The mode check uses the add-on's current form, not necessarily this instance's
-                // form.
-                if ((CALLAZA_p_AddOn.CALLAZA_p_CurrentForm.CALLAZA_p_SboForm.Mode == BoFormMode.fm_UPDATE_MODE) || ((CALLAZA_p_AddOn.CALLAZA_p_CurrentForm.CALLAZA_p_SboForm.Mode == BoFormMode.fm_ADD_MODE)))
+                if ((CALLAZA_p_SboForm.Mode == BoFormMode.fm_UPDATE_MODE) || ((CALLAZA_p_SboForm.Mode == BoFormMode.fm_ADD_MODE)))
                 {
                     callaza_i_sErrMsg = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_TestDataBeforeMoveRecord_01");
                     // The localized text packs the message and button captions separated by '%'.
@@ -3449,7 +3447,7 @@ namespace CALLAZA.Base.Form
             int i_Return = 0;
             try
             {
-                if ((CALLAZA_p_AddOn.CALLAZA_p_CurrentForm.CALLAZA_p_SboForm.Mode == BoFormMode.fm_UPDATE_MODE) || ((CALLAZA_p_AddOn.CALLAZA_p_CurrentForm.CALLAZA_p_SboForm.Mode == BoFormMode.fm_ADD_MODE)))
+                if ((CALLAZA_p_SboForm.Mode == BoFormMode.fm_UPDATE_MODE) || ((CALLAZA_p_SboForm.Mode == BoFormMode.fm_ADD_MODE)))
                 {
                     callaza_i_sErrMsg = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_TestDataBeforeClose_01");
                     // Three captions are peeled off here. The message is whatever comes before the

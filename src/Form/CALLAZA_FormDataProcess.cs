@@ -656,7 +656,7 @@ namespace CALLAZA.Base.Form
                                 callaza_l_sValue = callaza_l_clsCol.CALLAZA_p_ValueConverted;
 
                                 // Text and date columns fail when empty. All other types fail when
-                                // the parsed number is 0.
+                                // empty or when the parsed number is 0.
                                 if (callaza_l_eTypeOfUserDataSource == BoDataType.dt_SHORT_TEXT
                                     || callaza_l_eTypeOfUserDataSource == BoDataType.dt_DATE
                                     || callaza_l_eTypeOfUserDataSource == BoDataType.dt_LONG_TEXT)
@@ -672,8 +672,9 @@ namespace CALLAZA.Base.Form
                                 else
                                 {
                                     // Here the converted value is parsed directly, without the
-                                    // SAP-to-SQL number conversion that the "U" variants use.
-                                    if (this.callaza_i_clsForm.CALLAZA_p_Bussiness.CALLAZA_m_ParseDecimal(callaza_l_sValue) == 0)
+                                    // SAP-to-SQL number conversion that the "U" variants use; an
+                                    // empty value is not filled either.
+                                    if (callaza_l_sValue == "" || this.callaza_i_clsForm.CALLAZA_p_Bussiness.CALLAZA_m_ParseDecimal(callaza_l_sValue) == 0)
                                     {
                                         callaza_l_bMandatoryAreFilled = false;
 

@@ -101,7 +101,6 @@ namespace CALLAZA.Base.Form
         public int CALLAZA_m_GetRowContainValue(object callaza_a_oColumnIndex, string callaza_a_sValue)
         {
             int callaza_l_iMatchRow = 0;
-            int callaza_l_iCompareLength = 0;
 
             CALLAZA_ColumnMtx callaza_l_clsColumnMtx = null;
 
@@ -123,21 +122,9 @@ namespace CALLAZA.Base.Form
                     {
                         callaza_i_sboMatrix.GetLineData(callaza_l_iRow);
 
-                        // The search is limited to the shorter of the two lengths, so IndexOf
-                        // never reads past the cell text; an empty search text matches row 1.
-                        if (callaza_l_clsColumnMtx.CALLAZA_p_Value.Length <= callaza_a_sValue.Length)
-                        {
-                            callaza_l_iCompareLength = callaza_l_clsColumnMtx.CALLAZA_p_Value.Length;
-                        }
-                        else
-                        {
-                            callaza_l_iCompareLength = callaza_a_sValue.Length;
-                        }
-
-                        // Because the window is as long as the needle at most, a match counts only
-                        // when the cell starts with the text or equals it. For example, "ABC"
-                        // matches cell "abcd", but "BC" does not match "abcd".
-                        if (callaza_l_clsColumnMtx.CALLAZA_p_Value.ToUpper().IndexOf(callaza_a_sValue.ToUpper(), 0, callaza_l_iCompareLength) != -1)
+                        // The text may stand anywhere in the cell, so "ASH" matches cell "washer";
+                        // an empty search text matches row 1.
+                        if (callaza_l_clsColumnMtx.CALLAZA_p_Value.ToUpper().IndexOf(callaza_a_sValue.ToUpper()) != -1)
                         {
                             callaza_l_iMatchRow = callaza_l_iRow;
 

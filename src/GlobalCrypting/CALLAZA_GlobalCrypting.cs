@@ -186,22 +186,14 @@ namespace CALLAZA.Base.GlobalCrypting
                             = new System.Security.Cryptography.CryptoStream(csMemStrm,
                             csMyRijndael.CreateEncryptor(csByKey, csByIV),
                             System.Security.Cryptography.CryptoStreamMode.Write);
-                        System.IO.StreamWriter csStreamWriter
-                            = new System.IO.StreamWriter(csCryStream);
 
-                        csStreamWriter.Write(csStream);
-                        csStreamWriter.Flush();
+                        csStream.CopyTo(csCryStream);
                         csCryStream.FlushFinalBlock();
                         csMemStrm.Flush();
 
-                        csMemStrm.Position = 0;
-                        System.IO.StreamReader csStreamReader
-                            = new System.IO.StreamReader(csMemStrm);
+                        csOutput = System.Convert.ToBase64String(csMemStrm.GetBuffer(),
+                                0, (int)csMemStrm.Length);
 
-                        csOutput = csStreamReader.ReadToEnd();
-
-                        csStreamReader.Close();
-                        csStreamWriter.Close();
                         csMemStrm.Close();
                         csCryStream.Close();
                     }

@@ -73,14 +73,14 @@ namespace CALLAZA.Base.ProgressBar
         #region --> Methods
 
         /// <summary>
-        /// Sign count is floor(current / max * length), e.g. 30 of 120 with a length of 37 gives 9.
+        /// Sign count is floor(current * length / max), e.g. 30 of 120 with a length of 37 gives 9.
         /// </summary>
         public void CALLAZA_m_Refresh()
         {
-            // With max at 0 the float division gives infinity or NaN, so set the max before
-            // calling this.
-            float callaza_l_fTemp = (float) callaza_i_lProgressCurrentValue / (float) callaza_i_lProgressMaxValue * (float) callaza_i_lCountOfSignsPerProgressBar;
-            callaza_i_lCountOfDrawingSigns = (long) System.Math.Floor(callaza_l_fTemp);
+            // With max at 0 the division gives infinity or NaN, which draws nothing, so set the
+            // max before calling this.
+            double callaza_l_dTemp = (double) callaza_i_lProgressCurrentValue * (double) callaza_i_lCountOfSignsPerProgressBar / (double) callaza_i_lProgressMaxValue;
+            callaza_i_lCountOfDrawingSigns = (long) System.Math.Floor(callaza_l_dTemp);
             
             //ProgressBar
             if (callaza_i_lCountOfDrawingSigns > callaza_i_lCountOfLastDrawingSigns)

@@ -20,6 +20,8 @@ namespace CALLAZA.Base.Tests
 
             Assert.NotEqual("Účtovná jednotka 42", cipher);
             Assert.Equal("Účtovná jednotka 42", crypting.CALLAZA_m_DecryptDataG(mode, cipher));
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes("Účtovná jednotka 42")))
+                Assert.Equal("Účtovná jednotka 42", crypting.CALLAZA_m_DecryptDataG(mode, crypting.CALLAZA_m_EncryptDataG(mode, stream)));
         }
 
         [Fact]

@@ -82,6 +82,7 @@ namespace CALLAZA.Base.Tests
             Assert.Equal(new ArrayList { "3", "0", "Anna", "", "0" }, mtx.CALLAZA_m_GetRecordValues(3));
             Assert.Equal(new ArrayList { 1, 3 }, mtx.CALLAZA_m_GetRowsEqualValue("colName", "Anna"));
             Assert.Equal(2, mtx.CALLAZA_m_GetRowContainValue("colName", "bor"));
+            Assert.Equal(2, mtx.CALLAZA_m_GetRowContainValue("colName", "ORI"));
             mtx.CALLAZA_m_SelectRowsEqualValue("colName", "Anna");
             Assert.Equal(new ArrayList { 1, 3 }, mtx.CALLAZA_m_GetSelectedRows());
 
@@ -218,6 +219,8 @@ namespace CALLAZA.Base.Tests
                 bus.CALLAZA_m_SetMatrixFromDataSupply(sbo, "mtx1", "SELECT * FROM (VALUES (0, 'Anna', '20240307', 1.5), (0, 'Boris', '20240308', 2)) AS v(\"MX_CALLAZA_FRM\", \"MX_CALLAZA_NAME\", \"MX_CALLAZA_DAY\", \"Col4\")");
                 bus.CALLAZA_m_SetMatrixCellValue(sbo, "mtx1", "colQty", 2, "3");
                 Assert.Equal("3", bus.CALLAZA_m_GetMatrixCellValue(sbo, "mtx1", "colQty", 2));
+                bus.CALLAZA_m_SetMatrixCellValue(sbo, "mtx1", "colQty", 1, "4");
+                Assert.Equal(new object[] { "1", "0", "Anna", "20240307", "4" }, bus.CALLAZA_m_GetMatrixRecords(sbo, "mtx1").Rows[0].ItemArray);
                 Assert.Equal(new ArrayList { 2 }, bus.CALLAZA_m_GetMatrixRowsIndexes(sbo, "mtx1", "colName", "Boris"));
                 bus.CALLAZA_m_SelectMatrixRows(sbo, "mtx1", "colName", "Boris");
                 Assert.Equal(new ArrayList { 2 }, bus.CALLAZA_m_GetMatrixSelectedRows(sbo, "mtx1"));
@@ -229,13 +232,24 @@ namespace CALLAZA.Base.Tests
                 Assert.Equal(new object[] { "00000002", 2, "Boris", new DateTime(2024, 3, 8), 3m, "", "", "" }, Row("00000002"));
                 Assert.Equal(new object[] { 1, "Anna" }, Row("00000001").Skip(1).Take(2).ToArray());
 
-                // The DataTable is saved through the business class's own mapping, which the matrix save built.
+                // The caller's own mapping, not the one the matrix save built, puts the name into the note.
+                var mapping = new CALLAZA_Bussiness.CALLAZA_MatrixCompanyMapping(bus);
+                mapping.CALLAZA_m_AddMappingValuesPK("colKey", "U_CT_FRM");
+                mapping.CALLAZA_m_AddMappingValues("colName", "U_CT_NOTE");
+                bus.CALLAZA_m_FillMatrixToCompany(sbo, "mtx1", Table, new ArrayList { 2 }, mapping, CALLAZA_Bussiness.callaza_enum_MatrixOperation.Add);
+                Assert.Equal(new object[] { "00000003", 3, "", "", "", "", "", "Boris" }, Row("00000003"));
                 var update = new DataTable();
                 update.Columns.Add("colKey");
                 update.Columns.Add("colName");
                 update.Rows.Add("2", "Boris B");
-                bus.CALLAZA_m_FillDataTableToCompany(Table, update, bus.CALLAZA_p_MatrixCompanyMapping, CALLAZA_Bussiness.callaza_enum_MatrixOperation.Update);
-                Assert.Equal(new object[] { 2, "Boris B", new DateTime(2024, 3, 8) }, Row("00000002").Skip(1).Take(3).ToArray());
+                bus.CALLAZA_m_FillDataTableToCompany(Table, update, mapping, CALLAZA_Bussiness.callaza_enum_MatrixOperation.Update);
+                Assert.Equal(new object[] { "00000002", 2, "Boris", new DateTime(2024, 3, 8), 3m, "", "", "Boris B" }, Row("00000002"));
+
+                // A password takes 30 keys at most, each shown as a star.
+                string password = "";
+                for (int key = 0; key < 40; key++)
+                    bus.CALLAZA_m_CitajHeslo('a' + key % 26, BoModifiersEnum.mt_None, form.CALLAZA_p_Items["txtName"], ref password);
+                Assert.Equal(new[] { 30, 30 }, new[] { password.Length, form.CALLAZA_p_Items["txtName"].CALLAZA_p_ValueConverted.Length });
             }
             finally
             {
@@ -278,6 +292,10 @@ namespace CALLAZA.Base.Tests
             mtx.CALLAZA_m_AddRow();
             Assert.True(process.CALLAZA_m_TestMandatoryColumns(out message, "mtx1", true), message);
             Assert.False(process.CALLAZA_m_TestMandatoryColumns(out message, "mtx1", false));
+            // A numeric cell that the user empties is not filled either.
+            ((EditText)((Matrix)form.CALLAZA_p_SboForm.Items.Item("mtx1").Specific).Columns.Item("colQty").Cells.Item(1).Specific).String = "";
+            Assert.False(process.CALLAZA_m_TestMandatoryColumns(out message, "mtx1", true));
+            Assert.Equal("Fill in the mandatory columns: Line quantity", message);
         }
 
         #region Helpers

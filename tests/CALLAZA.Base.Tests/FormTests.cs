@@ -366,6 +366,10 @@ namespace CALLAZA.Base.Tests
             ((EditText)sbo.Items.Item("txtName").Specific).String = "typed";
             Assert.True(form.MoveOk());
             Assert.Equal("The form holds unsaved data. Leave the record without saving?", app.MessageBoxText);
+            // The form's own mode counts, while another form of the segment is the current one.
+            CtForm.Open(segment).CALLAZA_p_SboForm.Select();
+            Assert.Equal(1, form.CloseAnswer());
+            sbo.Select();
 
             form.Log.Clear();
             form.Click("1");

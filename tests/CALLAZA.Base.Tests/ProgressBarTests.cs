@@ -39,6 +39,13 @@ namespace CALLAZA.Base.Tests
             bar.CALLAZA_p_ProgressCurrentValue = 1;
             bar.CALLAZA_m_Refresh();
             Assert.Equal("|||", field.ValueEx);
+
+            // An exact step keeps its sign: 3 of 37 draws 3.
+            bar.CALLAZA_m_Restore();
+            bar.CALLAZA_p_ProgressMaxValue = 37;
+            bar.CALLAZA_p_ProgressCurrentValue = 3;
+            bar.CALLAZA_m_Refresh();
+            Assert.Equal("|||", field.ValueEx);
         }
     }
 }

@@ -72,6 +72,7 @@ namespace CALLAZA.Base.Tests
             Settings(",", ".", " ", 5, 1);
             Assert.Equal("2024-03-07", bus.CALLAZA_m_ConvertDateSapToSql("07 March 2024", true, pg.Company));
             Assert.Equal("20240307", bus.CALLAZA_m_ConvertDateSapToSql("07 MARCH 2024", false, pg.Company));
+            Assert.Equal("07 March 2024", bus.CALLAZA_m_ConvertDateSqlToSap("20240307"));
 
             Assert.Equal("2:05PM", bus.CALLAZA_m_ConvertTimeSqlToSap("1405"));
             Assert.Equal("12:30AM", bus.CALLAZA_m_ConvertTimeSqlToSap("0030"));

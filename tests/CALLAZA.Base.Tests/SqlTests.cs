@@ -66,6 +66,7 @@ namespace CALLAZA.Base.Tests
                     CALLAZA_Row row = supply.CALLAZA_p_Rows[i];
                     Assert.Equal(i.ToString(), row.CALLAZA_p_Columns["N"].CALLAZA_p_Value);
                     Assert.Equal("r" + i, row.CALLAZA_p_Columns[1].CALLAZA_p_Value);
+                    Assert.Equal(i, supply.CALLAZA_p_Rows.CALLAZA_p_CurrentRowIndex);
                 }
                 var texts = new List<string>();
                 foreach (CALLAZA_Row row in supply.CALLAZA_p_Rows)
@@ -79,6 +80,12 @@ namespace CALLAZA.Base.Tests
 
             CALLAZA_Bussiness bus = pg.Segment().CALLAZA_p_Bussiness;
             Assert.Equal("r0", bus.CALLAZA_m_GetDataSupply(sql).CALLAZA_p_Rows[0].CALLAZA_p_Columns["Text"].CALLAZA_p_Value);
+            // A recordset handed in after it was read to its end still gives its first row as row 0.
+            var recordset = (SAPbobsCOM.Recordset)pg.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            recordset.DoQuery(sql);
+            while (!recordset.EoF)
+                recordset.MoveNext();
+            Assert.Equal("r0", bus.CALLAZA_m_GetDataSupply(recordset).CALLAZA_p_Rows[0].CALLAZA_p_Columns["Text"].CALLAZA_p_Value);
             Assert.Equal("0.3", bus.CALLAZA_m_GetFirstValueFromRecord("SELECT 0.1::float8 + 0.2::float8"));
             Assert.Equal("", bus.CALLAZA_m_GetFirstValueFromRecord(sql + " LIMIT 0"));
 
