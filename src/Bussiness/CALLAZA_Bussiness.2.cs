@@ -547,7 +547,7 @@ namespace CALLAZA.Base.Bussiness
                             // So user has to give correct value in SAP but we have to compensate it
                             // If wrong value is given the value must exists anyway
                             // Otherwise all fail
-                            string[] ar = new System.Globalization.CultureInfo(CALLAZA_m_GetMonthNamesLocaleCode(), false).DateTimeFormat.MonthNames;
+                            string[] ar = CALLAZA_m_GetMonthNames();
                             // An exact-case match is tried first. IndexOf returns -1 on a miss, so
                             // i becomes 0 and triggers the uppercase retry.
                             int i = Array.IndexOf<string>(ar, callaza_l_sDateArray[1]) + 1;
@@ -590,10 +590,10 @@ namespace CALLAZA.Base.Bussiness
         }
 
         /// <summary>
-        /// The culture whose month names the dt_DDMonthYYYY format uses, from the UI language.
-        /// Unlisted languages fall back to Slovak names.
+        /// The month names of the dt_DDMonthYYYY format, in the UI language's culture. Unlisted
+        /// languages fall back to Slovak names.
         /// </summary>
-        private string CALLAZA_m_GetMonthNamesLocaleCode()
+        private string[] CALLAZA_m_GetMonthNames()
         {
             string callaza_l_sLocaleCode;
             switch(CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Language)
@@ -619,7 +619,7 @@ namespace CALLAZA.Base.Bussiness
                     break;
 
             }
-            return callaza_l_sLocaleCode;
+            return new System.Globalization.CultureInfo(callaza_l_sLocaleCode, false).DateTimeFormat.MonthNames;
         }
 
         /// <summary>
@@ -699,7 +699,7 @@ namespace CALLAZA.Base.Bussiness
                             // The month's name comes from the culture that the reading side
                             // matches month names against.
                             callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = new System.Globalization.CultureInfo(CALLAZA_m_GetMonthNamesLocaleCode(), false).DateTimeFormat.MonthNames[int.Parse(callaza_l_sDateMM) - 1];
+                            callaza_l_sDateMonth = CALLAZA_m_GetMonthNames()[int.Parse(callaza_l_sDateMM) - 1];
                             callaza_l_sDateYear = callaza_l_sDateYYYY;
                             break;
                     }
