@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using CALLAZA.Base.DataSupply;
 using SAPbobsCOM;
 
@@ -88,9 +89,17 @@ namespace CALLAZA.Base.StoredProcs
                                 wArrParams = wArrParams + "'" + wParam.ToString().Replace("'", "''") + "'" + wTerm;
                                 break;
                             case "Int32":
-                                // An Int32 is written bare. Only the type names String and Int32
-                                // are matched, and other types add no argument text.
+                                // Numbers are written bare, with a decimal point, and dates as
+                                // 'yyyyMMdd HH:mm:ss'. Other types add no argument text.
                                 wArrParams = wArrParams + wParam.ToString() + wTerm;
+                                break;
+                            case "Int64":
+                            case "Decimal":
+                            case "Double":
+                                wArrParams = wArrParams + Convert.ToString(wParam, CultureInfo.InvariantCulture) + wTerm;
+                                break;
+                            case "DateTime":
+                                wArrParams = wArrParams + "'" + ((DateTime)wParam).ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'" + wTerm;
                                 break;
                         }
                     }
@@ -189,6 +198,14 @@ namespace CALLAZA.Base.StoredProcs
                             case "Int32":
                                 wArrParams = wArrParams + wParam.ToString() + wTerm;
                                 break;
+                            case "Int64":
+                            case "Decimal":
+                            case "Double":
+                                wArrParams = wArrParams + Convert.ToString(wParam, CultureInfo.InvariantCulture) + wTerm;
+                                break;
+                            case "DateTime":
+                                wArrParams = wArrParams + "'" + ((DateTime)wParam).ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'" + wTerm;
+                                break;
                         }
                     }
 
@@ -276,6 +293,14 @@ namespace CALLAZA.Base.StoredProcs
                                 break;
                             case "Int32":
                                 wArrParams = wArrParams + wParam.ToString() + wTerm;
+                                break;
+                            case "Int64":
+                            case "Decimal":
+                            case "Double":
+                                wArrParams = wArrParams + Convert.ToString(wParam, CultureInfo.InvariantCulture) + wTerm;
+                                break;
+                            case "DateTime":
+                                wArrParams = wArrParams + "'" + ((DateTime)wParam).ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'" + wTerm;
                                 break;
                         }
                     }

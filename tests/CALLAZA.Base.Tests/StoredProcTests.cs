@@ -45,6 +45,11 @@ namespace CALLAZA.Base.Tests
                 result = runner.CALLAZA_m_RunSP(name, new ArrayList { "Žltý", 5, 1.5m }, new ArrayList { "NV", "I", "D" });
                 Assert.False(result.CALLAZA_p_IsError, result.CALLAZA_p_ErrorMsg);
                 Assert.Equal("Žltý|5|1.5", result.CALLAZA_p_ResultTable.Rows[0]["Echo"]);
+
+                // Untyped decimal and date arguments are written too, whatever the thread's culture.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("sk-SK");
+                result = runner.CALLAZA_m_RunBatchSP(name, new ArrayList { "x", 5, 1.5m, new DateTime(2024, 3, 7) }, 1, 1);
+                Assert.Equal("x|5|1.5|2024-03-07", result.CALLAZA_p_ResultTable.Rows[0]["Echo"]);
             }
             finally
             {
@@ -111,10 +116,10 @@ namespace CALLAZA.Base.Tests
         private string NewProcedure()
         {
             string name = PgCompany.Unique("CT_SP");
-            pg.Rows("CREATE FUNCTION \"" + name + "\"(p_text text, p_int int, p_num numeric DEFAULT 0) "
+            pg.Rows("CREATE FUNCTION \"" + name + "\"(p_text text, p_int int, p_num numeric DEFAULT 0, p_day date DEFAULT NULL) "
                 + "RETURNS TABLE(\"CALLAZA_ErrCode\" text, \"CALLAZA_ErrMsg\" text, \"Echo\" text) LANGUAGE sql AS $$ "
                 + "SELECT CASE WHEN p_int < 0 THEN '7' ELSE '0' END, CASE WHEN p_int < 0 THEN 'negative ' || p_text ELSE '' END, "
-                + "p_text || '|' || p_int || '|' || p_num UNION ALL SELECT '0', '', 'next' $$");
+                + "p_text || '|' || p_int || '|' || p_num || COALESCE('|' || p_day, '') UNION ALL SELECT '0', '', 'next' $$");
             return name;
         }
     }
