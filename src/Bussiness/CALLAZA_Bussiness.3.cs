@@ -668,7 +668,7 @@ namespace CALLAZA.Base.Bussiness
                         SAPbouiCOM.ComboBox callaza_t_sboComboBox = ((SAPbouiCOM.ComboBox)(callaza_t_sboCells.Item(callaza_a_iRow).Specific));
                         try
                         {
-                            callaza_t_sValue = callaza_t_sboComboBox.Selected.Value;
+                            callaza_t_sValue = callaza_t_sboComboBox.Selected.Description;
                         }
                         catch
                         {

@@ -275,6 +275,7 @@ namespace CALLAZA.Base.Bussiness {
                                     // Only the first column of the first result row is read, so
                                     // the max query is expected to return exactly one value.
                                     int iValue = CALLAZA_m_ParseInt(oDataSupply.CALLAZA_p_Rows[0].CALLAZA_p_Columns[0].CALLAZA_p_Value);
+                                    oDataSupply.Dispose();
                                     iValue = iValue = iValue + 1;
                                     sValue = iValue.ToString();
                                 } else {
@@ -363,6 +364,7 @@ namespace CALLAZA.Base.Bussiness {
                                     string sSqlQuery = sSelectMaxColumnFromTableQuery.Replace("callaza_parameter(Column)", sCompanyFieldName);
                                     CALLAZA_DataSupply oDataSupply = this.CALLAZA_m_GetDataSupply(sSqlQuery);
                                     int iValue = CALLAZA_m_ParseInt(oDataSupply.CALLAZA_p_Rows[0].CALLAZA_p_Columns[0].CALLAZA_p_Value);
+                                    oDataSupply.Dispose();
                                     iValue = iValue = iValue + 1;
                                     sValue = iValue.ToString();
                                 } else {

@@ -229,8 +229,15 @@ namespace CALLAZA.Base.Bussiness
 					if (CALLAZA_p_AddOn.CALLAZA_p_Sec)
 					{
 						FileStream fswin = new FileStream(callaza_a_sXmlFilePath, FileMode.Open, FileAccess.Read);
-						string Data = CALLAZA_p_GlobalCrypting.CALLAZA_m_DecryptDataG("A", fswin);
-						fswin.Close();
+						string Data;
+						try
+						{
+							Data = CALLAZA_p_GlobalCrypting.CALLAZA_m_DecryptDataG("A", fswin);
+						}
+						finally
+						{
+							fswin.Close();
+						}
 
 						StringReader theReader = new StringReader(Data);
 						callaza_DataSetSelect.ReadXml(theReader, System.Data.XmlReadMode.Auto);
@@ -243,9 +250,9 @@ namespace CALLAZA.Base.Bussiness
 				}
 				catch
 				{
-					// A load failure only shows a message; the lookup below then runs on an empty
-					// DataSet, where Tables["select"] is null.
+					// A load failure shows a message and is passed on with its own cause.
 					CALLAZA_p_AddOn.CALLAZA_p_SboApplication.MessageBox("Invalid " + callaza_a_sXmlFilePath + " {.xml} file !");
+					throw;
 				}
 
 				// Rows are matched on the "uid" attribute compared as text; the first match's
@@ -363,10 +370,11 @@ namespace CALLAZA.Base.Bussiness
             Hashtable s = new Hashtable();
             s.Add("eMail", "");
             s.Add("MobilePhoneNumber", "");
+            Users oUser = null;
 
             try
             {
-                Users oUser = (Users)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oUsers);
+                oUser = (Users)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oUsers);
                 oUser.GetByKey(callaza_a_iUserSignature);
                 s["eMail"] = oUser.eMail;
                 s["MobilePhoneNumber"] = oUser.MobilePhoneNumber;
@@ -374,6 +382,14 @@ namespace CALLAZA.Base.Bussiness
             catch (Exception ex)
             {
                 throw new Exception("CALLAZA_Bussiness :: GetUserContact :: " + ex.Message);
+            }
+            finally
+            {
+                if (oUser != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(oUser);
+                    oUser = null;
+                }
             }
 
             return s;

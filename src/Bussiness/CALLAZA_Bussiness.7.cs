@@ -48,6 +48,10 @@ namespace CALLAZA.Base.Bussiness
             }
             finally
             {
+                if (sbo_rsRecSet != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sbo_rsRecSet);
+                }
                 sbo_rsRecSet = null;
             }
             return callaza_l_sReturn;
@@ -65,6 +69,7 @@ namespace CALLAZA.Base.Bussiness
         {
 
 			string callaza_l_sCislo_UctuText = "";
+            SAPbouiCOM.Form callaza_l_sboCHARTOFACCOUNT = null;
 
             try
             {
@@ -73,9 +78,9 @@ namespace CALLAZA.Base.Bussiness
                 CALLAZA_p_AddOn.CALLAZA_p_SboApplication.ActivateMenuItem("1537");
                 // The Chart of Accounts form opened by the menu item is taken as the first form of
                 // type 804.
-                SAPbouiCOM.Form callaza_l_sboCHARTOFACCOUNT = CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(804, 1);
-                // The form is frozen while it is filled; if any later step throws, the form stays
-                // frozen because Freeze(false) is not reached.
+                callaza_l_sboCHARTOFACCOUNT = CALLAZA_p_AddOn.CALLAZA_p_SboApplication.Forms.GetFormByTypeAndCount(804, 1);
+                // The form is frozen while it is filled; if any later step throws, it is thawed
+                // before the error is passed on.
                 callaza_l_sboCHARTOFACCOUNT.Freeze(true);
                 // Find mode is set before the account number is entered so that clicking item "1"
                 // searches for it instead of saving.
@@ -90,6 +95,7 @@ namespace CALLAZA.Base.Bussiness
             }
             catch (Exception ex)
             {
+                if (callaza_l_sboCHARTOFACCOUNT != null) callaza_l_sboCHARTOFACCOUNT.Freeze(false);
                 throw ex;
             }
         }

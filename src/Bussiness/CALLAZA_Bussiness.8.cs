@@ -343,9 +343,6 @@ namespace CALLAZA.Base.Bussiness
                                 {
                                     callaza_l_bReturn = false;
                                 }
-                                // After the SQL fallback has run once, the loop stops. Rows after
-                                // this one are not visited in this call.
-                                break;
                             }
                         }
                     }
@@ -868,6 +865,7 @@ namespace CALLAZA.Base.Bussiness
                     int callaza_l_byWaveNum = 0;
                     for (int callaza_l_byWaveIndex = 0; callaza_l_byWaveIndex < callaza_l_recordSetParts.Length; callaza_l_byWaveIndex++)
                     {
+                        if (callaza_l_recordSet != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_l_recordSet);
                         callaza_l_recordSet = this.CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.BoRecordset);
                         callaza_l_recordSet.DoQuery(callaza_l_recordSetParts[callaza_l_byWaveIndex]);
                         callaza_l_byWaveNum++;

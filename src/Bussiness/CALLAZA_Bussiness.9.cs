@@ -288,13 +288,17 @@ namespace CALLAZA.Base.Bussiness
                 {
                     //Open stream
                     FileStream l_oFileStream = new FileStream(callaza_a_sFilePath, FileMode.Open, FileAccess.Read);
-                    //Decrypt data
-                    l_sResult = CALLAZA_p_GlobalCrypting.CALLAZA_m_DecryptDataG(callaza_a_sMode, l_oFileStream);
-                    //Close stream
-                    l_oFileStream.Close();
-                    // The stream is closed only on success; if decrypting throws, the file handle
-                    // stays open until it is collected.
-                    l_oFileStream.Dispose();
+                    try
+                    {
+                        //Decrypt data
+                        l_sResult = CALLAZA_p_GlobalCrypting.CALLAZA_m_DecryptDataG(callaza_a_sMode, l_oFileStream);
+                    }
+                    finally
+                    {
+                        //Close stream, also when decrypting throws
+                        l_oFileStream.Close();
+                        l_oFileStream.Dispose();
+                    }
                 }
                 else
                 {

@@ -40,45 +40,52 @@ namespace CALLAZA.Base.GlobalCrypting
             byte[] callaza_a_byKey, byte[] callaza_a_byIV)
         {
             System.IO.FileStream csinStream;
-            System.IO.FileStream csoutStream;
+            System.IO.FileStream csoutStream = null;
             System.Security.Cryptography.RijndaelManaged csMyRijndael;
             System.Security.Cryptography.CryptoStream csCryStream = null;
 
             csinStream = new System.IO.FileStream(callaza_a_sInName, System.IO.FileMode.Open,
                 System.IO.FileAccess.Read);
-            csoutStream = new System.IO.FileStream(callaza_a_sOutName, System.IO.FileMode.OpenOrCreate,
-                System.IO.FileAccess.Write);
-            csoutStream.SetLength(0);
-
-            csMyRijndael = new System.Security.Cryptography.RijndaelManaged();
-            if (callaza_a_sEncDec == "E")
+            try
             {
-                csCryStream = new System.Security.Cryptography.CryptoStream(csoutStream,
-                    csMyRijndael.CreateEncryptor(callaza_a_byKey, callaza_a_byIV),
-                    System.Security.Cryptography.CryptoStreamMode.Write);
+                csoutStream = new System.IO.FileStream(callaza_a_sOutName, System.IO.FileMode.OpenOrCreate,
+                    System.IO.FileAccess.Write);
+                csoutStream.SetLength(0);
+
+                csMyRijndael = new System.Security.Cryptography.RijndaelManaged();
+                if (callaza_a_sEncDec == "E")
+                {
+                    csCryStream = new System.Security.Cryptography.CryptoStream(csoutStream,
+                        csMyRijndael.CreateEncryptor(callaza_a_byKey, callaza_a_byIV),
+                        System.Security.Cryptography.CryptoStreamMode.Write);
+                }
+                else
+                {
+                    csCryStream = new System.Security.Cryptography.CryptoStream(csoutStream,
+                        csMyRijndael.CreateDecryptor(callaza_a_byKey, callaza_a_byIV),
+                        System.Security.Cryptography.CryptoStreamMode.Write);
+                }
+
+                byte[] csbyteBuffer = new byte[1000];
+                long lonsrclen;
+                long lonCnvCnt = 0;
+
+                lonsrclen = csinStream.Length;
+                while (lonCnvCnt < lonsrclen)
+                {
+                    int nReadSize = csinStream.Read(csbyteBuffer, 0, 1000);
+                    csCryStream.Write(csbyteBuffer, 0, nReadSize);
+                    lonCnvCnt = lonCnvCnt + nReadSize;
+                }
+
+                csCryStream.Close();
             }
-            else
+            finally
             {
-                csCryStream = new System.Security.Cryptography.CryptoStream(csoutStream,
-                    csMyRijndael.CreateDecryptor(callaza_a_byKey, callaza_a_byIV),
-                    System.Security.Cryptography.CryptoStreamMode.Write);
+                // Closed also when opening the output or decrypting throws.
+                if (csoutStream != null) csoutStream.Close();
+                csinStream.Close();
             }
-
-            byte[] csbyteBuffer = new byte[1000];
-            long lonsrclen;
-            long lonCnvCnt = 0;
-
-            lonsrclen = csinStream.Length;
-            while (lonCnvCnt < lonsrclen)
-            {
-                int nReadSize = csinStream.Read(csbyteBuffer, 0, 1000);
-                csCryStream.Write(csbyteBuffer, 0, nReadSize);
-                lonCnvCnt = lonCnvCnt + nReadSize;
-            }
-
-            csCryStream.Close();
-            csoutStream.Close();
-            csinStream.Close();
         }
 
         public void CALLAZA_m_SetSecurityG(string callaza_a_sMode, out byte[] callaza_a_byKey, out byte[] callaza_a_byIV)

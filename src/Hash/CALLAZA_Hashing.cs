@@ -40,9 +40,11 @@ namespace CALLAZA.Base.Hash
                 byteToHash[bytePlainText.Length + i] = key[i];
             }
 
-            MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-
-            byte[] unencrypted = md5.ComputeHash(byteToHash);
+            byte[] unencrypted;
+            using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
+            {
+                unencrypted = md5.ComputeHash(byteToHash);
+            }
 
             byte[] byteToEncrypted = new byte[unencrypted.Length + key.Length];
 

@@ -219,6 +219,11 @@ namespace CALLAZA.Base.Tests
                 bus.CALLAZA_m_SetMatrixFromDataSupply(sbo, "mtx1", "SELECT * FROM (VALUES (0, 'Anna', '20240307', 1.5), (0, 'Boris', '20240308', 2)) AS v(\"MX_CALLAZA_FRM\", \"MX_CALLAZA_NAME\", \"MX_CALLAZA_DAY\", \"Col4\")");
                 bus.CALLAZA_m_SetMatrixCellValue(sbo, "mtx1", "colQty", 2, "3");
                 Assert.Equal("3", bus.CALLAZA_m_GetMatrixCellValue(sbo, "mtx1", "colQty", 2));
+                // The form's display value of a combo cell is its description.
+                Matrix kinds = sbo.Items.Item("mtx2").Specific;
+                kinds.AddRow();
+                kinds.Columns.Item("colKind").Cells.Item(1).Specific.Select("B", BoSearchKey.psk_ByValue);
+                Assert.Equal("Beta", bus.CALLAZA_m_GetMatrixCellValueFromSAPForm(kinds, "colKind", 1));
                 bus.CALLAZA_m_SetMatrixCellValue(sbo, "mtx1", "colQty", 1, "4");
                 Assert.Equal(new object[] { "1", "0", "Anna", "20240307", "4" }, bus.CALLAZA_m_GetMatrixRecords(sbo, "mtx1").Rows[0].ItemArray);
                 Assert.Equal(new ArrayList { 2 }, bus.CALLAZA_m_GetMatrixRowsIndexes(sbo, "mtx1", "colName", "Boris"));
