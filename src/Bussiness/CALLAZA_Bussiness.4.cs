@@ -301,12 +301,10 @@ namespace CALLAZA.Base.Bussiness {
                                     string sValue = oRow[oColumn].ToString();
 
                                     string sUserDataSourceName = oMatrix.Columns.Item(oColumn.ColumnName).DataBind.Alias;
-                                    // Date columns are converted from SQL form to SAP form and
-                                    // back to SQL form with the company settings, so the stored
-                                    // text follows the company date format.
+                                    // Date columns are stored as yyyy-MM-dd, whatever the company
+                                    // date format, so the year keeps its century.
                                     if (oUserDataSources.Item(sUserDataSourceName).DataType == SAPbouiCOM.BoDataType.dt_DATE) {
-                                        sValue = this.CALLAZA_m_ConvertDateSqlToSap(sValue);
-                                        sValue = this.CALLAZA_m_ConvertDateSapToSql(sValue, true, this.CALLAZA_p_AddOn.CALLAZA_p_SboCompany);
+                                        sValue = this.CALLAZA_m_ConvertDateSqlToSqlSeparated(sValue);
                                     }
 
                                     oRecord.CALLAZA_m_SetUserFieldAndValue(sCompanyFieldName, sValue);

@@ -250,6 +250,21 @@ namespace CALLAZA.Base.Tests
                 bus.CALLAZA_m_FillDataTableToCompany(Table, update, mapping, CALLAZA_Bussiness.callaza_enum_MatrixOperation.Update);
                 Assert.Equal(new object[] { "00000002", 2, "Boris", new DateTime(2024, 3, 8), 3m, "", "", "Boris B" }, Row("00000002"));
 
+                // Under a two-digit-year date format, a date of another century keeps its century.
+                object template = pg.Rows("SELECT \"DateTemplate\" FROM \"OADM\"")[0][0];
+                pg.Rows("UPDATE \"OADM\" SET \"DateTemplate\" = 0");
+                try
+                {
+                    form.CALLAZA_p_AddOn.CALLAZA_m_HandleVseobecneNastavenia();
+                    bus.CALLAZA_m_SetMatrixCellValue(sbo, "mtx1", "colDay", 1, "19850512");
+                    bus.CALLAZA_m_FillMatrixToCompany(sbo, "mtx1", Table, new ArrayList { 1 }, CALLAZA_Bussiness.callaza_enum_MatrixOperation.Add);
+                    Assert.Equal(new DateTime(1985, 5, 12), Row("00000004")[3]);
+                }
+                finally
+                {
+                    pg.Rows("UPDATE \"OADM\" SET \"DateTemplate\" = $1", template);
+                }
+
                 // A password takes 30 keys at most, each shown as a star.
                 string password = "";
                 for (int key = 0; key < 40; key++)
