@@ -147,7 +147,8 @@ namespace CALLAZA.Base.Form
                     {
                         string callaza_l_sColumnName = callaza_l_clsColumn.CALLAZA_p_Name;
                         // Every column name must be an item UID on the form, otherwise the lookup
-                        // throws and the whole call fails.
+                        // throws and the whole call fails; the message then names no earlier item.
+                        callaza_l_clsItem = null;
                         callaza_l_clsItem = callaza_i_clsForm.CALLAZA_p_Items[callaza_l_sColumnName];
                         callaza_l_clsItem.CALLAZA_p_ValueConverted = callaza_l_clsRow.CALLAZA_p_Columns[callaza_l_clsColumn].CALLAZA_p_Value;
                     }
@@ -205,10 +206,14 @@ namespace CALLAZA.Base.Form
         private void CALLAZA_m_RetrieveDataSupply(string callaza_a_sDataSupplySelect)
         {
             // The old result is disposed before the new one is loaded, so only one result is held
-            // at a time.
+            // at a time; its rows and the row last copied from it are forgotten, also when the new
+            // query fails.
             if (callaza_i_clsDataSupply != null)
             {
                 callaza_i_clsDataSupply.Dispose();
+                callaza_i_clsDataSupply = null;
+                callaza_i_iRecordCount = 0;
+                callaza_i_iLastSelectedRecord = -1;
             }
             
             // US culture is set before loading so numbers and dates from the query are read with a
@@ -252,6 +257,9 @@ namespace CALLAZA.Base.Form
                             CALLAZA_Row callaza_l_clsRow = callaza_i_clsDataSupply.CALLAZA_p_Rows[callaza_i_iCurrentRecord];
                             foreach (CALLAZA_Column callaza_l_clsColumn in callaza_i_clsDataSupply.CALLAZA_p_Columns)
                             {
+                                // Cleared first, so a missing item UID is not reported as the
+                                // item before.
+                                callaza_l_clsItem = null;
                                 callaza_l_clsItem = callaza_i_clsForm.CALLAZA_p_Items[callaza_l_clsColumn.CALLAZA_p_Name];
                                 callaza_l_clsItem.CALLAZA_p_ValueConverted = callaza_l_clsRow.CALLAZA_p_Columns[callaza_l_clsColumn].CALLAZA_p_Value;
                             }

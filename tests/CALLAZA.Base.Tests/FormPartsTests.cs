@@ -132,6 +132,11 @@ namespace CALLAZA.Base.Tests
                 supply.CALLAZA_m_MoveLast();
                 Assert.Equal(new[] { "Cyril", "09.03.2024", "3" }, Values(items));
                 Assert.Equal(3, supply.CALLAZA_p_RecordCount);
+                // A refresh shows the new values of the row it stands on.
+                pg.Rows("UPDATE \"@CT_TFRM\" SET \"U_CT_QTY\" = 4 WHERE \"U_CT_FRM\" = 3");
+                supply.CALLAZA_m_RefreshDataSupply();
+                supply.CALLAZA_m_MoveLast();
+                Assert.Equal(new[] { "Cyril", "09.03.2024", "4" }, Values(items));
 
                 // A new query shows its own first row, even where the old one showed row 0.
                 supply.CALLAZA_m_MoveFirst();
