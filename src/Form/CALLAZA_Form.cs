@@ -1613,7 +1613,7 @@ namespace CALLAZA.Base.Form
         /// 
         public System.DateTime CALLAZA_m_ParseDateTime(string callaza_a_sValue)
         {
-            return (System.DateTime)CALLAZA_m_ParseValue(callaza_a_sValue, callaza_enum_Parse.DateTime);
+            return (System.DateTime)(CALLAZA_m_ParseValue(callaza_a_sValue, callaza_enum_Parse.DateTime) ?? default(System.DateTime));
         }
 
         /// <summary>
@@ -1693,9 +1693,8 @@ namespace CALLAZA.Base.Form
                 {
                     case callaza_enum_Parse.DateTime:
                         callaza_l_sTypeParseName = callaza_enum_Parse.DateTime.ToString();
-                        // An empty string gives null for DateTime. The DateTime helper casts that
-                        // null to a value type, so empty input throws there. The number types
-                        // return zero for empty input instead.
+                        // An empty string gives null for DateTime; the DateTime helper turns it
+                        // into the default date, as the number types return zero for empty input.
                         if (callaza_a_sValue != string.Empty)
                         {
                             // Only an exactly empty string is treated as empty. Whitespace goes to

@@ -353,6 +353,8 @@ namespace CALLAZA.Base.Tests
             var column = ((Matrix)sbo.Items.Item("mtx").Specific).Columns.Item("colKind");
             Assert.Equal("CFL2", column.ChooseFromListUID);
             Assert.Null(sbo.ChooseFromLists.Cast<ChooseFromList>().Last().GetConditions().Item(0).CondVal);
+            // An empty field parses to the type's default, a date as a number.
+            Assert.Equal(default(DateTime), form.CALLAZA_m_ParseDateTime(""));
 
             // Unsaved data (add or update mode) is asked about; a form in OK mode is not.
             Assert.True(form.MoveOk());
