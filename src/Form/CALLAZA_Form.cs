@@ -401,10 +401,9 @@ namespace CALLAZA.Base.Form
         private SAPbouiCOM.Form callaza_i_sboForm;
         private object callaza_i_ParentObject;
         /// <summary>
-        /// This field is static, so the caller form is shared by every instance. Setting it on one
-        /// form changes it for all of them.
+        /// Each form keeps its own caller form.
         /// </summary>
-        private static CALLAZA_Form callaza_i_clsCallerForm;
+        private CALLAZA_Form callaza_i_clsCallerForm;
         private CALLAZA_Items callaza_i_clsItems;
         private CALLAZA_Matrixes callaza_i_clsMatrixes;
         private CALLAZA_AdditiveValues callaza_i_clsAdditiveValues;
@@ -2439,15 +2438,14 @@ namespace CALLAZA.Base.Form
                     {
                         callaza_l_coCofigure.Operation = callaza_l_boOperation;
                         callaza_l_coCofigure.CondVal = callaza_a_alCondVal[i].ToString();
-                        // The relationship is set only for conditions that are not not-null. A
-                        // not-null condition keeps the default relationship and skips its value
-                        // and relationship entries.
-                        callaza_l_coCofigure.Relationship = (BoConditionRelationship)callaza_a_alCondRelationship[i];
                     }
                     else
                     {
                         callaza_l_coCofigure.Operation = BoConditionOperation.co_NOT_NULL;
                     }
+                    // Every condition, a not-null one too, is joined to the next by its
+                    // relationship entry; only a not-null condition skips its value entry.
+                    callaza_l_coCofigure.Relationship = (BoConditionRelationship)callaza_a_alCondRelationship[i];
                 }
                 // The conditions are written back once, after all have been added.
                 oCFL.SetConditions(callaza_l_boCFLConditions);
@@ -3201,10 +3199,17 @@ namespace CALLAZA.Base.Form
                     // The TAB is sent through the application, not through this item, so focus
                     // moves to whatever the client treats as the next control before Enabled is
                     // changed here.
-                    CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
-                    callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                    try
+                    {
+                        CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
+                        callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                    }
+                    finally
+                    {
+                        // The saved panes come back also when the switch fails.
+                        callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
+                        callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                    }
                 }
 
             }
@@ -3271,10 +3276,16 @@ namespace CALLAZA.Base.Form
                     int savedTP = callaza_l_itemUID.CALLAZA_p_SboItem.ToPane;
                     callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = 25;
                     callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = 25;
-                    CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
-                    callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                    try
+                    {
+                        CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
+                        callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                    }
+                    finally
+                    {
+                        callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
+                        callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                    }
                 }
 
             }
