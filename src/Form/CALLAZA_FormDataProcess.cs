@@ -560,6 +560,11 @@ namespace CALLAZA.Base.Form
                                     }
                                 }
                                 break;
+
+                            // Other item types are not read, so they are not checked.
+                            default:
+                                callaza_l_sValueDataType = "";
+                                break;
                         }
 
                         // Numeric values are converted from SAP format before parsing, so values
@@ -844,6 +849,11 @@ namespace CALLAZA.Base.Form
                                         {
                                             callaza_l_sValue = "";
                                         }
+                                        break;
+
+                                    // Other column types are not read, so they are not checked.
+                                    default:
+                                        callaza_l_sValueDataType = "";
                                         break;
                                 }
                             }
