@@ -313,8 +313,8 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                     string l_sSqlQuery = "SELECT \"" + l_sAliasValue + "\",\"" + l_sAliasDescription + "\"" +
                                          " FROM " + l_sTableName + l_sWhere + l_sOrderBy;
 
-                    // clsDataSupply is reassigned on every child row. Only the last one reaches
-                    // the finally block below.
+                    // clsDataSupply is reassigned on every child row; each one is disposed after
+                    // its rows are added, and the finally block below disposes one left by an error.
                     clsDataSupply = callaza_i_clsForm.CALLAZA_p_Bussiness.CALLAZA_m_GetDataSupply(l_sSqlQuery);
 
                     foreach (CALLAZA.Base.DataSupply.CALLAZA_Row l_drcRow in clsDataSupply.CALLAZA_p_Rows)
@@ -335,6 +335,8 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                         // catch below then reports which child row was being processed.
                         callaza_a_clsItem.CALLAZA_p_SboComboBox.ValidValues.Add(l_sFieldValue, l_sFieldDescription);
                     }
+                    clsDataSupply.Dispose();
+                    clsDataSupply = null;
                 }
             }
             catch (System.Exception exc)
@@ -543,6 +545,8 @@ namespace CALLAZA.Base.FormDataSourceGenerator
 
                         callaza_a_clsColumnMtx.CALLAZA_p_SboColumn.ValidValues.Add(l_sFieldValue, l_sFieldDescription);
                     }
+                    clsDataSupply.Dispose();
+                    clsDataSupply = null;
                 }
             }
             catch (System.Exception exc)
