@@ -84,7 +84,6 @@ namespace CALLAZA.Base.Form
             callaza_i_sDataSupplySelect = callaza_a_sDataSupplySelect;
             CALLAZA_m_RetrieveDataSupply(callaza_i_sDataSupplySelect);
             callaza_i_iCurrentRecord = -1;
-            callaza_i_iLastSelectedRecord = -1;
 
             callaza_i_clsForm.CALLAZA_p_Items.CALLAZA_m_ResetItemsChangedProperty();
         }
