@@ -1038,10 +1038,10 @@ namespace CALLAZA.Base.CodeListSql
             // as a new record.
             if (callaza_a_clsDataSupply.CALLAZA_p_Rows.Count > 0)
             {
-                // The raw DataSet table name is used here, while the SELECT built its column from
-                // the name after the suffix cut. The two names must resolve to the same column, or
-                // the lookup by sColumnName fails.
-                string sColumnName = this.CALLAZA_m_GetValidColumnName(callaza_a_dtCodeList.TableName);
+                // The column comes from the table name after the suffix cut, as in the SELECT.
+                string sTableName = callaza_a_dtCodeList.TableName;
+                this.CALLAZA_m_GetValidTableName(ref sTableName);
+                string sColumnName = this.CALLAZA_m_GetValidColumnName(sTableName);
                 foreach (CALLAZA_Row callaza_row in callaza_a_clsDataSupply.CALLAZA_p_Rows)
                 {
                     string sValue = callaza_row.CALLAZA_p_Columns[sColumnName].CALLAZA_p_Value;

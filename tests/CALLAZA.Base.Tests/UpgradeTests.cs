@@ -114,13 +114,14 @@ namespace CALLAZA.Base.Tests
             Assert.True(codeList.CALLAZA_m_DeleteCodeListFromSQL(ht, "U_CT8_CALLAZA", "PKG", 5, ref count));
             Assert.True(codeList.CALLAZA_m_InsertCodeListToSQL(ht, 5, ref count));
 
-            Assert.Equal(new[] { "CT8_TKIND" }, ((ArrayList)ht["CL_VCLSAL"]).Cast<string>());
-            Assert.Equal(new[] { "A Mine A DFD", "B O'Neil B PKG 1.500000 2024-01-31" },
+            Assert.Equal(new[] { "CT8_TKIND", "CT8_TKIND_2" }, ((ArrayList)ht["CL_VCLSAL"]).Cast<string>());
+            // CT8_TKIND_2 fills @CT8_TKIND too: its row is looked up in the column U_CT8_KIND.
+            Assert.Equal(new[] { "A Mine A DFD", "B O'Neil B PKG 1.500000 2024-01-31", "D Delta D PKG" },
                 pg.Rows("SELECT concat_ws(' ', \"Code\", \"Name\", \"U_CT8_KIND\", \"U_CT8_CALLAZA\", \"U_CT8_RATE\", \"U_CT8_VALID\") FROM \"@CT8_TKIND\" ORDER BY \"Code\"").Select(r => r[0]));
             Assert.Equal("T", pg.Rows("SELECT string_agg(\"Code\", ',') FROM \"@CT8_TSORT\"").Single()[0]);
-            Assert.Equal(new[] { "CT8_TKIND 3", "CT8_TSORT 2" }, pg.Rows("SELECT \"U_CALLAZA_TABCL\" || ' ' || \"U_CALLAZA_VCL\" FROM \"@CALLAZA_V_CLS\" WHERE \"U_CALLAZA_SG\" = 'TS' AND \"U_CALLAZA_TABCL\" LIKE 'CT8%' ORDER BY 1").Select(r => r[0]));
-            Assert.Equal(new[] { "CT8_TKIND 3" }, deleted);
-            Assert.Equal(new[] { "CT8_TKIND 4 1/2" }, inserted);
+            Assert.Equal(new[] { "CT8_TKIND 3", "CT8_TKIND_2 1", "CT8_TSORT 2" }, pg.Rows("SELECT \"U_CALLAZA_TABCL\" || ' ' || \"U_CALLAZA_VCL\" FROM \"@CALLAZA_V_CLS\" WHERE \"U_CALLAZA_SG\" = 'TS' AND \"U_CALLAZA_TABCL\" LIKE 'CT8%' ORDER BY 1").Select(r => r[0]));
+            Assert.Equal(new[] { "CT8_TKIND 3", "CT8_TKIND_2 4" }, deleted);
+            Assert.Equal(new[] { "CT8_TKIND 5 1/2", "CT8_TKIND_2 6 1/1" }, inserted);
             Assert.Contains("CT8_TKIND...........\t..... OK", Log());
             Assert.Contains("CT8_TKIND : 1.......\t..... OK", Log());
         }
