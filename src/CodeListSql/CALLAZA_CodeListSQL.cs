@@ -492,6 +492,7 @@ namespace CALLAZA.Base.CodeListSql
 
             CALLAZA_DataSupply clsDataSupply = null;
             bool bExist = false;
+            bool bError = false;
 
             try
             {
@@ -526,6 +527,12 @@ namespace CALLAZA.Base.CodeListSql
 
                         try
                         {
+                            // The previous table's data supply is released before the next one is read.
+                            if (clsDataSupply != null)
+                            {
+                                clsDataSupply.Dispose(); clsDataSupply = null;
+                            }
+
                             // Načítanie existujúcich dát pre dt a uloženie do premennej
                             if (dt.Columns.Contains("U_" + this.callaza_i_sPrefixNamespace + "CALLAZA"))
                             {
@@ -627,19 +634,22 @@ namespace CALLAZA.Base.CodeListSql
                                     this.callaza_i_sDistance); // textové vybavenie odsadenia textu
                             }
                         }
-                        catch
+                        catch (Exception e)
                         {
+                            bError = true;
                             sMsg = CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(
                                 this.callaza_i_swLog,
                                 this.callaza_i_clsAddOn,
                                 this.callaza_i_iProcessMessageWidth,
                                 "" + sTableName + " : " + lTableRowsDone.ToString() + this.callaza_i_sDistance + this.callaza_i_sGenChyba, // textové vybavenie odsadenia textu
                                 this.callaza_i_sDistance); // textové vybavenie odsadenia textu
+                            CALLAZA_UpgradeLog.CALLAZA_m_WriteLog(this.callaza_i_swLog, this.callaza_i_clsAddOn, e.Message);
                         }
                     }
                 }
 
-                if (this.callaza_i_bStorno == false)
+                // A table that failed makes the import false, after the remaining tables ran.
+                if (this.callaza_i_bStorno == false && bError == false)
                 {
                     bRes = true;
                 }
