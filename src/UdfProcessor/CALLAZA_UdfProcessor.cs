@@ -169,6 +169,7 @@ namespace CALLAZA.Base.UdfProcessor
         private bool CALLAZA_m_ProcessCodeListUdf(System.Data.DataSet callaza_a_dsCodeListUdf, int callaza_a_iMaxCounter, ref int callaza_a_iIncrementCount)
         {
             bool result = false;
+            bool bError = false;
 
             // The counters are widened to long because the progress event arguments take long
             // values.
@@ -457,12 +458,14 @@ namespace CALLAZA.Base.UdfProcessor
                         CALLAZA_InsertingEventArgs eventArgs = new CALLAZA_InsertingEventArgs(lMaxCounter, lIncrementCount, sMessage, sCtrlemp);
                         CALLAZA_m_OnInserting(eventArgs);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        // The exception itself is not logged here; the error writer only records
-                        // the method name.
+                        // The exception's message is logged after the method name; the failing
+                        // row makes the processing false once the remaining rows ran.
+                        bError = true;
                         sCtrlemp = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenChyba), callaza_i_sDistance);
                         CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_ErrorWriteLog(callaza_i_swLog, callaza_i_clsAddOn, "ProcessCodeListUdf");
+                        CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_WriteLog(callaza_i_swLog, callaza_i_clsAddOn, ex.Message);
                     }
 
                     // The references are only dropped, not released, per row; only the objects
@@ -471,7 +474,7 @@ namespace CALLAZA.Base.UdfProcessor
                     sboUserFieldsMD = null;
                 }
 
-                result = true;
+                result = !bError;
             }
             catch (Exception ex)
             {
