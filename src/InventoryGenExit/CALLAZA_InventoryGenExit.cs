@@ -124,8 +124,11 @@ namespace CALLAZA.Base.InventoryGenExit
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_l_docDocument);
-                callaza_l_docDocument = null;
+                if (callaza_l_docDocument != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_l_docDocument);
+                    callaza_l_docDocument = null;
+                }
             }
         }
 

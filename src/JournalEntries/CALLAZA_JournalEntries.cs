@@ -141,8 +141,11 @@ namespace CALLAZA.Base.JournalEntries
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_l_jeJournalEntries);
-                callaza_l_jeJournalEntries = null;
+                if (callaza_l_jeJournalEntries != null)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_l_jeJournalEntries);
+                    callaza_l_jeJournalEntries = null;
+                }
             }
             return callaza_l_sDocEntry;
         }
