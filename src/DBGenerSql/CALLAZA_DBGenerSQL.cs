@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace CALLAZA.Base.DBGenerSql
 {
@@ -1021,7 +1022,6 @@ namespace CALLAZA.Base.DBGenerSql
       System.Boolean callaza_a_bReturn = true;
       callaza_a_sErrorMessage = System.String.Empty;
 
-      System.String callaza_o_sSelect = String.Empty;
       System.String callaza_o_sSPName = String.Empty;
       System.String callaza_o_sSPContent = String.Empty;
       System.String callaza_o_sCLCriteria = "CLCreate" + callaza_i_clsAddOn.CALLAZA_p_CLCReq;
@@ -1042,11 +1042,10 @@ namespace CALLAZA.Base.DBGenerSql
             break;
           }
 
-          // Rows are fetched by uid from 1 up to the row count, so execution follows uid order,
-          // not row order. A definition that depends on another must carry a higher uid, and a row
-          // whose uid exceeds the row count is never reached.
-          callaza_o_sSelect = "uid='" + callaza_o_iSelect + "'";
-          System.Data.DataRow[] callaza_o_drRows = callaza_a_dsClassDataset.Tables["procedure"].Select(callaza_o_sSelect);
+          // Rows are taken in the order of their uids, so execution follows uid order, not row
+          // order, whatever number the uids start from or skip. A definition that depends on
+          // another must carry a higher uid.
+          System.Data.DataRow[] callaza_o_drRows = CALLAZA_m_SelectByUid(callaza_a_dsClassDataset.Tables["procedure"], callaza_o_iSelect);
 
           callaza_o_sSPName = callaza_o_drRows[0]["name"].ToString();
           callaza_o_sSPContent = callaza_o_drRows[0]["content"].ToString();
@@ -1108,7 +1107,6 @@ namespace CALLAZA.Base.DBGenerSql
       System.Boolean callaza_a_bReturn = true;
       callaza_a_sErrorMessage = System.String.Empty;
 
-      System.String callaza_o_sSelect = String.Empty;
       System.String callaza_o_sSPName = String.Empty;
       System.String callaza_o_sSPContent = String.Empty;
       System.String callaza_o_sCLCriteria = "CLCreate" + callaza_i_clsAddOn.CALLAZA_p_CLCReq;
@@ -1129,8 +1127,7 @@ namespace CALLAZA.Base.DBGenerSql
             break;
           }
 
-          callaza_o_sSelect = "uid='" + callaza_o_iSelect + "'";
-          System.Data.DataRow[] callaza_o_drRows = callaza_a_dsClassDataset.Tables["function"].Select(callaza_o_sSelect);
+          System.Data.DataRow[] callaza_o_drRows = CALLAZA_m_SelectByUid(callaza_a_dsClassDataset.Tables["function"], callaza_o_iSelect);
 
           callaza_o_sSPName = callaza_o_drRows[0]["name"].ToString();
           callaza_o_sSPContent = callaza_o_drRows[0]["content"].ToString();
@@ -1190,7 +1187,6 @@ namespace CALLAZA.Base.DBGenerSql
       System.Boolean callaza_a_bReturn = true;
       callaza_a_sErrorMessage = System.String.Empty;
 
-      System.String callaza_o_sSelect = String.Empty;
       System.String callaza_o_sTableName = String.Empty;
       System.String callaza_o_sName = String.Empty;
       System.String callaza_o_sContent = String.Empty;
@@ -1210,8 +1206,7 @@ namespace CALLAZA.Base.DBGenerSql
             break;
           }
 
-          callaza_o_sSelect = "uid='" + callaza_o_iSelect + "'";
-          System.Data.DataRow[] callaza_o_drRows = callaza_a_dsClassDataset.Tables["index"].Select(callaza_o_sSelect);
+          System.Data.DataRow[] callaza_o_drRows = CALLAZA_m_SelectByUid(callaza_a_dsClassDataset.Tables["index"], callaza_o_iSelect);
 
           callaza_o_sTableName = callaza_o_drRows[0]["tablename"].ToString();
           callaza_o_sName = callaza_o_drRows[0]["name"].ToString();
@@ -1256,6 +1251,14 @@ namespace CALLAZA.Base.DBGenerSql
     #endregion
 
     #region Metodos Creadores de Objetos
+    /// <summary>
+    /// Returns the row at the given place, counted from 1, of the rows ordered by their uid as a
+    /// number; rows with the same uid keep their order in the package.
+    /// </summary>
+    private System.Data.DataRow[] CALLAZA_m_SelectByUid(System.Data.DataTable callaza_a_dtTable, System.Int32 callaza_a_iPlace)
+    {
+      return new System.Data.DataRow[] { callaza_a_dtTable.Rows.Cast<System.Data.DataRow>().OrderBy(callaza_o_drRow => System.Int32.Parse(callaza_o_drRow["uid"].ToString())).ElementAt(callaza_a_iPlace - 1) };
+    }
 
     /// <summary>
     /// Drops the named object if it exists, then runs its packaged create script. Any SQL error is
@@ -1335,7 +1338,6 @@ namespace CALLAZA.Base.DBGenerSql
       System.Boolean callaza_a_bReturn = true;
       callaza_a_sErrorMessage = System.String.Empty;
 
-      System.String callaza_o_sSelect = String.Empty;
       System.String callaza_o_sSPName = String.Empty;
       System.String callaza_o_sSPContent = String.Empty;
       System.String callaza_o_sCLCriteria = "CLCreate" + callaza_i_clsAddOn.CALLAZA_p_CLCReq;
@@ -1356,8 +1358,7 @@ namespace CALLAZA.Base.DBGenerSql
             break;
           }
 
-          callaza_o_sSelect = "uid='" + callaza_o_iSelect + "'";
-          System.Data.DataRow[] callaza_o_drRows = callaza_a_dsClassDataset.Tables["view"].Select(callaza_o_sSelect);
+          System.Data.DataRow[] callaza_o_drRows = CALLAZA_m_SelectByUid(callaza_a_dsClassDataset.Tables["view"], callaza_o_iSelect);
 
           callaza_o_sSPName = callaza_o_drRows[0]["name"].ToString();
           callaza_o_sSPContent = callaza_o_drRows[0]["content"].ToString();
