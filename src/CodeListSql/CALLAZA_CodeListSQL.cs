@@ -397,6 +397,7 @@ namespace CALLAZA.Base.CodeListSql
             string sTableName = "";
 
             string sMsg = "";
+            bool bError = false;
 
             try
             {
@@ -431,6 +432,7 @@ namespace CALLAZA.Base.CodeListSql
                         }
                         catch 
                         {
+                            bError = true;
                             sMsg = CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(
                               this.callaza_i_swLog,
                               this.callaza_i_clsAddOn,
@@ -451,7 +453,8 @@ namespace CALLAZA.Base.CodeListSql
                 }
                 #endregion
 
-                if (this.callaza_i_bStorno == false)
+                // A table that failed makes the delete false, after the remaining tables ran.
+                if (this.callaza_i_bStorno == false && bError == false)
                 {
                     bRes = true;
                 }
