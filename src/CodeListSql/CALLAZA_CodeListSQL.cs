@@ -397,6 +397,7 @@ namespace CALLAZA.Base.CodeListSql
             string sTableName = "";
 
             string sMsg = "";
+            bool bError = false;
 
             try
             {
@@ -431,6 +432,7 @@ namespace CALLAZA.Base.CodeListSql
                         }
                         catch 
                         {
+                            bError = true;
                             sMsg = CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(
                               this.callaza_i_swLog,
                               this.callaza_i_clsAddOn,
@@ -451,7 +453,8 @@ namespace CALLAZA.Base.CodeListSql
                 }
                 #endregion
 
-                if (this.callaza_i_bStorno == false)
+                // A table that failed makes the delete false, after the remaining tables ran.
+                if (this.callaza_i_bStorno == false && bError == false)
                 {
                     bRes = true;
                 }
@@ -492,6 +495,7 @@ namespace CALLAZA.Base.CodeListSql
 
             CALLAZA_DataSupply clsDataSupply = null;
             bool bExist = false;
+            bool bError = false;
 
             try
             {
@@ -526,6 +530,12 @@ namespace CALLAZA.Base.CodeListSql
 
                         try
                         {
+                            // The previous table's data supply is released before the next one is read.
+                            if (clsDataSupply != null)
+                            {
+                                clsDataSupply.Dispose(); clsDataSupply = null;
+                            }
+
                             // Načítanie existujúcich dát pre dt a uloženie do premennej
                             if (dt.Columns.Contains("U_" + this.callaza_i_sPrefixNamespace + "CALLAZA"))
                             {
@@ -627,19 +637,22 @@ namespace CALLAZA.Base.CodeListSql
                                     this.callaza_i_sDistance); // textové vybavenie odsadenia textu
                             }
                         }
-                        catch
+                        catch (Exception e)
                         {
+                            bError = true;
                             sMsg = CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(
                                 this.callaza_i_swLog,
                                 this.callaza_i_clsAddOn,
                                 this.callaza_i_iProcessMessageWidth,
                                 "" + sTableName + " : " + lTableRowsDone.ToString() + this.callaza_i_sDistance + this.callaza_i_sGenChyba, // textové vybavenie odsadenia textu
                                 this.callaza_i_sDistance); // textové vybavenie odsadenia textu
+                            CALLAZA_UpgradeLog.CALLAZA_m_WriteLog(this.callaza_i_swLog, this.callaza_i_clsAddOn, e.Message);
                         }
                     }
                 }
 
-                if (this.callaza_i_bStorno == false)
+                // A table that failed makes the import false, after the remaining tables ran.
+                if (this.callaza_i_bStorno == false && bError == false)
                 {
                     bRes = true;
                 }
@@ -1038,10 +1051,10 @@ namespace CALLAZA.Base.CodeListSql
             // as a new record.
             if (callaza_a_clsDataSupply.CALLAZA_p_Rows.Count > 0)
             {
-                // The raw DataSet table name is used here, while the SELECT built its column from
-                // the name after the suffix cut. The two names must resolve to the same column, or
-                // the lookup by sColumnName fails.
-                string sColumnName = this.CALLAZA_m_GetValidColumnName(callaza_a_dtCodeList.TableName);
+                // The column comes from the table name after the suffix cut, as in the SELECT.
+                string sTableName = callaza_a_dtCodeList.TableName;
+                this.CALLAZA_m_GetValidTableName(ref sTableName);
+                string sColumnName = this.CALLAZA_m_GetValidColumnName(sTableName);
                 foreach (CALLAZA_Row callaza_row in callaza_a_clsDataSupply.CALLAZA_p_Rows)
                 {
                     string sValue = callaza_row.CALLAZA_p_Columns[sColumnName].CALLAZA_p_Value;
