@@ -134,7 +134,7 @@ namespace CALLAZA.Base.DataSupply
 				}				
 				if ( callaza_i_bCreatedRecordset && callaza_i_sboRecordset != null )
 				{
-					Marshal.ReleaseComObject( ( object ) callaza_i_sboRecordset );
+					Marshal.ReleaseComObject( callaza_i_sboRecordset );
 					callaza_i_sboRecordset = null;
 				}
 			}

@@ -531,11 +531,11 @@ namespace CALLAZA.Base.StoredProcs
                             {
                                 // Float values go through decimal so the text is a plain decimal
                                 // figure, written under the US culture set above.
-                                wNewRow[wField.Name] = (string)Convert.ToDecimal(wField.Value).ToString();
+                                wNewRow[wField.Name] = Convert.ToDecimal(wField.Value).ToString();
                             }
                             else
                             {
-                                wNewRow[wField.Name] = (string)wField.Value.ToString();
+                                wNewRow[wField.Name] = wField.Value.ToString();
                             }
                         }
 
@@ -614,11 +614,11 @@ namespace CALLAZA.Base.StoredProcs
                               {
                                   if (wField.Type == BoFieldTypes.db_Float)
                                   {
-                                      wNewRow[wField.Name] = (string)Convert.ToDecimal(wField.Value).ToString();
+                                      wNewRow[wField.Name] = Convert.ToDecimal(wField.Value).ToString();
                                   }
                                   else
                                   {
-                                      wNewRow[wField.Name] = (string)wField.Value.ToString();
+                                      wNewRow[wField.Name] = wField.Value.ToString();
                                   }
                               }
 
