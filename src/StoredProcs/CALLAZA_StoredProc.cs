@@ -580,7 +580,7 @@ namespace CALLAZA.Base.StoredProcs
             {
                 callaza_i_clsAddOn.CALLAZA_m_SetCultureInfoUS();
                
-                bool wRecordSetContainsXML = false;
+                bool callaza_l_bNoXmlExport = false;
 
                 try
                 {
@@ -589,9 +589,9 @@ namespace CALLAZA.Base.StoredProcs
                     // taken and GetAsXML is called again to get the text.
                     callaza_a_SboRecordSet.GetAsXML();
                 }
-                catch { wRecordSetContainsXML = true;}
+                catch { callaza_l_bNoXmlExport = true;}
 
-                if (wRecordSetContainsXML)//No XML Format
+                if (callaza_l_bNoXmlExport)//No XML Format
                 {
                       wFields = callaza_a_SboRecordSet.Fields;
                       foreach (Field wField in wFields)
