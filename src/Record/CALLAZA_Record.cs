@@ -203,7 +203,7 @@ namespace CALLAZA.Base.Record
         /// Shared body of Add, Update and Remove. Returns a result for bad table names and unknown
         /// codes, and throws for field-assignment and DI errors.
         /// </summary>
-        private CALLAZA_RecordResult CALLAZA_m_Operation(callaza_enum_RecordOperation callaza_a_enum)
+        private CALLAZA_RecordResult CALLAZA_m_Operation(callaza_enum_RecordOperation callaza_a_enumOperation)
         {
             UserTable			   callaza_l_sboUserTable	 = null;
             Fields				   callaza_l_sboFields		 = null;
@@ -231,7 +231,7 @@ namespace CALLAZA.Base.Record
                 // Add and Update.
                 CALLAZA_m_ClearFields(callaza_l_sboFields);
 
-                if (callaza_a_enum != callaza_enum_RecordOperation.Add)
+                if (callaza_a_enumOperation != callaza_enum_RecordOperation.Add)
                 {
                     // Update and Remove need an existing row; if Code is not found, nothing is
                     // written and an "invalid Code" result is returned.
@@ -255,7 +255,7 @@ namespace CALLAZA.Base.Record
                 if (callaza_i_bGetByKey)
                 {
                     // Remove deletes the row by key, so staged field values are not applied.
-                    if (callaza_a_enum != callaza_enum_RecordOperation.Remove)
+                    if (callaza_a_enumOperation != callaza_enum_RecordOperation.Remove)
                     {
                         string sUserField = "";
 
@@ -287,7 +287,7 @@ namespace CALLAZA.Base.Record
 
                     int nDBRetCode = 0;
 
-                    switch (callaza_a_enum)
+                    switch (callaza_a_enumOperation)
                     {
                         case callaza_enum_RecordOperation.Add:    nDBRetCode = callaza_l_sboUserTable.Add();    break;
                         case callaza_enum_RecordOperation.Update: nDBRetCode = callaza_l_sboUserTable.Update(); break;
@@ -307,7 +307,7 @@ namespace CALLAZA.Base.Record
             {
                 // Wraps every failure with the operation name, e.g. "CALLAZA_Record :: Operation
                 // :: Update :: ...".
-                throw ( new System.Exception("CALLAZA_Record :: Operation :: " + callaza_a_enum.ToString() + " :: " + e.Message));
+                throw ( new System.Exception("CALLAZA_Record :: Operation :: " + callaza_a_enumOperation.ToString() + " :: " + e.Message));
             }
             finally
             {
