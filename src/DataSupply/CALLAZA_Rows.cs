@@ -31,8 +31,8 @@ namespace CALLAZA.Base.DataSupply
 
 			// Midpoint used to choose whether to walk from the first or the last record; for
 			// example, 7 records give 3.
-			float callaza_l_iDivide = callaza_l_iRecordCount / 2.0f;
-			callaza_i_iHalfIndex = ( int ) Math.Floor( callaza_l_iDivide );
+			float callaza_l_fHalfCount = callaza_l_iRecordCount / 2.0f;
+			callaza_i_iHalfIndex = ( int ) Math.Floor( callaza_l_fHalfCount );
 
 			for ( int callaza_l_iCounter = 0; callaza_l_iCounter != callaza_l_iRecordCount; callaza_l_iCounter++ )
 			{
