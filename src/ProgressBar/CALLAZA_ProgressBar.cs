@@ -28,14 +28,14 @@ namespace CALLAZA.Base.ProgressBar
         public CALLAZA_ProgressBar(SAPbouiCOM.Form callaza_a_sboForm, string callaza_a_sboEditTextUid)
         {
             long lModulo = 0;
-            long callaza_l_lLastAddItemWidth = 0;
+            long callaza_l_lItemWidth = 0;
 
             SAPbouiCOM.Item callaza_l_sboItem = callaza_a_sboForm.Items.Item(callaza_a_sboEditTextUid);
 
             callaza_i_sboEditText = callaza_l_sboItem.Specific;
             // The width is read before the Item COM object is released, because it cannot be read
             // afterwards.
-            callaza_l_lLastAddItemWidth = callaza_l_sboItem.Width;
+            callaza_l_lItemWidth = callaza_l_sboItem.Width;
 
             if (callaza_l_sboItem != null)
             {
@@ -43,7 +43,7 @@ namespace CALLAZA.Base.ProgressBar
                 callaza_l_sboItem = null;
             }
 
-            callaza_i_lCountOfSignsPerProgressBar = System.Math.DivRem(callaza_l_lLastAddItemWidth, 4, out lModulo);
+            callaza_i_lCountOfSignsPerProgressBar = System.Math.DivRem(callaza_l_lItemWidth, 4, out lModulo);
 
         }
 
@@ -79,8 +79,8 @@ namespace CALLAZA.Base.ProgressBar
         {
             // With max at 0 the division gives infinity or NaN, which draws nothing, so set the
             // max before calling this.
-            double callaza_l_dTemp = (double) callaza_i_lProgressCurrentValue * (double) callaza_i_lCountOfSignsPerProgressBar / (double) callaza_i_lProgressMaxValue;
-            callaza_i_lCountOfDrawingSigns = (long) System.Math.Floor(callaza_l_dTemp);
+            double callaza_l_dExactSigns = (double) callaza_i_lProgressCurrentValue * (double) callaza_i_lCountOfSignsPerProgressBar / (double) callaza_i_lProgressMaxValue;
+            callaza_i_lCountOfDrawingSigns = (long) System.Math.Floor(callaza_l_dExactSigns);
             
             //ProgressBar
             if (callaza_i_lCountOfDrawingSigns > callaza_i_lCountOfLastDrawingSigns)
