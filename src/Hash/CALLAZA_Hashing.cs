@@ -40,25 +40,25 @@ namespace CALLAZA.Base.Hash
                 byteToHash[bytePlainText.Length + i] = key[i];
             }
 
-            byte[] unencrypted;
+            byte[] callaza_l_byHash;
             using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
             {
-                unencrypted = md5.ComputeHash(byteToHash);
+                callaza_l_byHash = md5.ComputeHash(byteToHash);
             }
 
-            byte[] byteToEncrypted = new byte[unencrypted.Length + key.Length];
+            byte[] callaza_l_byHashAndKey = new byte[callaza_l_byHash.Length + key.Length];
 
-            for (int i = 0; i < unencrypted.Length; i++)
+            for (int i = 0; i < callaza_l_byHash.Length; i++)
             {
-                byteToEncrypted[i] = unencrypted[i];
+                callaza_l_byHashAndKey[i] = callaza_l_byHash[i];
             }
 
             for (int i = 0; i < key.Length; i++)
             {
-                byteToEncrypted[unencrypted.Length + i] = key[i];
+                callaza_l_byHashAndKey[callaza_l_byHash.Length + i] = key[i];
             }
 
-            return Convert.ToBase64String(byteToEncrypted);
+            return Convert.ToBase64String(callaza_l_byHashAndKey);
         }
     }
 }
