@@ -531,11 +531,11 @@ namespace CALLAZA.Base.StoredProcs
                             {
                                 // Float values go through decimal so the text is a plain decimal
                                 // figure, written under the US culture set above.
-                                wNewRow[wField.Name] = (string)Convert.ToDecimal(wField.Value).ToString();
+                                wNewRow[wField.Name] = Convert.ToDecimal(wField.Value).ToString();
                             }
                             else
                             {
-                                wNewRow[wField.Name] = (string)wField.Value.ToString();
+                                wNewRow[wField.Name] = wField.Value.ToString();
                             }
                         }
 
@@ -580,7 +580,7 @@ namespace CALLAZA.Base.StoredProcs
             {
                 callaza_i_clsAddOn.CALLAZA_m_SetCultureInfoUS();
                
-                bool wRecordSetContainsXML = false;
+                bool callaza_l_bNoXmlExport = false;
 
                 try
                 {
@@ -589,9 +589,9 @@ namespace CALLAZA.Base.StoredProcs
                     // taken and GetAsXML is called again to get the text.
                     callaza_a_SboRecordSet.GetAsXML();
                 }
-                catch { wRecordSetContainsXML = true;}
+                catch { callaza_l_bNoXmlExport = true;}
 
-                if (wRecordSetContainsXML)//No XML Format
+                if (callaza_l_bNoXmlExport)//No XML Format
                 {
                       wFields = callaza_a_SboRecordSet.Fields;
                       foreach (Field wField in wFields)
@@ -614,11 +614,11 @@ namespace CALLAZA.Base.StoredProcs
                               {
                                   if (wField.Type == BoFieldTypes.db_Float)
                                   {
-                                      wNewRow[wField.Name] = (string)Convert.ToDecimal(wField.Value).ToString();
+                                      wNewRow[wField.Name] = Convert.ToDecimal(wField.Value).ToString();
                                   }
                                   else
                                   {
-                                      wNewRow[wField.Name] = (string)wField.Value.ToString();
+                                      wNewRow[wField.Name] = wField.Value.ToString();
                                   }
                               }
 
