@@ -80,7 +80,7 @@ namespace CALLAZA.Base.Bussiness
                         foreach (SAPbobsCOM.Field l_Field in l_colFields)
                         {
                             if (l_Field.Type == BoFieldTypes.db_Float)
-                                l_dr[l_Field.Name] = ((Decimal)Convert.ToDecimal(l_Field.Value)).ToString();
+                                l_dr[l_Field.Name] = Convert.ToDecimal(l_Field.Value).ToString();
                             else
                                 l_dr[l_Field.Name] = (l_Field.Value).ToString();
                         }
@@ -202,7 +202,7 @@ namespace CALLAZA.Base.Bussiness
                             foreach (SAPbobsCOM.Field l_Field in l_colFields)
                             {
                                 if (l_Field.Type == BoFieldTypes.db_Float)
-                                    l_dr[l_Field.Name] = ((Decimal)Convert.ToDecimal(l_Field.Value)).ToString();
+                                    l_dr[l_Field.Name] = Convert.ToDecimal(l_Field.Value).ToString();
                                 else
                                     l_dr[l_Field.Name] = (l_Field.Value).ToString();
                             }
@@ -306,7 +306,7 @@ namespace CALLAZA.Base.Bussiness
                         foreach (SAPbobsCOM.Field l_Field in l_colFields)
                         {
                             if (l_Field.Type == BoFieldTypes.db_Float)
-                                dr[l_Field.Name] = ((Decimal)Convert.ToDecimal(l_Field.Value)).ToString();
+                                dr[l_Field.Name] = Convert.ToDecimal(l_Field.Value).ToString();
                             else
                                 dr[l_Field.Name] = (l_Field.Value).ToString();
                         }

@@ -138,7 +138,7 @@ namespace CALLAZA.Base.Bussiness
 
             try
             {
-                callaza_t_sboColumns = (SAPbouiCOM.Columns)callaza_a_sboMatrix.Columns;
+                callaza_t_sboColumns = callaza_a_sboMatrix.Columns;
                 callaza_t_sboUserdatasources = callaza_a_sboForm.DataSources.UserDataSources;
 
 
@@ -229,7 +229,7 @@ namespace CALLAZA.Base.Bussiness
 
             try
             {
-                callaza_t_sboColumns = (SAPbouiCOM.Columns)callaza_a_sboMatrix.Columns;
+                callaza_t_sboColumns = callaza_a_sboMatrix.Columns;
                 callaza_t_sboUserdatasources = callaza_a_sboForm.DataSources.UserDataSources;
 
 
@@ -310,7 +310,7 @@ namespace CALLAZA.Base.Bussiness
 
             try
             {
-                callaza_t_sboColumns = (SAPbouiCOM.Columns)callaza_a_sboMatrix.Columns;
+                callaza_t_sboColumns = callaza_a_sboMatrix.Columns;
                 callaza_t_sboUserdatasources = callaza_a_sboForm.DataSources.UserDataSources;
 
 

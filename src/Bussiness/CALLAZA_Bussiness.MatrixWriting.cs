@@ -36,7 +36,7 @@ namespace CALLAZA.Base.Bussiness {
                 // cell is written directly. Otherwise the row is loaded, the bound user data
                 // source is changed and the line refreshed.
                 if (tableName != null && tableName != "") {
-                    this.CALLAZA_m_SetMatrixCellValue(callaza_a_sboMatrix, callaza_a_oColumnIndex, callaza_a_iRow, (object)callaza_a_sValue);
+                    this.CALLAZA_m_SetMatrixCellValue(callaza_a_sboMatrix, callaza_a_oColumnIndex, callaza_a_iRow, callaza_a_sValue);
                 } else {//When the column is connected with UserDataSource
                     string alias = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).DataBind.Alias;
                     callaza_a_sboMatrix.GetLineData(callaza_a_iRow);//Loads the row, so that its other cells keep their values.
