@@ -276,7 +276,7 @@ namespace CALLAZA.Base.Bussiness {
                                     // the max query is expected to return exactly one value.
                                     int iValue = CALLAZA_m_ParseInt(oDataSupply.CALLAZA_p_Rows[0].CALLAZA_p_Columns[0].CALLAZA_p_Value);
                                     oDataSupply.Dispose();
-                                    iValue = iValue = iValue + 1;
+                                    iValue = iValue + 1;
                                     sValue = iValue.ToString();
                                 } else {
                                     sValue = oRow[oColumn].ToString();
@@ -363,7 +363,7 @@ namespace CALLAZA.Base.Bussiness {
                                     CALLAZA_DataSupply oDataSupply = this.CALLAZA_m_GetDataSupply(sSqlQuery);
                                     int iValue = CALLAZA_m_ParseInt(oDataSupply.CALLAZA_p_Rows[0].CALLAZA_p_Columns[0].CALLAZA_p_Value);
                                     oDataSupply.Dispose();
-                                    iValue = iValue = iValue + 1;
+                                    iValue = iValue + 1;
                                     sValue = iValue.ToString();
                                 } else {
                                     sValue = oRow[oColumn].ToString();
