@@ -430,11 +430,11 @@ namespace CALLAZA.Base.Bussiness
 
                 // Entries are passed straight to Columns.Item, so each may be a column UniqueID
                 // string or a numeric index.
-                foreach (object callaza_t_oObject in callaza_a_alColumnIndexes)
+                foreach (object callaza_t_oColumnIndex in callaza_a_alColumnIndexes)
                 {
                     // The value is taken through the column's alias, so the column must be bound
                     // to a user data source.
-                    string callaza_t_sAlias = callaza_a_sboMatrix.Columns.Item(callaza_t_oObject).DataBind.Alias;
+                    string callaza_t_sAlias = callaza_a_sboMatrix.Columns.Item(callaza_t_oColumnIndex).DataBind.Alias;
                     string callaza_t_sColumnValue = callaza_a_sboForm.DataSources.UserDataSources.Item(callaza_t_sAlias).ValueEx;
 
                     callaza_t_alCellsValues.Add(callaza_t_sColumnValue);
@@ -524,9 +524,9 @@ namespace CALLAZA.Base.Bussiness
                 // US culture is set before any value is turned into text, so formatting follows US
                 // conventions.
                 CALLAZA_p_AddOn.CALLAZA_m_SetCultureInfoUS();
-                SAPbouiCOM.Column callaza_t_sboColumns = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex);
+                SAPbouiCOM.Column callaza_t_sboColumn = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex);
                 callaza_t_sboCells = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).Cells;
-                SAPbouiCOM.BoFormItemTypes callaza_t_sboFormItemTypes = callaza_t_sboColumns.Type;
+                SAPbouiCOM.BoFormItemTypes callaza_t_sboFormItemTypes = callaza_t_sboColumn.Type;
                 switch (callaza_t_sboFormItemTypes)
                 {
                     case SAPbouiCOM.BoFormItemTypes.it_LINKED_BUTTON:
@@ -594,7 +594,7 @@ namespace CALLAZA.Base.Bussiness
         /// <returns>ArrayList containing the given columns display values of the given row (Is the value that the user sees, not the actual db value. Example; for combobox, the text of the selected item)</returns>
         public System.Collections.ArrayList CALLAZA_m_GetMatrixCellsValueFromSAPForm(SAPbouiCOM.Form callaza_a_sboForm, SAPbouiCOM.Matrix callaza_a_sboMatrix, System.Collections.ArrayList callaza_a_alColumnIndexes, int callaza_a_iRow)
         {
-            System.Collections.ArrayList callaza_t_alCels = new System.Collections.ArrayList();
+            System.Collections.ArrayList callaza_t_alCells = new System.Collections.ArrayList();
             try
             {
                 // Loads the row first so unbound columns read through the user data sources
@@ -611,7 +611,7 @@ namespace CALLAZA.Base.Bussiness
                         SAPbouiCOM.Cells callaza_t_sboCells = callaza_a_sboMatrix.Columns.Item(callaza_t_oColumnIndex).Cells;
                         string callaza_t_sValue = CALLAZA_m_GetMatrixCellValueFromSAPForm(callaza_a_sboMatrix, callaza_t_oColumnIndex, callaza_a_iRow);
 
-                        callaza_t_alCels.Add(callaza_t_sValue);
+                        callaza_t_alCells.Add(callaza_t_sValue);
                     }
                     else
                     {
@@ -619,7 +619,7 @@ namespace CALLAZA.Base.Bussiness
                         // This path uses Value rather than ValueEx, unlike the other readers in
                         // this class.
                         string callaza_t_sValue = callaza_a_sboForm.DataSources.UserDataSources.Item(callaza_t_sAlias).Value;
-                        callaza_t_alCels.Add(callaza_t_sValue);
+                        callaza_t_alCells.Add(callaza_t_sValue);
                     }
                 }
             }
@@ -628,7 +628,7 @@ namespace CALLAZA.Base.Bussiness
                 throw ex;
             }
 
-            return callaza_t_alCels;
+            return callaza_t_alCells;
         }
 
         /// <summary>Get particular cell value of a matrix row</summary>
@@ -643,9 +643,9 @@ namespace CALLAZA.Base.Bussiness
             try
             {
                 callaza_i_clsAddOn.CALLAZA_m_SetCultureInfoUS();
-                SAPbouiCOM.Column callaza_t_sboColumns = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex);
+                SAPbouiCOM.Column callaza_t_sboColumn = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex);
                 callaza_t_sboCells = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).Cells;
-                SAPbouiCOM.BoFormItemTypes callaza_t_sboFormItemTypes = callaza_t_sboColumns.Type;
+                SAPbouiCOM.BoFormItemTypes callaza_t_sboFormItemTypes = callaza_t_sboColumn.Type;
                 switch (callaza_t_sboFormItemTypes)
                 {
                     case SAPbouiCOM.BoFormItemTypes.it_LINKED_BUTTON:
