@@ -526,8 +526,7 @@ namespace CALLAZA.Base.Bussiness
                 CALLAZA_p_AddOn.CALLAZA_m_SetCultureInfoUS();
                 SAPbouiCOM.Column callaza_t_sboColumn = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex);
                 callaza_t_sboCells = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).Cells;
-                SAPbouiCOM.BoFormItemTypes callaza_t_sboFormItemTypes = callaza_t_sboColumn.Type;
-                switch (callaza_t_sboFormItemTypes)
+                switch (callaza_t_sboColumn.Type)
                 {
                     case SAPbouiCOM.BoFormItemTypes.it_LINKED_BUTTON:
                         // Linked buttons sit on an edit text, so their text is read as an
@@ -645,8 +644,7 @@ namespace CALLAZA.Base.Bussiness
                 callaza_i_clsAddOn.CALLAZA_m_SetCultureInfoUS();
                 SAPbouiCOM.Column callaza_t_sboColumn = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex);
                 callaza_t_sboCells = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).Cells;
-                SAPbouiCOM.BoFormItemTypes callaza_t_sboFormItemTypes = callaza_t_sboColumn.Type;
-                switch (callaza_t_sboFormItemTypes)
+                switch (callaza_t_sboColumn.Type)
                 {
                     case SAPbouiCOM.BoFormItemTypes.it_LINKED_BUTTON:
                         callaza_t_sValue = ((EditText)(callaza_t_sboCells.Item(callaza_a_iRow).Specific)).String;
