@@ -899,7 +899,7 @@ namespace CALLAZA.Base.Bussiness
         {
             string callaza_l_sFunctionReturnValue = "";
             string callaza_l_sTimeFormat = "";
-            string callaza_l_sHours = "";
+            string callaza_l_sMinutes = "";
 
             try
             {
@@ -930,7 +930,7 @@ namespace CALLAZA.Base.Bussiness
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.Substring(0, callaza_l_iTimePos).Trim();
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.PadLeft(4, '0');
                                 callaza_l_iHours = int.Parse(callaza_l_sFunctionReturnValue.Substring(0, 2));
-                                callaza_l_sHours = callaza_l_sFunctionReturnValue.Substring(2, 2);
+                                callaza_l_sMinutes = callaza_l_sFunctionReturnValue.Substring(2, 2);
                                 if (callaza_l_iHours == 12)
                                 {
                                     callaza_l_iHours = 0;
@@ -943,15 +943,15 @@ namespace CALLAZA.Base.Bussiness
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.Substring(0, callaza_l_iTimePos).Trim();
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.PadLeft(4, '0');
                                 callaza_l_iHours = int.Parse(callaza_l_sFunctionReturnValue.Substring(0, 2));
-                                callaza_l_sHours = callaza_l_sFunctionReturnValue.Substring(2, 2);
+                                callaza_l_sMinutes = callaza_l_sFunctionReturnValue.Substring(2, 2);
                                 if (callaza_l_iHours < 12)
                                 {
                                     callaza_l_iHours = callaza_l_iHours + 12;
                                 }
                             }
                             // For example, "2:05PM" becomes "205", then "0205", then 14 and "05",
-                            // giving "1405". The variable named Hours actually holds the minutes.
-                            callaza_l_sFunctionReturnValue = callaza_l_iHours.ToString() + callaza_l_sHours;
+                            // giving "1405".
+                            callaza_l_sFunctionReturnValue = callaza_l_iHours.ToString() + callaza_l_sMinutes;
                             // The format strings are the same pair used by the date setting. Any
                             // other format returns the colon-stripped text.
                             callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.PadLeft(4, '0');
@@ -979,7 +979,7 @@ namespace CALLAZA.Base.Bussiness
             string callaza_l_sHours = "";
             string callaza_l_sMinutes = "";
             string callaza_l_sTimeSep = ":";
-            string callaza_l_sLang = "";
+            string callaza_l_sAmPm = "";
 
             try
             {
@@ -1012,7 +1012,7 @@ namespace CALLAZA.Base.Bussiness
                                     callaza_l_iTimeHour = callaza_l_iTimeHour - 12;
                                 }
 
-                                callaza_l_sLang = "PM";
+                                callaza_l_sAmPm = "PM";
                             }
                             else
                             {
@@ -1022,10 +1022,10 @@ namespace CALLAZA.Base.Bussiness
                                     callaza_l_iTimeHour = 12;
                                 }
 
-                                callaza_l_sLang = "AM";
+                                callaza_l_sAmPm = "AM";
                             }
                             callaza_l_sHours = callaza_l_iTimeHour.ToString();
-                            callaza_l_sFunctionReturnValue = callaza_l_sHours + callaza_l_sTimeSep + callaza_l_sMinutes + callaza_l_sLang;
+                            callaza_l_sFunctionReturnValue = callaza_l_sHours + callaza_l_sTimeSep + callaza_l_sMinutes + callaza_l_sAmPm;
                             break;
                     }
                 }
