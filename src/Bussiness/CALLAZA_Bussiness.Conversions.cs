@@ -547,26 +547,26 @@ namespace CALLAZA.Base.Bussiness
                             // So user has to give correct value in SAP but we have to compensate it
                             // If wrong value is given the value must exists anyway
                             // Otherwise all fail
-                            string[] ar = CALLAZA_m_GetMonthNames();
+                            string[] callaza_l_asMonthNames = CALLAZA_m_GetMonthNames();
                             // An exact-case match is tried first. IndexOf returns -1 on a miss, so
-                            // i becomes 0 and triggers the uppercase retry.
-                            int i = Array.IndexOf<string>(ar, callaza_l_sDateArray[1]) + 1;
-                            if (i < 1)
+                            // the month becomes 0 and triggers the uppercase retry.
+                            int callaza_l_iMonth = Array.IndexOf<string>(callaza_l_asMonthNames, callaza_l_sDateArray[1]) + 1;
+                            if (callaza_l_iMonth < 1)
                             {
-                                for (int j = 0; j < ar.Length; j++)
+                                for (int j = 0; j < callaza_l_asMonthNames.Length; j++)
                                 {
-                                    // The array belongs to this CultureInfo instance, so
-                                    // uppercasing it in place changes only the local copy used for
+                                    // The helper builds a new culture on every call, so
+                                    // uppercasing the array in place changes only the copy used for
                                     // the retry.
-                                    ar.SetValue(ar.GetValue(j).ToString().ToUpper(), j);
+                                    callaza_l_asMonthNames.SetValue(callaza_l_asMonthNames.GetValue(j).ToString().ToUpper(), j);
                                 }
 
-                                i = Array.IndexOf<string>(ar, callaza_l_sDateArray[1].ToUpper()) + 1;
+                                callaza_l_iMonth = Array.IndexOf<string>(callaza_l_asMonthNames, callaza_l_sDateArray[1].ToUpper()) + 1;
                             }
-                            // A name that is still unknown leaves i at 0, which yields month "00".
+                            // A name that is still unknown leaves the number 0, which yields "00".
                             // A 13-entry MonthNames array ends in "", and an empty month part
                             // would match it as 13.
-                            callaza_l_sMonth = i.ToString();
+                            callaza_l_sMonth = callaza_l_iMonth.ToString();
                             if (callaza_l_sMonth.Length == 1)
                             {
                                 callaza_l_sMonth = "0" + callaza_l_sMonth;
