@@ -632,9 +632,9 @@ namespace CALLAZA.Base.Bussiness
             string callaza_l_sFunctionReturnValue = "";
             string callaza_l_sDateFormat = "";
             string callaza_l_sDateSeparator = "";
-            string callaza_l_sDateDay = "";
-            string callaza_l_sDateMonth = "";
-            string callaza_l_sDateYear = "";
+            string callaza_l_sFirstPart = "";
+            string callaza_l_sMiddlePart = "";
+            string callaza_l_sLastPart = "";
             string callaza_l_sDateDD = "";
             string callaza_l_sDateMM = "";
             string callaza_l_sDateYYYY = "";
@@ -656,57 +656,56 @@ namespace CALLAZA.Base.Bussiness
                     {
                         case "dt_DDMMYY":
                         case "0":
-                            callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
+                            callaza_l_sFirstPart = callaza_l_sDateDD;
+                            callaza_l_sMiddlePart = callaza_l_sDateMM;
                             // Keeps the last two digits of the year. For example, "2024" becomes
                             // "24".
-                            callaza_l_sDateYear = callaza_l_sDateYYYY.Substring(2, 2);
+                            callaza_l_sLastPart = callaza_l_sDateYYYY.Substring(2, 2);
                             break;
 
                         case "dt_DDMMCCYY":
                         case "1":
-                            callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
-                            callaza_l_sDateYear = callaza_l_sDateYYYY;
+                            callaza_l_sFirstPart = callaza_l_sDateDD;
+                            callaza_l_sMiddlePart = callaza_l_sDateMM;
+                            callaza_l_sLastPart = callaza_l_sDateYYYY;
                             break;
 
                         case "dt_MMDDYY":
                         case "2":
-                            // The Day and Month variable names are swapped here. They only fix the
-                            // output order month, day, year, for example "03/07/24".
-                            callaza_l_sDateDay = callaza_l_sDateMM;
-                            callaza_l_sDateMonth = callaza_l_sDateDD;
-                            callaza_l_sDateYear = callaza_l_sDateYYYY.Substring(2, 2);
+                            // Month first, then day and year, for example "03/07/24".
+                            callaza_l_sFirstPart = callaza_l_sDateMM;
+                            callaza_l_sMiddlePart = callaza_l_sDateDD;
+                            callaza_l_sLastPart = callaza_l_sDateYYYY.Substring(2, 2);
                             break;
 
                         case "dt_MMDDCCYY":
                         case "3":
-                            callaza_l_sDateDay = callaza_l_sDateMM;
-                            callaza_l_sDateMonth = callaza_l_sDateDD;
-                            callaza_l_sDateYear = callaza_l_sDateYYYY;
+                            callaza_l_sFirstPart = callaza_l_sDateMM;
+                            callaza_l_sMiddlePart = callaza_l_sDateDD;
+                            callaza_l_sLastPart = callaza_l_sDateYYYY;
                             break;
 
                         case "dt_CCYYMMDD":
                         case "4":
-                            // The same swap gives year, month, day order in the CCYYMMDD format.
-                            callaza_l_sDateDay = callaza_l_sDateYYYY;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
-                            callaza_l_sDateYear = callaza_l_sDateDD;
+                            // Year first, then month and day, in the CCYYMMDD format.
+                            callaza_l_sFirstPart = callaza_l_sDateYYYY;
+                            callaza_l_sMiddlePart = callaza_l_sDateMM;
+                            callaza_l_sLastPart = callaza_l_sDateDD;
                             break;
 
                         case "dt_DDMonthYYYY":
                         case "5":
                             // The month's name comes from the culture that the reading side
                             // matches month names against.
-                            callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = CALLAZA_m_GetMonthNames()[int.Parse(callaza_l_sDateMM) - 1];
-                            callaza_l_sDateYear = callaza_l_sDateYYYY;
+                            callaza_l_sFirstPart = callaza_l_sDateDD;
+                            callaza_l_sMiddlePart = CALLAZA_m_GetMonthNames()[int.Parse(callaza_l_sDateMM) - 1];
+                            callaza_l_sLastPart = callaza_l_sDateYYYY;
                             break;
                     }
 
-                    // Joined in the variables' slot order using the user's date separator. An
+                    // The parts are joined in order with the user's date separator. An
                     // unknown format gives just two separators.
-                    callaza_l_sFunctionReturnValue = callaza_l_sDateDay + callaza_l_sDateSeparator + callaza_l_sDateMonth + callaza_l_sDateSeparator + callaza_l_sDateYear;
+                    callaza_l_sFunctionReturnValue = callaza_l_sFirstPart + callaza_l_sDateSeparator + callaza_l_sMiddlePart + callaza_l_sDateSeparator + callaza_l_sLastPart;
                 }
             }
             catch (Exception ex)
@@ -726,9 +725,9 @@ namespace CALLAZA.Base.Bussiness
         {
             string callaza_l_sFunctionReturnValue = "";
             string callaza_l_sDateSeparator = "";
-            string callaza_l_sDateDay = "";
-            string callaza_l_sDateMonth = "";
-            string callaza_l_sDateYear = "";
+            string callaza_l_sFirstPart = "";
+            string callaza_l_sMiddlePart = "";
+            string callaza_l_sLastPart = "";
             string callaza_l_sDateDD = "";
             string callaza_l_sDateMM = "";
             string callaza_l_sDateYYYY = "";
@@ -745,14 +744,15 @@ namespace CALLAZA.Base.Bussiness
 
 
                     // MM/DD/YYYY
-                    callaza_l_sDateDay = callaza_l_sDateMM;
-                    callaza_l_sDateMonth = callaza_l_sDateDD;
-                    callaza_l_sDateYear = callaza_l_sDateYYYY;
+                    callaza_l_sFirstPart = callaza_l_sDateMM;
+                    callaza_l_sMiddlePart = callaza_l_sDateDD;
+                    callaza_l_sLastPart = callaza_l_sDateYYYY;
                 }
 
-                // This runs even for empty input, which then returns "//". Non-empty input gives
-                // month/day/year, for example "03/07/2024".
-                callaza_l_sFunctionReturnValue = callaza_l_sDateDay + callaza_l_sDateSeparator + callaza_l_sDateMonth + callaza_l_sDateSeparator + callaza_l_sDateYear;
+                // This runs even for empty input, which then returns "", as the separator is set
+                // only for non-empty input. Non-empty input gives month/day/year, for example
+                // "03/07/2024".
+                callaza_l_sFunctionReturnValue = callaza_l_sFirstPart + callaza_l_sDateSeparator + callaza_l_sMiddlePart + callaza_l_sDateSeparator + callaza_l_sLastPart;
             }
             catch (Exception ex)
             {
