@@ -409,12 +409,12 @@ namespace CALLAZA.Base.Bussiness {
             }
         }
 
-        string CALLAZA_m_ConvertMatrixColumnUDS_ToFieldName(string callaza_a_sItemUID, string callaza_a_sUserTableName) {
+        string CALLAZA_m_ConvertMatrixColumnUDS_ToFieldName(string callaza_a_sDataSourceAlias, string callaza_a_sUserTableName) {
             // The part after the last underscore of the alias becomes the field suffix.
-            int iPos = callaza_a_sItemUID.LastIndexOf("_");//IV_DISTRIBUTOR_CALLAZA_0
+            int iPos = callaza_a_sDataSourceAlias.LastIndexOf("_");//IV_DISTRIBUTOR_CALLAZA_0
             // The table name is kept up to and including its last underscore.
             int iUT = callaza_a_sUserTableName.LastIndexOf("_");
-            string sReturnValue = "U_" + callaza_a_sUserTableName.Substring(0, iUT + 1) + callaza_a_sItemUID.Substring(iPos + 1);
+            string sReturnValue = "U_" + callaza_a_sUserTableName.Substring(0, iUT + 1) + callaza_a_sDataSourceAlias.Substring(iPos + 1);
             // The leading @ of user table names is removed from the field name.
             return sReturnValue.Replace("@", "");//U_DISTRIBUTOR_0
         }
