@@ -28,7 +28,7 @@ namespace CALLAZA.Base.Bussiness
             bool l_bStartBefor = false;
             callaza_a_dtOut = new DataTable();
             DataRow l_dr;
-            SAPbobsCOM.Recordset l_tblOut = null;
+            SAPbobsCOM.Recordset l_sboRecordset = null;
             SAPbobsCOM.Fields l_colFields = null;
             
             try
@@ -53,10 +53,10 @@ namespace CALLAZA.Base.Bussiness
                 }
 
                 //define table
-                l_tblOut = (SAPbobsCOM.Recordset)CALLAZA_p_AddOn.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+                l_sboRecordset = (SAPbobsCOM.Recordset)CALLAZA_p_AddOn.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
 
-                l_tblOut.DoQuery(callaza_a_sSQLCommand);
-                l_colFields = l_tblOut.Fields;
+                l_sboRecordset.DoQuery(callaza_a_sSQLCommand);
+                l_colFields = l_sboRecordset.Fields;
 
                 foreach (SAPbobsCOM.Field l_colField in l_colFields)
                 {
@@ -64,15 +64,15 @@ namespace CALLAZA.Base.Bussiness
                 }
 
                 //adding records
-                int l_iRecordCount = l_tblOut.RecordCount;
+                int l_iRecordCount = l_sboRecordset.RecordCount;
 
                 if (l_iRecordCount > 0)
                 {
                     // MoveFirst is only called when the cursor is not already at the beginning, so
                     // the first record is always the first row read.
-                    if (l_tblOut.BoF == false)
+                    if (l_sboRecordset.BoF == false)
                     {
-                        l_tblOut.MoveFirst();
+                        l_sboRecordset.MoveFirst();
                     }
                     for (int iRecord = 0; iRecord < l_iRecordCount; iRecord++)
                     {
@@ -89,7 +89,7 @@ namespace CALLAZA.Base.Bussiness
                         // past the end of the recordset.
                         if (iRecord < l_iRecordCount - 1)
                         {
-                            l_tblOut.MoveNext();
+                            l_sboRecordset.MoveNext();
                         }
                     }
                 }
@@ -118,12 +118,12 @@ namespace CALLAZA.Base.Bussiness
                 if (l_colFields != null)
                     Marshal.ReleaseComObject(l_colFields);
 
-                if (l_tblOut != null)
-                    Marshal.ReleaseComObject(l_tblOut);
+                if (l_sboRecordset != null)
+                    Marshal.ReleaseComObject(l_sboRecordset);
 
                 //dispose com
                 l_colFields = null;
-                l_tblOut = null;
+                l_sboRecordset = null;
                 l_dr = null;
             }
         }
@@ -138,7 +138,7 @@ namespace CALLAZA.Base.Bussiness
         {
             bool l_bStartBefor = false;
             callaza_a_dtOut = new DataTable();
-            SAPbobsCOM.Recordset l_tblOut = null;
+            SAPbobsCOM.Recordset l_sboRecordset = null;
             SAPbobsCOM.Fields l_colFields = null;
 
             try
@@ -159,9 +159,9 @@ namespace CALLAZA.Base.Bussiness
                 }
 
                 //define table
-                l_tblOut = (SAPbobsCOM.Recordset)CALLAZA_p_AddOn.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+                l_sboRecordset = (SAPbobsCOM.Recordset)CALLAZA_p_AddOn.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
 
-                l_tblOut.DoQuery(callaza_a_sSQLCommand);
+                l_sboRecordset.DoQuery(callaza_a_sSQLCommand);
 
                 bool l_bError = false;
                 // This first GetAsXML call only checks whether the export works. Its result is
@@ -169,7 +169,7 @@ namespace CALLAZA.Base.Bussiness
                 try
                 {
                     if (a_bGetAsXML)
-                        l_tblOut.GetAsXML();
+                        l_sboRecordset.GetAsXML();
                 }
                 catch
                 {
@@ -178,7 +178,7 @@ namespace CALLAZA.Base.Bussiness
 
                 if (l_bError || !a_bGetAsXML)
                 {
-                    l_colFields = l_tblOut.Fields;
+                    l_colFields = l_sboRecordset.Fields;
 
                     foreach (SAPbobsCOM.Field l_colField in l_colFields)
                     {
@@ -186,15 +186,15 @@ namespace CALLAZA.Base.Bussiness
                     }
 
                     //adding records
-                    int l_iRecordCount = l_tblOut.RecordCount;
+                    int l_iRecordCount = l_sboRecordset.RecordCount;
 
                     // An empty result still gets its columns from Fields, so the table has a
                     // schema even with no rows.
                     if (l_iRecordCount > 0)
                     {
-                        if (l_tblOut.BoF == false)
+                        if (l_sboRecordset.BoF == false)
                         {
-                            l_tblOut.MoveFirst();
+                            l_sboRecordset.MoveFirst();
                         }
                         for (int iRecord = 0; iRecord < l_iRecordCount; iRecord++)
                         {
@@ -209,16 +209,16 @@ namespace CALLAZA.Base.Bussiness
                             callaza_a_dtOut.Rows.Add(l_dr);
                             if (iRecord < l_iRecordCount - 1)
                             {
-                                l_tblOut.MoveNext();
+                                l_sboRecordset.MoveNext();
                             }
                         }
                     }
                 }
-                else if (l_tblOut.RecordCount > 0)
+                else if (l_sboRecordset.RecordCount > 0)
                 {
                     // When the XML path is used, decimal normalisation is skipped, and the columns
                     // come from whatever schema ReadXml infers.
-                    StringReader sr = new StringReader(l_tblOut.GetAsXML());
+                    StringReader sr = new StringReader(l_sboRecordset.GetAsXML());
                     DataSet ds = null;
                     ds = new DataSet();
                     ds.ReadXml(sr, XmlReadMode.Auto);
@@ -231,7 +231,7 @@ namespace CALLAZA.Base.Bussiness
                 {
                     // With no rows, the XML path is skipped and only the columns are built from
                     // Fields, so the caller still gets an empty table with a schema.
-                    l_colFields = l_tblOut.Fields;
+                    l_colFields = l_sboRecordset.Fields;
 
                     foreach (SAPbobsCOM.Field l_colField in l_colFields)
                     {
@@ -261,12 +261,12 @@ namespace CALLAZA.Base.Bussiness
                 if (l_colFields != null)
                     Marshal.ReleaseComObject(l_colFields);
 
-                if (l_tblOut != null)
-                    Marshal.ReleaseComObject(l_tblOut);
+                if (l_sboRecordset != null)
+                    Marshal.ReleaseComObject(l_sboRecordset);
 
                 //dispose com
                 l_colFields = null;
-                l_tblOut = null;
+                l_sboRecordset = null;
             }
         }
 
