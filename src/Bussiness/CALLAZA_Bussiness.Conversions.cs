@@ -20,7 +20,7 @@ namespace CALLAZA.Base.Bussiness
             // rethrown, so a caller that gets a return value always gets true.
             bool functionReturnValue = true;
             SAPbouiCOM.Item callaza_l_sboItem = null;
-            bool callaza_l_bEnabledOrig = false;
+            bool callaza_l_bEnabledForWrite = false;
             string callaza_l_sValueOrigString = "";
             // Baseline for the change test in the finally block. Check box and option button
             // branches overwrite it with the control's real state after setting it, so "Y" and
@@ -60,7 +60,7 @@ namespace CALLAZA.Base.Bussiness
                         // Uprav enabled, aby sme mohli zmenit hodnotu
                         if (!callaza_l_sboItem.Enabled)
                         {
-                            callaza_l_bEnabledOrig = true;
+                            callaza_l_bEnabledForWrite = true;
                             callaza_l_sboItem.Enabled = true;
                         }
                         // Captured after enabling, as "True" or "False", which matches the form of
@@ -125,7 +125,7 @@ namespace CALLAZA.Base.Bussiness
                         // Uprav enabled, aby sme mohli zmenit hodnotu
                         if (!callaza_l_sboItem.Enabled)
                         {
-                            callaza_l_bEnabledOrig = true;
+                            callaza_l_bEnabledForWrite = true;
                             callaza_l_sboItem.Enabled = true;
                         }
 
@@ -207,7 +207,7 @@ namespace CALLAZA.Base.Bussiness
             finally
             {
                 // vrat stary priznak enabled
-                if (callaza_l_bEnabledOrig)
+                if (callaza_l_bEnabledForWrite)
                 {
                     // Only items that were enabled here are disabled again. Items that were
                     // already enabled stay as they were.
