@@ -28,9 +28,9 @@ namespace CALLAZA.Base.Bussiness
                 callaza_t_sboMatrix = (SAPbouiCOM.Matrix)callaza_a_sboForm.Items.Item(callaza_a_sMatrix).Specific;
 
                 // Row numbers are 1-based, so a matrix with 3 rows yields 1, 2 and 3.
-                for (int i = callaza_t_sboMatrix.RowCount, j = 1; j <= i; j++)
+                for (int iRowCount = callaza_t_sboMatrix.RowCount, iRow = 1; iRow <= iRowCount; iRow++)
                 {
-                    alRowNos.Add(j);
+                    alRowNos.Add(iRow);
                 }
 
                 foreach (int i in alRowNos)
