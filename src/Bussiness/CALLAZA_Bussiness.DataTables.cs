@@ -19,7 +19,7 @@ namespace CALLAZA.Base.Bussiness
 
         /// <summary>
         /// Runs a query and copies every row into a DataTable whose columns are all strings. If
-        /// a_bInTransaction is set, the query joins a transaction already open on the company, or
+        /// callaza_a_bInTransaction is set, the query joins a transaction already open on the company, or
         /// else opens one and commits it here. Any failure is rethrown with a "GetDataTable :: "
         /// prefix and only the message kept.
         /// </summary>
