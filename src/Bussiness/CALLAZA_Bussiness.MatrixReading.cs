@@ -484,11 +484,11 @@ namespace CALLAZA.Base.Bussiness
             try
             {
 
-                string callaza_t_sColumnType = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).DataBind.TableName;
+                string callaza_t_sTableName = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).DataBind.TableName;
 
                 
                 // Both null and empty TableName count as unbound here.
-                if(callaza_t_sColumnType != null && callaza_t_sColumnType !="")
+                if(callaza_t_sTableName != null && callaza_t_sTableName !="")
                 {
                  callaza_t_sValue = CALLAZA_m_GetMatrixCellValue(callaza_a_sboMatrix, callaza_a_oColumnIndex, callaza_a_iRow);
                 }
