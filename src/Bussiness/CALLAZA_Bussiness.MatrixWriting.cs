@@ -36,7 +36,7 @@ namespace CALLAZA.Base.Bussiness {
                 // cell is written directly. Otherwise the row is loaded, the bound user data
                 // source is changed and the line refreshed.
                 if (tableName != null && tableName != "") {
-                    this.CALLAZA_m_SetMatrixCellValue(callaza_a_sboMatrix, callaza_a_oColumnIndex, callaza_a_iRow, (object)callaza_a_sValue);
+                    this.CALLAZA_m_SetMatrixCellValue(callaza_a_sboMatrix, callaza_a_oColumnIndex, callaza_a_iRow, callaza_a_sValue);
                 } else {//When the column is connected with UserDataSource
                     string alias = callaza_a_sboMatrix.Columns.Item(callaza_a_oColumnIndex).DataBind.Alias;
                     callaza_a_sboMatrix.GetLineData(callaza_a_iRow);//Loads the row, so that its other cells keep their values.
@@ -276,7 +276,7 @@ namespace CALLAZA.Base.Bussiness {
                                     // the max query is expected to return exactly one value.
                                     int iValue = CALLAZA_m_ParseInt(oDataSupply.CALLAZA_p_Rows[0].CALLAZA_p_Columns[0].CALLAZA_p_Value);
                                     oDataSupply.Dispose();
-                                    iValue = iValue = iValue + 1;
+                                    iValue = iValue + 1;
                                     sValue = iValue.ToString();
                                 } else {
                                     sValue = oRow[oColumn].ToString();
@@ -363,7 +363,7 @@ namespace CALLAZA.Base.Bussiness {
                                     CALLAZA_DataSupply oDataSupply = this.CALLAZA_m_GetDataSupply(sSqlQuery);
                                     int iValue = CALLAZA_m_ParseInt(oDataSupply.CALLAZA_p_Rows[0].CALLAZA_p_Columns[0].CALLAZA_p_Value);
                                     oDataSupply.Dispose();
-                                    iValue = iValue = iValue + 1;
+                                    iValue = iValue + 1;
                                     sValue = iValue.ToString();
                                 } else {
                                     sValue = oRow[oColumn].ToString();
@@ -409,12 +409,12 @@ namespace CALLAZA.Base.Bussiness {
             }
         }
 
-        string CALLAZA_m_ConvertMatrixColumnUDS_ToFieldName(string callaza_a_sItemUID, string callaza_a_sUserTableName) {
+        string CALLAZA_m_ConvertMatrixColumnUDS_ToFieldName(string callaza_a_sDataSourceAlias, string callaza_a_sUserTableName) {
             // The part after the last underscore of the alias becomes the field suffix.
-            int iPos = callaza_a_sItemUID.LastIndexOf("_");//IV_DISTRIBUTOR_CALLAZA_0
+            int iPos = callaza_a_sDataSourceAlias.LastIndexOf("_");//IV_DISTRIBUTOR_CALLAZA_0
             // The table name is kept up to and including its last underscore.
             int iUT = callaza_a_sUserTableName.LastIndexOf("_");
-            string sReturnValue = "U_" + callaza_a_sUserTableName.Substring(0, iUT + 1) + callaza_a_sItemUID.Substring(iPos + 1);
+            string sReturnValue = "U_" + callaza_a_sUserTableName.Substring(0, iUT + 1) + callaza_a_sDataSourceAlias.Substring(iPos + 1);
             // The leading @ of user table names is removed from the field name.
             return sReturnValue.Replace("@", "");//U_DISTRIBUTOR_0
         }

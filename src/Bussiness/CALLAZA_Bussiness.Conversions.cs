@@ -20,7 +20,7 @@ namespace CALLAZA.Base.Bussiness
             // rethrown, so a caller that gets a return value always gets true.
             bool functionReturnValue = true;
             SAPbouiCOM.Item callaza_l_sboItem = null;
-            bool callaza_l_bEnabledOrig = false;
+            bool callaza_l_bEnabledForWrite = false;
             string callaza_l_sValueOrigString = "";
             // Baseline for the change test in the finally block. Check box and option button
             // branches overwrite it with the control's real state after setting it, so "Y" and
@@ -60,7 +60,7 @@ namespace CALLAZA.Base.Bussiness
                         // Uprav enabled, aby sme mohli zmenit hodnotu
                         if (!callaza_l_sboItem.Enabled)
                         {
-                            callaza_l_bEnabledOrig = true;
+                            callaza_l_bEnabledForWrite = true;
                             callaza_l_sboItem.Enabled = true;
                         }
                         // Captured after enabling, as "True" or "False", which matches the form of
@@ -125,7 +125,7 @@ namespace CALLAZA.Base.Bussiness
                         // Uprav enabled, aby sme mohli zmenit hodnotu
                         if (!callaza_l_sboItem.Enabled)
                         {
-                            callaza_l_bEnabledOrig = true;
+                            callaza_l_bEnabledForWrite = true;
                             callaza_l_sboItem.Enabled = true;
                         }
 
@@ -207,7 +207,7 @@ namespace CALLAZA.Base.Bussiness
             finally
             {
                 // vrat stary priznak enabled
-                if (callaza_l_bEnabledOrig)
+                if (callaza_l_bEnabledForWrite)
                 {
                     // Only items that were enabled here are disabled again. Items that were
                     // already enabled stay as they were.
@@ -547,26 +547,26 @@ namespace CALLAZA.Base.Bussiness
                             // So user has to give correct value in SAP but we have to compensate it
                             // If wrong value is given the value must exists anyway
                             // Otherwise all fail
-                            string[] ar = CALLAZA_m_GetMonthNames();
+                            string[] callaza_l_asMonthNames = CALLAZA_m_GetMonthNames();
                             // An exact-case match is tried first. IndexOf returns -1 on a miss, so
-                            // i becomes 0 and triggers the uppercase retry.
-                            int i = Array.IndexOf<string>(ar, callaza_l_sDateArray[1]) + 1;
-                            if (i < 1)
+                            // the month becomes 0 and triggers the uppercase retry.
+                            int callaza_l_iMonth = Array.IndexOf<string>(callaza_l_asMonthNames, callaza_l_sDateArray[1]) + 1;
+                            if (callaza_l_iMonth < 1)
                             {
-                                for (int j = 0; j < ar.Length; j++)
+                                for (int j = 0; j < callaza_l_asMonthNames.Length; j++)
                                 {
-                                    // The array belongs to this CultureInfo instance, so
-                                    // uppercasing it in place changes only the local copy used for
+                                    // The helper builds a new culture on every call, so
+                                    // uppercasing the array in place changes only the copy used for
                                     // the retry.
-                                    ar.SetValue(ar.GetValue(j).ToString().ToUpper(), j);
+                                    callaza_l_asMonthNames.SetValue(callaza_l_asMonthNames.GetValue(j).ToString().ToUpper(), j);
                                 }
 
-                                i = Array.IndexOf<string>(ar, callaza_l_sDateArray[1].ToUpper()) + 1;
+                                callaza_l_iMonth = Array.IndexOf<string>(callaza_l_asMonthNames, callaza_l_sDateArray[1].ToUpper()) + 1;
                             }
-                            // A name that is still unknown leaves i at 0, which yields month "00".
+                            // A name that is still unknown leaves the number 0, which yields "00".
                             // A 13-entry MonthNames array ends in "", and an empty month part
                             // would match it as 13.
-                            callaza_l_sMonth = i.ToString();
+                            callaza_l_sMonth = callaza_l_iMonth.ToString();
                             if (callaza_l_sMonth.Length == 1)
                             {
                                 callaza_l_sMonth = "0" + callaza_l_sMonth;
@@ -632,9 +632,9 @@ namespace CALLAZA.Base.Bussiness
             string callaza_l_sFunctionReturnValue = "";
             string callaza_l_sDateFormat = "";
             string callaza_l_sDateSeparator = "";
-            string callaza_l_sDateDay = "";
-            string callaza_l_sDateMonth = "";
-            string callaza_l_sDateYear = "";
+            string callaza_l_sFirstPart = "";
+            string callaza_l_sMiddlePart = "";
+            string callaza_l_sLastPart = "";
             string callaza_l_sDateDD = "";
             string callaza_l_sDateMM = "";
             string callaza_l_sDateYYYY = "";
@@ -656,57 +656,56 @@ namespace CALLAZA.Base.Bussiness
                     {
                         case "dt_DDMMYY":
                         case "0":
-                            callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
+                            callaza_l_sFirstPart = callaza_l_sDateDD;
+                            callaza_l_sMiddlePart = callaza_l_sDateMM;
                             // Keeps the last two digits of the year. For example, "2024" becomes
                             // "24".
-                            callaza_l_sDateYear = callaza_l_sDateYYYY.Substring(2, 2);
+                            callaza_l_sLastPart = callaza_l_sDateYYYY.Substring(2, 2);
                             break;
 
                         case "dt_DDMMCCYY":
                         case "1":
-                            callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
-                            callaza_l_sDateYear = callaza_l_sDateYYYY;
+                            callaza_l_sFirstPart = callaza_l_sDateDD;
+                            callaza_l_sMiddlePart = callaza_l_sDateMM;
+                            callaza_l_sLastPart = callaza_l_sDateYYYY;
                             break;
 
                         case "dt_MMDDYY":
                         case "2":
-                            // The Day and Month variable names are swapped here. They only fix the
-                            // output order month, day, year, for example "03/07/24".
-                            callaza_l_sDateDay = callaza_l_sDateMM;
-                            callaza_l_sDateMonth = callaza_l_sDateDD;
-                            callaza_l_sDateYear = callaza_l_sDateYYYY.Substring(2, 2);
+                            // Month first, then day and year, for example "03/07/24".
+                            callaza_l_sFirstPart = callaza_l_sDateMM;
+                            callaza_l_sMiddlePart = callaza_l_sDateDD;
+                            callaza_l_sLastPart = callaza_l_sDateYYYY.Substring(2, 2);
                             break;
 
                         case "dt_MMDDCCYY":
                         case "3":
-                            callaza_l_sDateDay = callaza_l_sDateMM;
-                            callaza_l_sDateMonth = callaza_l_sDateDD;
-                            callaza_l_sDateYear = callaza_l_sDateYYYY;
+                            callaza_l_sFirstPart = callaza_l_sDateMM;
+                            callaza_l_sMiddlePart = callaza_l_sDateDD;
+                            callaza_l_sLastPart = callaza_l_sDateYYYY;
                             break;
 
                         case "dt_CCYYMMDD":
                         case "4":
-                            // The same swap gives year, month, day order in the CCYYMMDD format.
-                            callaza_l_sDateDay = callaza_l_sDateYYYY;
-                            callaza_l_sDateMonth = callaza_l_sDateMM;
-                            callaza_l_sDateYear = callaza_l_sDateDD;
+                            // Year first, then month and day, in the CCYYMMDD format.
+                            callaza_l_sFirstPart = callaza_l_sDateYYYY;
+                            callaza_l_sMiddlePart = callaza_l_sDateMM;
+                            callaza_l_sLastPart = callaza_l_sDateDD;
                             break;
 
                         case "dt_DDMonthYYYY":
                         case "5":
                             // The month's name comes from the culture that the reading side
                             // matches month names against.
-                            callaza_l_sDateDay = callaza_l_sDateDD;
-                            callaza_l_sDateMonth = CALLAZA_m_GetMonthNames()[int.Parse(callaza_l_sDateMM) - 1];
-                            callaza_l_sDateYear = callaza_l_sDateYYYY;
+                            callaza_l_sFirstPart = callaza_l_sDateDD;
+                            callaza_l_sMiddlePart = CALLAZA_m_GetMonthNames()[int.Parse(callaza_l_sDateMM) - 1];
+                            callaza_l_sLastPart = callaza_l_sDateYYYY;
                             break;
                     }
 
-                    // Joined in the variables' slot order using the user's date separator. An
+                    // The parts are joined in order with the user's date separator. An
                     // unknown format gives just two separators.
-                    callaza_l_sFunctionReturnValue = callaza_l_sDateDay + callaza_l_sDateSeparator + callaza_l_sDateMonth + callaza_l_sDateSeparator + callaza_l_sDateYear;
+                    callaza_l_sFunctionReturnValue = callaza_l_sFirstPart + callaza_l_sDateSeparator + callaza_l_sMiddlePart + callaza_l_sDateSeparator + callaza_l_sLastPart;
                 }
             }
             catch (Exception ex)
@@ -726,9 +725,9 @@ namespace CALLAZA.Base.Bussiness
         {
             string callaza_l_sFunctionReturnValue = "";
             string callaza_l_sDateSeparator = "";
-            string callaza_l_sDateDay = "";
-            string callaza_l_sDateMonth = "";
-            string callaza_l_sDateYear = "";
+            string callaza_l_sFirstPart = "";
+            string callaza_l_sMiddlePart = "";
+            string callaza_l_sLastPart = "";
             string callaza_l_sDateDD = "";
             string callaza_l_sDateMM = "";
             string callaza_l_sDateYYYY = "";
@@ -745,14 +744,15 @@ namespace CALLAZA.Base.Bussiness
 
 
                     // MM/DD/YYYY
-                    callaza_l_sDateDay = callaza_l_sDateMM;
-                    callaza_l_sDateMonth = callaza_l_sDateDD;
-                    callaza_l_sDateYear = callaza_l_sDateYYYY;
+                    callaza_l_sFirstPart = callaza_l_sDateMM;
+                    callaza_l_sMiddlePart = callaza_l_sDateDD;
+                    callaza_l_sLastPart = callaza_l_sDateYYYY;
                 }
 
-                // This runs even for empty input, which then returns "//". Non-empty input gives
-                // month/day/year, for example "03/07/2024".
-                callaza_l_sFunctionReturnValue = callaza_l_sDateDay + callaza_l_sDateSeparator + callaza_l_sDateMonth + callaza_l_sDateSeparator + callaza_l_sDateYear;
+                // This runs even for empty input, which then returns "", as the separator is set
+                // only for non-empty input. Non-empty input gives month/day/year, for example
+                // "03/07/2024".
+                callaza_l_sFunctionReturnValue = callaza_l_sFirstPart + callaza_l_sDateSeparator + callaza_l_sMiddlePart + callaza_l_sDateSeparator + callaza_l_sLastPart;
             }
             catch (Exception ex)
             {
@@ -899,7 +899,7 @@ namespace CALLAZA.Base.Bussiness
         {
             string callaza_l_sFunctionReturnValue = "";
             string callaza_l_sTimeFormat = "";
-            string callaza_l_sHours = "";
+            string callaza_l_sMinutes = "";
 
             try
             {
@@ -930,7 +930,7 @@ namespace CALLAZA.Base.Bussiness
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.Substring(0, callaza_l_iTimePos).Trim();
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.PadLeft(4, '0');
                                 callaza_l_iHours = int.Parse(callaza_l_sFunctionReturnValue.Substring(0, 2));
-                                callaza_l_sHours = callaza_l_sFunctionReturnValue.Substring(2, 2);
+                                callaza_l_sMinutes = callaza_l_sFunctionReturnValue.Substring(2, 2);
                                 if (callaza_l_iHours == 12)
                                 {
                                     callaza_l_iHours = 0;
@@ -943,15 +943,15 @@ namespace CALLAZA.Base.Bussiness
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.Substring(0, callaza_l_iTimePos).Trim();
                                 callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.PadLeft(4, '0');
                                 callaza_l_iHours = int.Parse(callaza_l_sFunctionReturnValue.Substring(0, 2));
-                                callaza_l_sHours = callaza_l_sFunctionReturnValue.Substring(2, 2);
+                                callaza_l_sMinutes = callaza_l_sFunctionReturnValue.Substring(2, 2);
                                 if (callaza_l_iHours < 12)
                                 {
                                     callaza_l_iHours = callaza_l_iHours + 12;
                                 }
                             }
                             // For example, "2:05PM" becomes "205", then "0205", then 14 and "05",
-                            // giving "1405". The variable named Hours actually holds the minutes.
-                            callaza_l_sFunctionReturnValue = callaza_l_iHours.ToString() + callaza_l_sHours;
+                            // giving "1405".
+                            callaza_l_sFunctionReturnValue = callaza_l_iHours.ToString() + callaza_l_sMinutes;
                             // The format strings are the same pair used by the date setting. Any
                             // other format returns the colon-stripped text.
                             callaza_l_sFunctionReturnValue = callaza_l_sFunctionReturnValue.PadLeft(4, '0');
@@ -979,7 +979,7 @@ namespace CALLAZA.Base.Bussiness
             string callaza_l_sHours = "";
             string callaza_l_sMinutes = "";
             string callaza_l_sTimeSep = ":";
-            string callaza_l_sLang = "";
+            string callaza_l_sAmPm = "";
 
             try
             {
@@ -1012,7 +1012,7 @@ namespace CALLAZA.Base.Bussiness
                                     callaza_l_iTimeHour = callaza_l_iTimeHour - 12;
                                 }
 
-                                callaza_l_sLang = "PM";
+                                callaza_l_sAmPm = "PM";
                             }
                             else
                             {
@@ -1022,10 +1022,10 @@ namespace CALLAZA.Base.Bussiness
                                     callaza_l_iTimeHour = 12;
                                 }
 
-                                callaza_l_sLang = "AM";
+                                callaza_l_sAmPm = "AM";
                             }
                             callaza_l_sHours = callaza_l_iTimeHour.ToString();
-                            callaza_l_sFunctionReturnValue = callaza_l_sHours + callaza_l_sTimeSep + callaza_l_sMinutes + callaza_l_sLang;
+                            callaza_l_sFunctionReturnValue = callaza_l_sHours + callaza_l_sTimeSep + callaza_l_sMinutes + callaza_l_sAmPm;
                             break;
                     }
                 }
