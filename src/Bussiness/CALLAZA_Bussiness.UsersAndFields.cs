@@ -21,7 +21,7 @@ namespace CALLAZA.Base.Bussiness
 
 		public System.Data.DataTable CALLAZA_m_GetDataTable(SAPbobsCOM.Recordset callaza_SboRecordSet, Boolean a_bGetAsXML)
 		{
-			System.Data.DataTable s = new System.Data.DataTable();
+			System.Data.DataTable callaza_l_dtResult = new System.Data.DataTable();
 			SAPbobsCOM.Fields fields = null;
 
 			try
@@ -52,7 +52,7 @@ namespace CALLAZA.Base.Bussiness
 
 					foreach (SAPbobsCOM.Field oField in fields)
 					{
-						s.Columns.Add(oField.Name);
+						callaza_l_dtResult.Columns.Add(oField.Name);
 					}
 
 					// MoveFirst is needed because the recordset cursor may already be past the
@@ -64,27 +64,27 @@ namespace CALLAZA.Base.Bussiness
 
 						for (int rec = 0; rec < callaza_SboRecordSet.RecordCount; rec++)
 						{
-							DataRow dr = s.NewRow();
+							DataRow dr = callaza_l_dtResult.NewRow();
 
-							foreach (SAPbobsCOM.Field callaza_SboCoreField in fields)
+							foreach (SAPbobsCOM.Field callaza_l_sboField in fields)
 							{
 								string sFieldValue;
 
 								// Floats go through decimal so the text uses the invariant-style
 								// US culture set above, e.g. 1.5 stays "1.5" rather than "1,5".
-								if (callaza_SboCoreField.Type == SAPbobsCOM.BoFieldTypes.db_Float)
+								if (callaza_l_sboField.Type == SAPbobsCOM.BoFieldTypes.db_Float)
 								{
-									sFieldValue = Convert.ToDecimal(callaza_SboCoreField.Value).ToString();
+									sFieldValue = Convert.ToDecimal(callaza_l_sboField.Value).ToString();
 								}
 								else
 								{
-									sFieldValue = callaza_SboCoreField.Value.ToString();
+									sFieldValue = callaza_l_sboField.Value.ToString();
 								}
 
-								dr[callaza_SboCoreField.Name] = sFieldValue;
+								dr[callaza_l_sboField.Name] = sFieldValue;
 							}
 
-							s.Rows.Add(dr);
+							callaza_l_dtResult.Rows.Add(dr);
 
 							callaza_SboRecordSet.MoveNext();
 						}
@@ -102,14 +102,14 @@ namespace CALLAZA.Base.Bussiness
 						// ReadXml names the table after the repeated row element, so the result is
 						// the table "row"; its columns come from the XML, not from Fields, and all
 						// values are strings.
-						s = theDataSet.Tables["row"];
+						callaza_l_dtResult = theDataSet.Tables["row"];
 					}
 					else
 					{
 						fields = callaza_SboRecordSet.Fields;
 						foreach (SAPbobsCOM.Field oField in fields)
 						{
-							s.Columns.Add(oField.Name);
+							callaza_l_dtResult.Columns.Add(oField.Name);
 						}
 					}
 
@@ -131,42 +131,42 @@ namespace CALLAZA.Base.Bussiness
 				fields = null;
 			}
 
-			return s;
+			return callaza_l_dtResult;
 		}
 
 		public CALLAZA.Base.DataSupply.CALLAZA_DataSupply CALLAZA_m_GetDataSupply(string callaza_a_sSQLCommand)
 		{
-			CALLAZA.Base.DataSupply.CALLAZA_DataSupply s = null;
+			CALLAZA.Base.DataSupply.CALLAZA_DataSupply callaza_l_clsDataSupply = null;
 
 			try
 			{
 				CALLAZA_p_AddOn.CALLAZA_m_SetCultureInfoUS();
 
-				s = new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(CALLAZA_p_SboCompany, callaza_a_sSQLCommand);
+				callaza_l_clsDataSupply = new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(CALLAZA_p_SboCompany, callaza_a_sSQLCommand);
 			}
 			catch (Exception ex)
 			{
 				throw ex;
 			}
 
-			return s;
+			return callaza_l_clsDataSupply;
 		}
 
 		public CALLAZA.Base.DataSupply.CALLAZA_DataSupply CALLAZA_m_GetDataSupply(SAPbobsCOM.Recordset callaza_a_sboRecordset)
 		{
-			CALLAZA.Base.DataSupply.CALLAZA_DataSupply s = null;
+			CALLAZA.Base.DataSupply.CALLAZA_DataSupply callaza_l_clsDataSupply = null;
 
 			try
 			{
 				CALLAZA_p_AddOn.CALLAZA_m_SetCultureInfoUS();
-				s = new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(callaza_a_sboRecordset);
+				callaza_l_clsDataSupply = new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(callaza_a_sboRecordset);
 			}
 			catch (Exception ex)
 			{
 				throw ex;
 			}
 
-			return s;
+			return callaza_l_clsDataSupply;
 		}
 
 		public string CALLAZA_m_DoplnNaPocetZnakov(int callaza_a_iInputValue, int callaza_a_iPocetZnakov)
@@ -181,7 +181,7 @@ namespace CALLAZA.Base.Bussiness
 		/// </summary>
 		public string CALLAZA_m_DoplnNaPocetZnakov(string callaza_a_sInputString, int callaza_a_iPocetZnakov)
 		{
-			string s = "";
+			string callaza_l_sResult = "";
 
 			try
 			{
@@ -197,11 +197,11 @@ namespace CALLAZA.Base.Bussiness
 						sNuls = sNuls + "0";
 					}
 
-					s = sNuls + callaza_a_sInputString;
+					callaza_l_sResult = sNuls + callaza_a_sInputString;
 				}
 				else
 				{
-					s = callaza_a_sInputString;
+					callaza_l_sResult = callaza_a_sInputString;
 				}
 			}
 			catch (Exception ex)
@@ -209,12 +209,12 @@ namespace CALLAZA.Base.Bussiness
 				throw ex;
 			}
 
-			return s;
+			return callaza_l_sResult;
 		}
 
 		public string CALLAZA_m_GetSelectFromXml(string callaza_a_sXmlFilePath, int callaza_a_iIndex)
 		{
-			string s = "";
+			string callaza_l_sSelect = "";
 
 			DataSet callaza_DataSetSelect = null;
 
@@ -228,15 +228,15 @@ namespace CALLAZA.Base.Bussiness
 					// to XML in memory before parsing.
 					if (CALLAZA_p_AddOn.CALLAZA_p_Sec)
 					{
-						FileStream fswin = new FileStream(callaza_a_sXmlFilePath, FileMode.Open, FileAccess.Read);
+						FileStream callaza_l_fsXmlFile = new FileStream(callaza_a_sXmlFilePath, FileMode.Open, FileAccess.Read);
 						string Data;
 						try
 						{
-							Data = CALLAZA_p_GlobalCrypting.CALLAZA_m_DecryptDataG("A", fswin);
+							Data = CALLAZA_p_GlobalCrypting.CALLAZA_m_DecryptDataG("A", callaza_l_fsXmlFile);
 						}
 						finally
 						{
-							fswin.Close();
+							callaza_l_fsXmlFile.Close();
 						}
 
 						StringReader theReader = new StringReader(Data);
@@ -261,7 +261,7 @@ namespace CALLAZA.Base.Bussiness
 
 				if (foundRow.Length > 0)
 				{
-					s = foundRow[0]["content"].ToString();
+					callaza_l_sSelect = foundRow[0]["content"].ToString();
 				}
 				else
 				{
@@ -280,7 +280,7 @@ namespace CALLAZA.Base.Bussiness
 				}
 			}
 
-			return s;
+			return callaza_l_sSelect;
 		}
 
 		public string CALLAZA_m_GetItemValueOfLinkedButton(SAPbouiCOM.Form callaza_a_sboForm, string callaza_a_sLinkedButtonUID)
@@ -303,7 +303,7 @@ namespace CALLAZA.Base.Bussiness
 		/// </summary>
 		public Boolean CALLAZA_m_GetUserName(Int32 callaza_a_iUserKey, out String callaza_a_sUserName)
 		{
-			Boolean s = false;
+			Boolean callaza_l_bFound = false;
 			callaza_a_sUserName = String.Empty;
 			Users oUser = null;
 
@@ -313,7 +313,7 @@ namespace CALLAZA.Base.Bussiness
 				if (oUser.GetByKey(callaza_a_iUserKey))
 				{
 					callaza_a_sUserName = oUser.UserName;
-					s = true;
+					callaza_l_bFound = true;
 				}
 			}
 			catch (Exception ex)
@@ -329,12 +329,12 @@ namespace CALLAZA.Base.Bussiness
 				}
 			}
 
-			return s;
+			return callaza_l_bFound;
 		}
 
 		public String CALLAZA_m_GetCurrentUserName()
 		{
-			String s = String.Empty;
+			String callaza_l_sUserName = String.Empty;
 			Users oUser = null;
 
 			try
@@ -343,7 +343,7 @@ namespace CALLAZA.Base.Bussiness
 				// The GetByKey result is not checked, so an unknown signature yields whatever
 				// UserName the unloaded object holds.
 				oUser.GetByKey(CALLAZA_p_SboCompany.UserSignature);
-				s = oUser.UserName;
+				callaza_l_sUserName = oUser.UserName;
 			}
 			catch (Exception ex)
 			{
@@ -358,7 +358,7 @@ namespace CALLAZA.Base.Bussiness
 				}
 			}
 
-			return s;
+			return callaza_l_sUserName;
 		}
 
         /// <summary>
@@ -367,17 +367,17 @@ namespace CALLAZA.Base.Bussiness
         /// </summary>
         public Hashtable CALLAZA_m_GetUserContact(int callaza_a_iUserSignature)
         {
-            Hashtable s = new Hashtable();
-            s.Add("eMail", "");
-            s.Add("MobilePhoneNumber", "");
+            Hashtable callaza_l_htContact = new Hashtable();
+            callaza_l_htContact.Add("eMail", "");
+            callaza_l_htContact.Add("MobilePhoneNumber", "");
             Users oUser = null;
 
             try
             {
                 oUser = (Users)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oUsers);
                 oUser.GetByKey(callaza_a_iUserSignature);
-                s["eMail"] = oUser.eMail;
-                s["MobilePhoneNumber"] = oUser.MobilePhoneNumber;
+                callaza_l_htContact["eMail"] = oUser.eMail;
+                callaza_l_htContact["MobilePhoneNumber"] = oUser.MobilePhoneNumber;
             }
             catch (Exception ex)
             {
@@ -392,7 +392,7 @@ namespace CALLAZA.Base.Bussiness
                 }
             }
 
-            return s;
+            return callaza_l_htContact;
         }
 
 		/// <summary>
@@ -433,9 +433,9 @@ namespace CALLAZA.Base.Bussiness
 		/// </summary>
 		public virtual Boolean CALLAZA_m_ObjectPermission(String callaza_a_sDIObject, Boolean callaza_a_bMsg)
 		{
-			Boolean s = false;
+			Boolean callaza_l_bPermitted = false;
 
-			String errMsg = "";
+			String callaza_l_sMsgKey = "";
 			Documents oDocs = null;
 			Payments oPa = null;
 			SAPbobsCOM.JournalEntries oJe = null;
@@ -447,54 +447,54 @@ namespace CALLAZA.Base.Bussiness
 				switch (callaza_a_sDIObject)
 				{
 					case "oIncomingPayments":
-						errMsg = "CALLAZA_m_ObjectPermission_01";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_01";
 						oPa = (Payments)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oIncomingPayments);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oVendorPayments":
-						errMsg = "CALLAZA_m_ObjectPermission_02";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_02";
 						oPa = (Payments)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oVendorPayments);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oJournalEntries":
-						errMsg = "CALLAZA_m_ObjectPermission_03";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_03";
 						oJe = (SAPbobsCOM.JournalEntries)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oJournalEntries);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oDownPayments":
-						errMsg = "CALLAZA_m_ObjectPermission_04";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_04";
 						oDocs = (Documents)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oDownPayments);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oInvoices":
-						errMsg = "CALLAZA_m_ObjectPermission_05";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_05";
 						oDocs = (Documents)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oInvoices);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oCreditNotes":
-						errMsg = "CALLAZA_m_ObjectPermission_06";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_06";
 						oDocs = (Documents)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oCreditNotes);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oDeliveryNotes":
-						errMsg = "CALLAZA_m_ObjectPermission_07";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_07";
 						oDocs = (Documents)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oDeliveryNotes);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oReturns":
-						errMsg = "CALLAZA_m_ObjectPermission_08";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_08";
 						oDocs = (Documents)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oReturns);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oUsers":
-						errMsg = "CALLAZA_m_ObjectPermission_09";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_09";
 						oUser = (Users)CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oUsers);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 					case "oChartOfAccounts":
-						errMsg = "CALLAZA_m_ObjectPermission_10";
+						callaza_l_sMsgKey = "CALLAZA_m_ObjectPermission_10";
 						oChartOfAccounts = (ChartOfAccounts) CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.oChartOfAccounts);
-						s = true;
+						callaza_l_bPermitted = true;
 						break;
 				}
 				
@@ -503,7 +503,7 @@ namespace CALLAZA.Base.Bussiness
 			{
 				if (callaza_a_bMsg)
 				{
-					this.CALLAZA_p_AddOn.CALLAZA_p_SboApplication.MessageBox(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, errMsg));
+					this.CALLAZA_p_AddOn.CALLAZA_p_SboApplication.MessageBox(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, callaza_l_sMsgKey));
 				}
 			}
 			finally
@@ -537,7 +537,7 @@ namespace CALLAZA.Base.Bussiness
 				}
 			}
 
-			return s;
+			return callaza_l_bPermitted;
 		}
 
 		//-----------------------------
@@ -546,21 +546,21 @@ namespace CALLAZA.Base.Bussiness
 
 		public String CALLAZA_m_CompanyGetLastErrorMessage()
 		{
-			String s = "";
+			String callaza_l_sErrorMessage = "";
 
 			try
 			{
 				Int32 callaza_iErrCode;
 				String callaza_sErrMsg;
 				CALLAZA_p_SboCompany.GetLastError(out callaza_iErrCode, out callaza_sErrMsg);
-				s = "ErrorCode: " + callaza_iErrCode.ToString() + "; Description: " + callaza_sErrMsg;
+				callaza_l_sErrorMessage = "ErrorCode: " + callaza_iErrCode.ToString() + "; Description: " + callaza_sErrMsg;
 			}
 			catch (Exception ex)
 			{
 				throw new Exception("CALLAZA_AddOn :: CompanyGetLastErrorMessage :: " + ex.Message);
 			}
 
-			return s;
+			return callaza_l_sErrorMessage;
 		}
 
 		#endregion //Add-on
@@ -575,7 +575,7 @@ namespace CALLAZA.Base.Bussiness
 		/// </summary>
 		public ArrayList CALLAZA_m_GetUserFields(SAPbobsCOM.Company callaza_a_sboCompany, string callaza_a_sTableName, string callaza_a_sPrefixNamespace, string callaza_a_sPrefixNamespace2)
 		{
-			ArrayList s = null;
+			ArrayList callaza_l_alFields = null;
 
 			CALLAZA.Base.DataSupply.CALLAZA_DataSupply callaza_DataSupply = null;
 			SAPbobsCOM.Fields callaza_SboFields = null;
@@ -585,7 +585,7 @@ namespace CALLAZA.Base.Bussiness
 
 			try
 			{
-				s = new ArrayList();
+				callaza_l_alFields = new ArrayList();
 
 				if (callaza_a_sTableName.IndexOf(callaza_a_sPrefixNamespace) != -1 || (callaza_a_sPrefixNamespace2 != "" ? callaza_a_sTableName.IndexOf(callaza_a_sPrefixNamespace2) != -1 : false))
 				{
@@ -597,7 +597,7 @@ namespace CALLAZA.Base.Bussiness
 
 					foreach (SAPbobsCOM.Field callaza_SboField in callaza_SboFields)
 					{
-						s.Add(callaza_SboField.Name);
+						callaza_l_alFields.Add(callaza_SboField.Name);
 					}
 				}
 				else
@@ -611,7 +611,7 @@ namespace CALLAZA.Base.Bussiness
 					{
 						foreach (CALLAZA.Base.DataSupply.CALLAZA_Row callaza_Row in callaza_DataSupply.CALLAZA_p_Rows)
 						{
-							s.Add("U_" + callaza_Row.CALLAZA_p_Columns["AliasID"].CALLAZA_p_Value);
+							callaza_l_alFields.Add("U_" + callaza_Row.CALLAZA_p_Columns["AliasID"].CALLAZA_p_Value);
 						}
 					}
 				}
@@ -655,7 +655,7 @@ namespace CALLAZA.Base.Bussiness
 				}
 			}
 
-			return s;
+			return callaza_l_alFields;
 		}
 
 		/// <summary>
@@ -664,7 +664,7 @@ namespace CALLAZA.Base.Bussiness
 		public Int32 CALLAZA_m_GetFieldUID(string callaza_a_sTableName, string callaza_a_sFieldName)
 		{
 			CALLAZA.Base.DataSupply.CALLAZA_DataSupply callaza_DataSupplyCur = null;
-			Int32 s = -1;
+			Int32 callaza_l_iFieldID = -1;
 
 			try
 			{
@@ -686,7 +686,7 @@ namespace CALLAZA.Base.Bussiness
 
 				if (callaza_DataSupplyCur.CALLAZA_p_Rows.Count > 0)
 				{
-					s = Int32.Parse(callaza_DataSupplyCur.CALLAZA_p_Rows[0].CALLAZA_p_Columns["FieldID"].CALLAZA_p_Value);
+					callaza_l_iFieldID = Int32.Parse(callaza_DataSupplyCur.CALLAZA_p_Rows[0].CALLAZA_p_Columns["FieldID"].CALLAZA_p_Value);
 				}
 			}
 			catch (Exception ex)
@@ -702,7 +702,7 @@ namespace CALLAZA.Base.Bussiness
 				}
 			}
 
-			return s;
+			return callaza_l_iFieldID;
 		}
 
 		#endregion //DataBase
