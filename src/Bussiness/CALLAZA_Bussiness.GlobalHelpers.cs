@@ -19,7 +19,7 @@ namespace CALLAZA.Base.Bussiness
         /// Vracia zobrazovany nazov ufieldu
         /// Bir pre Queries-> tmavo modra farba
         /// </summary>
-        /// <returns>DlaUsage</returns>
+        /// <returns>Zobrazovany nazov ufieldu</returns>
         /// <remarks>
         /// Aktualizácia: 03.06.2016
         /// </remarks>
@@ -300,28 +300,28 @@ namespace CALLAZA.Base.Bussiness
         /// </remarks>
         public string CALLAZA_m_OdstranKodMeny(string callaza_a_sHodnota)
         {
-            ArrayList l_alSepareatorList;
+            ArrayList l_alAllowedChars;
             int l_iLength = 0;
             string l_sHodnota = "";
             try
             {
-                l_alSepareatorList = new ArrayList();
+                l_alAllowedChars = new ArrayList();
                 // Digits 0 to 9, the company decimal and thousand separators and the minus sign
                 // are the only characters kept; everything else, including any currency code, is
                 // dropped.
                 for (int i = 0; i < 10; i++)
                 {
-                    l_alSepareatorList.Add(i.ToString());
+                    l_alAllowedChars.Add(i.ToString());
                 }
-                l_alSepareatorList.Add(CALLAZA_p_AddOn.CALLAZA_p_DecimalSeparator);
-                l_alSepareatorList.Add(CALLAZA_p_AddOn.CALLAZA_p_ThousandSeparator);
-                l_alSepareatorList.Add("-");
+                l_alAllowedChars.Add(CALLAZA_p_AddOn.CALLAZA_p_DecimalSeparator);
+                l_alAllowedChars.Add(CALLAZA_p_AddOn.CALLAZA_p_ThousandSeparator);
+                l_alAllowedChars.Add("-");
                 // A null input throws here.
                 foreach (char cChar in callaza_a_sHodnota.ToCharArray())
                 {
                     // Each character is compared as a one-character string, so a separator
                     // configured as more than one character never matches and is stripped.
-                    if (l_alSepareatorList.Contains(cChar.ToString()))
+                    if (l_alAllowedChars.Contains(cChar.ToString()))
                     {
                         l_sHodnota += cChar.ToString();
                         l_iLength++;
@@ -765,13 +765,13 @@ namespace CALLAZA.Base.Bussiness
                 // All items are disabled first, then the listed items are re-enabled, so the list
                 // always wins; an unknown name in the list throws after the form is already
                 // disabled.
-                foreach (SAPbouiCOM.Item l_sVstupneHodnoty in callaza_a_sboForm.Items)
+                foreach (SAPbouiCOM.Item l_sItem in callaza_a_sboForm.Items)
                 {
-                    l_sVstupneHodnoty.Enabled = false;
+                    l_sItem.Enabled = false;
                 }
-                foreach (string callaza_a_sItemName in callaza_a_alItemsList)
+                foreach (string l_sItemName in callaza_a_alItemsList)
                 {
-                    callaza_a_sboForm.Items.Item(callaza_a_sItemName).Enabled = true;
+                    callaza_a_sboForm.Items.Item(l_sItemName).Enabled = true;
                 }
 
             }
