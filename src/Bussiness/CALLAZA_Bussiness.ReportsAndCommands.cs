@@ -572,7 +572,7 @@ namespace CALLAZA.Base.Bussiness
                         callaza_l_alParams.Clear();
                         callaza_l_alParams.Add(callaza_l_sKey); // Report name
                         callaza_l_alParams.Add(callaza_l_sValue[0]); // MenuItem
-                        callaza_l_alParams.Add(callaza_l_sValue[1]); // Family
+                        callaza_l_alParams.Add(callaza_l_sValue[1]); // Father
                         callaza_l_alParams.Add(callaza_l_sValue[2]); // SKName
                         callaza_l_alParams.Add(callaza_l_sValue[3]); // CZName
                         callaza_l_alParams.Add(callaza_l_sValue[4]); // ENName
@@ -847,8 +847,8 @@ namespace CALLAZA.Base.Bussiness
 
                 // The batch is split on the delimiter, and empty parts are dropped. A command with
                 // no parts runs nothing and returns false with an empty message.
-                string[] callaza_l_recordSetParts = callaza_a_sSQLCommand.Split(this._sSelectDelim, StringSplitOptions.RemoveEmptyEntries);
-                if (callaza_l_recordSetParts.Length > 0)
+                string[] callaza_l_sCommandParts = callaza_a_sSQLCommand.Split(this._sSelectDelim, StringSplitOptions.RemoveEmptyEntries);
+                if (callaza_l_sCommandParts.Length > 0)
                 {
                     // When a transaction is already open, the statements join it. In that case
                     // this method neither commits nor rolls back, and that stays with the owner of
@@ -862,17 +862,17 @@ namespace CALLAZA.Base.Bussiness
                         CALLAZA_p_SboCompany.StartTransaction();
                     }
 
-                    int callaza_l_byWaveNum = 0;
-                    for (int callaza_l_byWaveIndex = 0; callaza_l_byWaveIndex < callaza_l_recordSetParts.Length; callaza_l_byWaveIndex++)
+                    int callaza_l_iPartsRun = 0;
+                    for (int callaza_l_iPart = 0; callaza_l_iPart < callaza_l_sCommandParts.Length; callaza_l_iPart++)
                     {
                         if (callaza_l_recordSet != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_l_recordSet);
                         callaza_l_recordSet = this.CALLAZA_p_SboCompany.GetBusinessObject(BoObjectTypes.BoRecordset);
-                        callaza_l_recordSet.DoQuery(callaza_l_recordSetParts[callaza_l_byWaveIndex]);
-                        callaza_l_byWaveNum++;
+                        callaza_l_recordSet.DoQuery(callaza_l_sCommandParts[callaza_l_iPart]);
+                        callaza_l_iPartsRun++;
                     }
                     // The result is true only if every part ran. The first failing part jumps to
                     // the catch, so the parts after it do not run.
-                    callaza_l_bReturn = (callaza_l_byWaveNum == callaza_l_recordSetParts.Length);
+                    callaza_l_bReturn = (callaza_l_iPartsRun == callaza_l_sCommandParts.Length);
                     
 
                     if (!callaza_l_bInTrans)
@@ -938,12 +938,12 @@ namespace CALLAZA.Base.Bussiness
                     {
                         // Each code page 852 byte becomes one char with the same numeric value.
                         // The result can then be written out byte for byte.
-                        byte[] b12Bytes = System.Text.Encoding.GetEncoding(852).GetBytes(originString);
-                        Char[] charsd = new Char[b12Bytes.Length];
-                        for (int Unt = 0; Unt < b12Bytes.Length; Unt++)
+                        byte[] callaza_l_aBytes = System.Text.Encoding.GetEncoding(852).GetBytes(originString);
+                        Char[] callaza_l_aChars = new Char[callaza_l_aBytes.Length];
+                        for (int i = 0; i < callaza_l_aBytes.Length; i++)
                         {
-                            charsd[Unt] += (char)(b12Bytes[Unt]);
-                            Res += charsd[Unt].ToString();
+                            callaza_l_aChars[i] += (char)(callaza_l_aBytes[i]);
+                            Res += callaza_l_aChars[i].ToString();
                         }
                         break;
                     }
@@ -959,15 +959,15 @@ namespace CALLAZA.Base.Bussiness
 
                         int indexOf;
 
-                        for (int Unt = 0; Unt < chars.Length; Unt++)
+                        for (int i = 0; i < chars.Length; i++)
                         {
                             // Characters not listed are copied unchanged.
-                            indexOf = iso.IndexOf(chars[Unt]);
+                            indexOf = iso.IndexOf(chars[i]);
                             if (indexOf > -1)
                             {
-                                chars[Unt] = ascii.ToCharArray()[indexOf];
+                                chars[i] = ascii.ToCharArray()[indexOf];
                             }
-                            Res += chars[Unt].ToString();
+                            Res += chars[i].ToString();
                         }
                         break;
                     }
