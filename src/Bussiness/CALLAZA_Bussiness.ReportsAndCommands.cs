@@ -719,8 +719,7 @@ namespace CALLAZA.Base.Bussiness
                 // bool.TrueString or bool.FalseString.
                 if(callaza_a_sCode == "EnableAccountSegmentation")
                 {
-                    SAPbobsCOM.BoYesNoEnum callaza_l_eAccSeg = compInfo.EnableAccountSegmentation;
-                    if (callaza_l_eAccSeg == BoYesNoEnum.tYES)
+                    if (compInfo.EnableAccountSegmentation == BoYesNoEnum.tYES)
                     {
                         callaza_a_sValue = bool.TrueString;
                     }
