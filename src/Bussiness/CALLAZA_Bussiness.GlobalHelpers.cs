@@ -112,9 +112,7 @@ namespace CALLAZA.Base.Bussiness
         {
             // A new stored-procedure runner is created for each call, bound to the current add-on
             // and company.
-            CALLAZA_StoredProc l_cStoredProc= new CALLAZA_StoredProc(CALLAZA_p_AddOn,CALLAZA_p_SboCompany);
-
-            return l_cStoredProc.CALLAZA_m_RunSP(callaza_a_sNameSP, callaza_a_alInputParams);
+            return new CALLAZA_StoredProc(CALLAZA_p_AddOn,CALLAZA_p_SboCompany).CALLAZA_m_RunSP(callaza_a_sNameSP, callaza_a_alInputParams);
         }
 
         /// <summary>
@@ -128,9 +126,8 @@ namespace CALLAZA.Base.Bussiness
         /// </remarks>
         public CALLAZA_ResultSP CALLAZA_m_RunStoredProcedure(string callaza_a_sNameSP, ArrayList callaza_a_alInputParams, bool callaza_a_bInTransaction)
         {
-            CALLAZA_StoredProc l_cStoredProc = new CALLAZA_StoredProc(CALLAZA_p_AddOn,CALLAZA_p_SboCompany);
             // The flag decides whether the procedure runs inside a transaction.
-            return l_cStoredProc.CALLAZA_m_RunSP(callaza_a_sNameSP, callaza_a_alInputParams, callaza_a_bInTransaction);
+            return new CALLAZA_StoredProc(CALLAZA_p_AddOn,CALLAZA_p_SboCompany).CALLAZA_m_RunSP(callaza_a_sNameSP, callaza_a_alInputParams, callaza_a_bInTransaction);
         }
 
         /// <summary>
