@@ -88,9 +88,7 @@ namespace CALLAZA.Base.Form
             }
             set
             {
-                // The cast has no effect at run time, because the property is already of this
-                // type.
-                callaza_i_clsLoadingForm =  (CALLAZA_LOAD) value;
+                callaza_i_clsLoadingForm = value;
             }
         }
 
@@ -1746,7 +1744,7 @@ namespace CALLAZA.Base.Form
                         }
                         else
                         {
-                            clsReturnValue = (int)0;
+                            clsReturnValue = 0;
                         }
                         break;
                     case callaza_enum_Parse.Int64:
@@ -3386,7 +3384,7 @@ namespace CALLAZA.Base.Form
         /// </summary>
         protected void CALLAZA_m_ItemClick(SAPbouiCOM.Form callaza_a_sboForm, string callaza_a_sItemUID, BoCellClickType callaza_a_sboBoCellClickType)
         {
-            ((Item)callaza_a_sboForm.Items.Item(callaza_a_sItemUID)).Click(callaza_a_sboBoCellClickType);
+            callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Click(callaza_a_sboBoCellClickType);
 
         }
 
