@@ -724,8 +724,7 @@ namespace CALLAZA.Base.Form
                 //
                 if (CALLAZA_p_FormName != "CALLAZA_LOAD")
                 {
-                    CALLAZA.Base.FormDataSourceGenerator.CALLAZA_FormDataSourceGenerator clsFormDataSourceGenerator = new CALLAZA.Base.FormDataSourceGenerator.CALLAZA_FormDataSourceGenerator(this);
-                    clsFormDataSourceGenerator.CALLAZA_m_GenerateFormDataSources();
+                    new CALLAZA.Base.FormDataSourceGenerator.CALLAZA_FormDataSourceGenerator(this).CALLAZA_m_GenerateFormDataSources();
                 }
                 //
                 CALLAZA_m_FormLoadEvent();
@@ -1679,7 +1678,6 @@ namespace CALLAZA.Base.Form
         {
             object clsReturnValue = null;
             string callaza_l_sTypeParseName = "";
-            string callaza_l_sErrMsgPblm = "";
             try
             {
                 // The culture is switched to US before parsing, so decimal points and date formats
@@ -1766,8 +1764,7 @@ namespace CALLAZA.Base.Form
                 // Any parse failure is reported with a localized text in which %par1% is replaced
                 // by the input and %par2% by the target type name. The original message is
                 // appended at the end.
-                callaza_l_sErrMsgPblm = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_ParseValue_01");
-                string callaza_l_sErrMsg = callaza_l_sErrMsgPblm;
+                string callaza_l_sErrMsg = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_ParseValue_01");
                 callaza_l_sErrMsg = callaza_l_sErrMsg.Replace("%par1%", callaza_a_sValue)
                     .Replace("%par2%", callaza_l_sTypeParseName);
 
