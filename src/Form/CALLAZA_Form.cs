@@ -2069,19 +2069,19 @@ namespace CALLAZA.Base.Form
                 oCFL = oCFLs.Add(oCFLCreationParams);
                 // A single condition is created on the condition's alias. For co_NOT_NULL the
                 // value is ignored, because a not-null test takes no value.
-                var skrti = oCFL.GetConditions();
-                var skrt = skrti.Add();
-                skrt.Alias = callaza_a_sAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL)
                 {
-                    skrt.Operation = callaza_a_sboOperation;
-                    skrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrti);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 // The item must be an edit text. Any other item type makes the cast fail after the
                 // list has already been added to the form.
                 EditText oTxt = (EditText)callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Specific;
@@ -2139,21 +2139,21 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
                 // In this overload the filter uses the condition alias, while the field is filled
                 // from the other alias.
-                skrrt.Alias = callaza_a_sCondAlias;
+                callaza_l_sboCondition.Alias = callaza_a_sCondAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL)
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 EditText oTxt = (EditText)callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Specific;
                 oTxt.ChooseFromListUID = callaza_a_sCFLUID;
                 oTxt.ChooseFromListAlias = callaza_a_sAlias;
@@ -2207,19 +2207,19 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
-                skrrt.Alias = callaza_a_sCondAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sCondAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL )
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 // A button has no alias to fill, so only the list UID is bound to it.
                 Button oBtn = (Button)callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Specific;
                 oBtn.ChooseFromListUID = callaza_a_sCFLUID;
@@ -2274,19 +2274,19 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
-                skrrt.Alias = callaza_a_sAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL)
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 // The matrix id is looked up as a form item and must be a matrix. The list is then
                 // bound to one column, which receives the value from the given alias.
                 Matrix oMtx = (Matrix)callaza_a_sboForm.Items.Item(callaza_a_sMatrix).Specific;
@@ -2345,19 +2345,19 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
-                skrrt.Alias = callaza_a_sCondAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sCondAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL )
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 Matrix oMtx = (Matrix)callaza_a_sboForm.Items.Item(callaza_a_sMatrix).Specific;
                 SAPbouiCOM.Column oColumn = oMtx.Columns.Item(callaza_a_sColumnUID);
                 oColumn.ChooseFromListUID = callaza_a_sCFLUID;
@@ -2419,7 +2419,7 @@ namespace CALLAZA.Base.Form
                 Conditions callaza_l_boCFLConditions = oCFL.GetConditions();
 
                 BoConditionOperation callaza_l_boOperation;
-                Condition callaza_l_coCofigure;
+                Condition callaza_l_sboCondition;
                 
                 // The four lists are read by the same index and must be at least as long as the
                 // operation list. For example, three operations need three aliases, three values
@@ -2427,20 +2427,20 @@ namespace CALLAZA.Base.Form
                 for (int i = 0; i < callaza_a_alSboOperation.Count; i++)
                 {
                     callaza_l_boOperation = (BoConditionOperation)callaza_a_alSboOperation[i];
-                    callaza_l_coCofigure = callaza_l_boCFLConditions.Add();
-                    callaza_l_coCofigure.Alias = callaza_a_alCondAlias[i].ToString();
+                    callaza_l_sboCondition = callaza_l_boCFLConditions.Add();
+                    callaza_l_sboCondition.Alias = callaza_a_alCondAlias[i].ToString();
                     if (callaza_l_boOperation != BoConditionOperation.co_NOT_NULL)
                     {
-                        callaza_l_coCofigure.Operation = callaza_l_boOperation;
-                        callaza_l_coCofigure.CondVal = callaza_a_alCondVal[i].ToString();
+                        callaza_l_sboCondition.Operation = callaza_l_boOperation;
+                        callaza_l_sboCondition.CondVal = callaza_a_alCondVal[i].ToString();
                     }
                     else
                     {
-                        callaza_l_coCofigure.Operation = BoConditionOperation.co_NOT_NULL;
+                        callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                     }
                     // Every condition, a not-null one too, is joined to the next by its
                     // relationship entry; only a not-null condition skips its value entry.
-                    callaza_l_coCofigure.Relationship = (BoConditionRelationship)callaza_a_alCondRelationship[i];
+                    callaza_l_sboCondition.Relationship = (BoConditionRelationship)callaza_a_alCondRelationship[i];
                 }
                 // The conditions are written back once, after all have been added.
                 oCFL.SetConditions(callaza_l_boCFLConditions);
