@@ -3152,9 +3152,9 @@ namespace CALLAZA.Base.Form
             {
                 // The list must hold only strings. Another element type makes the foreach cast
                 // fail, and the items before it remain switched.
-                foreach (string item in callaza_a_alItemsUID)
+                foreach (string callaza_l_sItemUID in callaza_a_alItemsUID)
                 {
-                    CALLAZA_m_SwitchItemEnable(item, callaza_a_bEnabled);
+                    CALLAZA_m_SwitchItemEnable(callaza_l_sItemUID, callaza_a_bEnabled);
                 }
 
             }
@@ -3170,13 +3170,13 @@ namespace CALLAZA.Base.Form
             {
                 // The UID must already be wrapped. Unknown UIDs fail, and that failure goes into
                 // the recovery catch below.
-                CALLAZA_Item callaza_l_itemUID = CALLAZA_p_Items[callaza_a_sItemUID];
+                CALLAZA_Item callaza_l_clsItem = CALLAZA_p_Items[callaza_a_sItemUID];
                 
                 // Equals compares with the last focused item, which may be null. In that case this
                 // always takes the direct path.
-                if (!callaza_l_itemUID.Equals(CALLAZA_p_FocusedItem))
+                if (!callaza_l_clsItem.Equals(CALLAZA_p_FocusedItem))
                 {
-                    callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                    callaza_l_clsItem.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                 }
                 // Toto je potrebne kvoli Focusu .... normalne by to tu nemuselo byt. Kontrola vsak znemoznuje klepat na prazdny item.
                 else
@@ -3184,26 +3184,26 @@ namespace CALLAZA.Base.Form
                     // This branch runs only for the item that last had focus. Its FromPane and
                     // ToPane are saved first so they can be restored after the switch, whatever
                     // pane the form is showing.
-                    int savedFP = callaza_l_itemUID.CALLAZA_p_SboItem.FromPane;
-                    int savedTP = callaza_l_itemUID.CALLAZA_p_SboItem.ToPane;
+                    int savedFP = callaza_l_clsItem.CALLAZA_p_SboItem.FromPane;
+                    int savedTP = callaza_l_clsItem.CALLAZA_p_SboItem.ToPane;
                     // Both pane bounds are set to 25 while the TAB is sent and Enabled is changed,
                     // then put back. The order matters: the TAB goes out before Enabled is set,
                     // and the saved panes are restored last.
-                    callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = 25;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = 25;
+                    callaza_l_clsItem.CALLAZA_p_SboItem.FromPane = 25;
+                    callaza_l_clsItem.CALLAZA_p_SboItem.ToPane = 25;
                     // The TAB is sent through the application, not through this item, so focus
                     // moves to whatever the client treats as the next control before Enabled is
                     // changed here.
                     try
                     {
                         CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
-                        callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                        callaza_l_clsItem.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                     }
                     finally
                     {
                         // The saved panes come back also when the switch fails.
-                        callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
-                        callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                        callaza_l_clsItem.CALLAZA_p_SboItem.FromPane = savedFP;
+                        callaza_l_clsItem.CALLAZA_p_SboItem.ToPane = savedTP;
                     }
                 }
 
@@ -3240,9 +3240,9 @@ namespace CALLAZA.Base.Form
         {
             try
             {
-                foreach (string item in callaza_a_alMatrixesUID)
+                foreach (string callaza_l_sMatrixUID in callaza_a_alMatrixesUID)
                 {
-                    CALLAZA_m_SwitchMatrixEnable(item, callaza_a_bEnabled);
+                    CALLAZA_m_SwitchMatrixEnable(callaza_l_sMatrixUID, callaza_a_bEnabled);
                 }
                 
             }
@@ -3256,10 +3256,10 @@ namespace CALLAZA.Base.Form
         {
             try
             {
-                CALLAZA_Matrix callaza_l_itemUID = CALLAZA_p_Matrixes[callaza_a_sMatrixUID];
-                if (!callaza_l_itemUID.Equals(CALLAZA_p_FocusedMatrix))
+                CALLAZA_Matrix callaza_l_clsMatrix = CALLAZA_p_Matrixes[callaza_a_sMatrixUID];
+                if (!callaza_l_clsMatrix.Equals(CALLAZA_p_FocusedMatrix))
                 {
-                    callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                    callaza_l_clsMatrix.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                 }
                 // Toto je potrebne kvoli Focusu .... normalne by to tu nemuselo byt. Kontrola vsak znemoznuje klepat na prazdny item.
                 else
@@ -3267,19 +3267,19 @@ namespace CALLAZA.Base.Form
                     // Same focus handling as for single items: the matrix that last had focus gets
                     // its panes saved, set to 25, a TAB sent, Enabled switched, and its panes
                     // restored. Unlike the item version, a failure is rethrown with no retry.
-                    int savedFP = callaza_l_itemUID.CALLAZA_p_SboItem.FromPane;
-                    int savedTP = callaza_l_itemUID.CALLAZA_p_SboItem.ToPane;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = 25;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = 25;
+                    int savedFP = callaza_l_clsMatrix.CALLAZA_p_SboItem.FromPane;
+                    int savedTP = callaza_l_clsMatrix.CALLAZA_p_SboItem.ToPane;
+                    callaza_l_clsMatrix.CALLAZA_p_SboItem.FromPane = 25;
+                    callaza_l_clsMatrix.CALLAZA_p_SboItem.ToPane = 25;
                     try
                     {
                         CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
-                        callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                        callaza_l_clsMatrix.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                     }
                     finally
                     {
-                        callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
-                        callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                        callaza_l_clsMatrix.CALLAZA_p_SboItem.FromPane = savedFP;
+                        callaza_l_clsMatrix.CALLAZA_p_SboItem.ToPane = savedTP;
                     }
                 }
 
