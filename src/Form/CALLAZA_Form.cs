@@ -3531,36 +3531,36 @@ namespace CALLAZA.Base.Form
             // Only the text after the last underscore is kept. For example, with namespace prefix
             // "N", add-on prefix "AB" and form "X_Y_Orders", the result is "NAB_Orders". A name
             // with no underscore gives LastIndexOf -1, so the whole name is used.
-            int index0 = callaza_a_sFormName.LastIndexOf("_");
-            return CALLAZA_p_AddOn.CALLAZA_p_PrefixNamespace + callaza_a_sAddOnPrefix + '_' + callaza_a_sFormName.Substring(index0 + 1);
+            int callaza_l_iLastUnderscore = callaza_a_sFormName.LastIndexOf("_");
+            return CALLAZA_p_AddOn.CALLAZA_p_PrefixNamespace + callaza_a_sAddOnPrefix + '_' + callaza_a_sFormName.Substring(callaza_l_iLastUnderscore + 1);
         }
 
         #endregion
 
         #region Handle_Events
         /// <summary>
-        /// Method - Checking Zipcode selections for FormUID "138" and we do the necessary setup.
+        /// Method - Checking the pressed item on form type "138" and we do the necessary setup.
         /// </summary>
         private void CALLAZA_m_HandleForm138(ItemEvent pVal)
         {
-            string s_zipCode = pVal.ItemUID;
+            string callaza_l_sItemUID = pVal.ItemUID;
 
             // index 1: OK Button: - FormMode 1 = Ok. after success saving new parameters.
-            if (s_zipCode == "1" && pVal.FormMode == 1)
+            if (callaza_l_sItemUID == "1" && pVal.FormMode == 1)
             {
                 CALLAZA_p_AddOn.CALLAZA_m_HandleVseobecneNastavenia();
             }
         }
 
         /// <summary>
-        /// Method - Checking Zipcode selections for FormUID "136" and we do the necessary setup.
+        /// Method - Checking the pressed item on form type "136" and we do the necessary setup.
         /// </summary>
         private void CALLAZA_m_HandleForm136(ItemEvent pVal)
         {
-            string s_zipCode = pVal.ItemUID;
+            string callaza_l_sItemUID = pVal.ItemUID;
 
             // index 1: OK Button: - FormMode 1 = Ok. after success saving new parameters.
-            if (s_zipCode == "1" && pVal.FormMode == 1)
+            if (callaza_l_sItemUID == "1" && pVal.FormMode == 1)
             {
                 // Item "69" is read from the pressed form and stored as text on the add-on.
                 CALLAZA_p_AddOn.CALLAZA_p_CompanyICO = CALLAZA_p_Bussiness.CALLAZA_m_GetItemValue(pVal.FormUID, "69").ToString();
