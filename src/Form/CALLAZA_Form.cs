@@ -3546,7 +3546,7 @@ namespace CALLAZA.Base.Form
             string callaza_l_sItemUID = pVal.ItemUID;
 
             // index 1: OK Button: - FormMode 1 = Ok. after success saving new parameters.
-            if (callaza_l_sItemUID == "1" && pVal.FormMode == 1)
+            if (callaza_l_sItemUID == "1" && pVal.FormMode == (int)BoFormMode.fm_OK_MODE)
             {
                 CALLAZA_p_AddOn.CALLAZA_m_HandleVseobecneNastavenia();
             }
@@ -3560,7 +3560,7 @@ namespace CALLAZA.Base.Form
             string callaza_l_sItemUID = pVal.ItemUID;
 
             // index 1: OK Button: - FormMode 1 = Ok. after success saving new parameters.
-            if (callaza_l_sItemUID == "1" && pVal.FormMode == 1)
+            if (callaza_l_sItemUID == "1" && pVal.FormMode == (int)BoFormMode.fm_OK_MODE)
             {
                 // Item "69" is read from the pressed form and stored as text on the add-on.
                 CALLAZA_p_AddOn.CALLAZA_p_CompanyICO = CALLAZA_p_Bussiness.CALLAZA_m_GetItemValue(pVal.FormUID, "69").ToString();
