@@ -88,9 +88,7 @@ namespace CALLAZA.Base.Form
             }
             set
             {
-                // The cast has no effect at run time, because the property is already of this
-                // type.
-                callaza_i_clsLoadingForm =  (CALLAZA_LOAD) value;
+                callaza_i_clsLoadingForm = value;
             }
         }
 
@@ -726,8 +724,7 @@ namespace CALLAZA.Base.Form
                 //
                 if (CALLAZA_p_FormName != "CALLAZA_LOAD")
                 {
-                    CALLAZA.Base.FormDataSourceGenerator.CALLAZA_FormDataSourceGenerator clsFormDataSourceGenerator = new CALLAZA.Base.FormDataSourceGenerator.CALLAZA_FormDataSourceGenerator(this);
-                    clsFormDataSourceGenerator.CALLAZA_m_GenerateFormDataSources();
+                    new CALLAZA.Base.FormDataSourceGenerator.CALLAZA_FormDataSourceGenerator(this).CALLAZA_m_GenerateFormDataSources();
                 }
                 //
                 CALLAZA_m_FormLoadEvent();
@@ -1681,7 +1678,6 @@ namespace CALLAZA.Base.Form
         {
             object clsReturnValue = null;
             string callaza_l_sTypeParseName = "";
-            string callaza_l_sErrMsgPblm = "";
             try
             {
                 // The culture is switched to US before parsing, so decimal points and date formats
@@ -1746,7 +1742,7 @@ namespace CALLAZA.Base.Form
                         }
                         else
                         {
-                            clsReturnValue = (int)0;
+                            clsReturnValue = 0;
                         }
                         break;
                     case callaza_enum_Parse.Int64:
@@ -1768,8 +1764,7 @@ namespace CALLAZA.Base.Form
                 // Any parse failure is reported with a localized text in which %par1% is replaced
                 // by the input and %par2% by the target type name. The original message is
                 // appended at the end.
-                callaza_l_sErrMsgPblm = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_ParseValue_01");
-                string callaza_l_sErrMsg = callaza_l_sErrMsgPblm;
+                string callaza_l_sErrMsg = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_ParseValue_01");
                 callaza_l_sErrMsg = callaza_l_sErrMsg.Replace("%par1%", callaza_a_sValue)
                     .Replace("%par2%", callaza_l_sTypeParseName);
 
@@ -2074,19 +2069,19 @@ namespace CALLAZA.Base.Form
                 oCFL = oCFLs.Add(oCFLCreationParams);
                 // A single condition is created on the condition's alias. For co_NOT_NULL the
                 // value is ignored, because a not-null test takes no value.
-                var skrti = oCFL.GetConditions();
-                var skrt = skrti.Add();
-                skrt.Alias = callaza_a_sAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL)
                 {
-                    skrt.Operation = callaza_a_sboOperation;
-                    skrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrti);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 // The item must be an edit text. Any other item type makes the cast fail after the
                 // list has already been added to the form.
                 EditText oTxt = (EditText)callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Specific;
@@ -2144,21 +2139,21 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
                 // In this overload the filter uses the condition alias, while the field is filled
                 // from the other alias.
-                skrrt.Alias = callaza_a_sCondAlias;
+                callaza_l_sboCondition.Alias = callaza_a_sCondAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL)
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 EditText oTxt = (EditText)callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Specific;
                 oTxt.ChooseFromListUID = callaza_a_sCFLUID;
                 oTxt.ChooseFromListAlias = callaza_a_sAlias;
@@ -2212,19 +2207,19 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
-                skrrt.Alias = callaza_a_sCondAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sCondAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL )
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 // A button has no alias to fill, so only the list UID is bound to it.
                 Button oBtn = (Button)callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Specific;
                 oBtn.ChooseFromListUID = callaza_a_sCFLUID;
@@ -2279,19 +2274,19 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
-                skrrt.Alias = callaza_a_sAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL)
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 // The matrix id is looked up as a form item and must be a matrix. The list is then
                 // bound to one column, which receives the value from the given alias.
                 Matrix oMtx = (Matrix)callaza_a_sboForm.Items.Item(callaza_a_sMatrix).Specific;
@@ -2350,19 +2345,19 @@ namespace CALLAZA.Base.Form
                 oCFLCreationParams.ObjectType = callaza_a_sObjectType;
                 oCFLCreationParams.UniqueID = callaza_a_sCFLUID;
                 oCFL = oCFLs.Add(oCFLCreationParams);
-                var skrtp = oCFL.GetConditions();
-                var skrrt = skrtp.Add();
-                skrrt.Alias = callaza_a_sCondAlias;
+                var callaza_l_sboConditions = oCFL.GetConditions();
+                var callaza_l_sboCondition = callaza_l_sboConditions.Add();
+                callaza_l_sboCondition.Alias = callaza_a_sCondAlias;
                 if (callaza_a_sboOperation != BoConditionOperation.co_NOT_NULL )
                 {
-                    skrrt.Operation = callaza_a_sboOperation;
-                    skrrt.CondVal = callaza_a_sCondVal;
+                    callaza_l_sboCondition.Operation = callaza_a_sboOperation;
+                    callaza_l_sboCondition.CondVal = callaza_a_sCondVal;
                 }
                 else
                 {
-                    skrrt.Operation = BoConditionOperation.co_NOT_NULL;
+                    callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                 }
-                oCFL.SetConditions(skrtp);
+                oCFL.SetConditions(callaza_l_sboConditions);
                 Matrix oMtx = (Matrix)callaza_a_sboForm.Items.Item(callaza_a_sMatrix).Specific;
                 SAPbouiCOM.Column oColumn = oMtx.Columns.Item(callaza_a_sColumnUID);
                 oColumn.ChooseFromListUID = callaza_a_sCFLUID;
@@ -2424,7 +2419,7 @@ namespace CALLAZA.Base.Form
                 Conditions callaza_l_boCFLConditions = oCFL.GetConditions();
 
                 BoConditionOperation callaza_l_boOperation;
-                Condition callaza_l_coCofigure;
+                Condition callaza_l_sboCondition;
                 
                 // The four lists are read by the same index and must be at least as long as the
                 // operation list. For example, three operations need three aliases, three values
@@ -2432,20 +2427,20 @@ namespace CALLAZA.Base.Form
                 for (int i = 0; i < callaza_a_alSboOperation.Count; i++)
                 {
                     callaza_l_boOperation = (BoConditionOperation)callaza_a_alSboOperation[i];
-                    callaza_l_coCofigure = callaza_l_boCFLConditions.Add();
-                    callaza_l_coCofigure.Alias = callaza_a_alCondAlias[i].ToString();
+                    callaza_l_sboCondition = callaza_l_boCFLConditions.Add();
+                    callaza_l_sboCondition.Alias = callaza_a_alCondAlias[i].ToString();
                     if (callaza_l_boOperation != BoConditionOperation.co_NOT_NULL)
                     {
-                        callaza_l_coCofigure.Operation = callaza_l_boOperation;
-                        callaza_l_coCofigure.CondVal = callaza_a_alCondVal[i].ToString();
+                        callaza_l_sboCondition.Operation = callaza_l_boOperation;
+                        callaza_l_sboCondition.CondVal = callaza_a_alCondVal[i].ToString();
                     }
                     else
                     {
-                        callaza_l_coCofigure.Operation = BoConditionOperation.co_NOT_NULL;
+                        callaza_l_sboCondition.Operation = BoConditionOperation.co_NOT_NULL;
                     }
                     // Every condition, a not-null one too, is joined to the next by its
                     // relationship entry; only a not-null condition skips its value entry.
-                    callaza_l_coCofigure.Relationship = (BoConditionRelationship)callaza_a_alCondRelationship[i];
+                    callaza_l_sboCondition.Relationship = (BoConditionRelationship)callaza_a_alCondRelationship[i];
                 }
                 // The conditions are written back once, after all have been added.
                 oCFL.SetConditions(callaza_l_boCFLConditions);
@@ -3157,9 +3152,9 @@ namespace CALLAZA.Base.Form
             {
                 // The list must hold only strings. Another element type makes the foreach cast
                 // fail, and the items before it remain switched.
-                foreach (string item in callaza_a_alItemsUID)
+                foreach (string callaza_l_sItemUID in callaza_a_alItemsUID)
                 {
-                    CALLAZA_m_SwitchItemEnable(item, callaza_a_bEnabled);
+                    CALLAZA_m_SwitchItemEnable(callaza_l_sItemUID, callaza_a_bEnabled);
                 }
 
             }
@@ -3175,13 +3170,13 @@ namespace CALLAZA.Base.Form
             {
                 // The UID must already be wrapped. Unknown UIDs fail, and that failure goes into
                 // the recovery catch below.
-                CALLAZA_Item callaza_l_itemUID = CALLAZA_p_Items[callaza_a_sItemUID];
+                CALLAZA_Item callaza_l_clsItem = CALLAZA_p_Items[callaza_a_sItemUID];
                 
                 // Equals compares with the last focused item, which may be null. In that case this
                 // always takes the direct path.
-                if (!callaza_l_itemUID.Equals(CALLAZA_p_FocusedItem))
+                if (!callaza_l_clsItem.Equals(CALLAZA_p_FocusedItem))
                 {
-                    callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                    callaza_l_clsItem.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                 }
                 // Toto je potrebne kvoli Focusu .... normalne by to tu nemuselo byt. Kontrola vsak znemoznuje klepat na prazdny item.
                 else
@@ -3189,26 +3184,26 @@ namespace CALLAZA.Base.Form
                     // This branch runs only for the item that last had focus. Its FromPane and
                     // ToPane are saved first so they can be restored after the switch, whatever
                     // pane the form is showing.
-                    int savedFP = callaza_l_itemUID.CALLAZA_p_SboItem.FromPane;
-                    int savedTP = callaza_l_itemUID.CALLAZA_p_SboItem.ToPane;
+                    int savedFP = callaza_l_clsItem.CALLAZA_p_SboItem.FromPane;
+                    int savedTP = callaza_l_clsItem.CALLAZA_p_SboItem.ToPane;
                     // Both pane bounds are set to 25 while the TAB is sent and Enabled is changed,
                     // then put back. The order matters: the TAB goes out before Enabled is set,
                     // and the saved panes are restored last.
-                    callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = 25;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = 25;
+                    callaza_l_clsItem.CALLAZA_p_SboItem.FromPane = 25;
+                    callaza_l_clsItem.CALLAZA_p_SboItem.ToPane = 25;
                     // The TAB is sent through the application, not through this item, so focus
                     // moves to whatever the client treats as the next control before Enabled is
                     // changed here.
                     try
                     {
                         CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
-                        callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                        callaza_l_clsItem.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                     }
                     finally
                     {
                         // The saved panes come back also when the switch fails.
-                        callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
-                        callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                        callaza_l_clsItem.CALLAZA_p_SboItem.FromPane = savedFP;
+                        callaza_l_clsItem.CALLAZA_p_SboItem.ToPane = savedTP;
                     }
                 }
 
@@ -3245,9 +3240,9 @@ namespace CALLAZA.Base.Form
         {
             try
             {
-                foreach (string item in callaza_a_alMatrixesUID)
+                foreach (string callaza_l_sMatrixUID in callaza_a_alMatrixesUID)
                 {
-                    CALLAZA_m_SwitchMatrixEnable(item, callaza_a_bEnabled);
+                    CALLAZA_m_SwitchMatrixEnable(callaza_l_sMatrixUID, callaza_a_bEnabled);
                 }
                 
             }
@@ -3261,10 +3256,10 @@ namespace CALLAZA.Base.Form
         {
             try
             {
-                CALLAZA_Matrix callaza_l_itemUID = CALLAZA_p_Matrixes[callaza_a_sMatrixUID];
-                if (!callaza_l_itemUID.Equals(CALLAZA_p_FocusedMatrix))
+                CALLAZA_Matrix callaza_l_clsMatrix = CALLAZA_p_Matrixes[callaza_a_sMatrixUID];
+                if (!callaza_l_clsMatrix.Equals(CALLAZA_p_FocusedMatrix))
                 {
-                    callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                    callaza_l_clsMatrix.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                 }
                 // Toto je potrebne kvoli Focusu .... normalne by to tu nemuselo byt. Kontrola vsak znemoznuje klepat na prazdny item.
                 else
@@ -3272,19 +3267,19 @@ namespace CALLAZA.Base.Form
                     // Same focus handling as for single items: the matrix that last had focus gets
                     // its panes saved, set to 25, a TAB sent, Enabled switched, and its panes
                     // restored. Unlike the item version, a failure is rethrown with no retry.
-                    int savedFP = callaza_l_itemUID.CALLAZA_p_SboItem.FromPane;
-                    int savedTP = callaza_l_itemUID.CALLAZA_p_SboItem.ToPane;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = 25;
-                    callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = 25;
+                    int savedFP = callaza_l_clsMatrix.CALLAZA_p_SboItem.FromPane;
+                    int savedTP = callaza_l_clsMatrix.CALLAZA_p_SboItem.ToPane;
+                    callaza_l_clsMatrix.CALLAZA_p_SboItem.FromPane = 25;
+                    callaza_l_clsMatrix.CALLAZA_p_SboItem.ToPane = 25;
                     try
                     {
                         CALLAZA_p_AddOn.CALLAZA_p_SboApplication.SendKeys("{TAB}");
-                        callaza_l_itemUID.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
+                        callaza_l_clsMatrix.CALLAZA_p_SboItem.Enabled = callaza_a_bEnabled;
                     }
                     finally
                     {
-                        callaza_l_itemUID.CALLAZA_p_SboItem.FromPane = savedFP;
-                        callaza_l_itemUID.CALLAZA_p_SboItem.ToPane = savedTP;
+                        callaza_l_clsMatrix.CALLAZA_p_SboItem.FromPane = savedFP;
+                        callaza_l_clsMatrix.CALLAZA_p_SboItem.ToPane = savedTP;
                     }
                 }
 
@@ -3386,7 +3381,7 @@ namespace CALLAZA.Base.Form
         /// </summary>
         protected void CALLAZA_m_ItemClick(SAPbouiCOM.Form callaza_a_sboForm, string callaza_a_sItemUID, BoCellClickType callaza_a_sboBoCellClickType)
         {
-            ((Item)callaza_a_sboForm.Items.Item(callaza_a_sItemUID)).Click(callaza_a_sboBoCellClickType);
+            callaza_a_sboForm.Items.Item(callaza_a_sItemUID).Click(callaza_a_sboBoCellClickType);
 
         }
 
@@ -3536,36 +3531,36 @@ namespace CALLAZA.Base.Form
             // Only the text after the last underscore is kept. For example, with namespace prefix
             // "N", add-on prefix "AB" and form "X_Y_Orders", the result is "NAB_Orders". A name
             // with no underscore gives LastIndexOf -1, so the whole name is used.
-            int index0 = callaza_a_sFormName.LastIndexOf("_");
-            return CALLAZA_p_AddOn.CALLAZA_p_PrefixNamespace + callaza_a_sAddOnPrefix + '_' + callaza_a_sFormName.Substring(index0 + 1);
+            int callaza_l_iLastUnderscore = callaza_a_sFormName.LastIndexOf("_");
+            return CALLAZA_p_AddOn.CALLAZA_p_PrefixNamespace + callaza_a_sAddOnPrefix + '_' + callaza_a_sFormName.Substring(callaza_l_iLastUnderscore + 1);
         }
 
         #endregion
 
         #region Handle_Events
         /// <summary>
-        /// Method - Checking Zipcode selections for FormUID "138" and we do the necessary setup.
+        /// Method - Checking the pressed item on form type "138" and we do the necessary setup.
         /// </summary>
         private void CALLAZA_m_HandleForm138(ItemEvent pVal)
         {
-            string s_zipCode = pVal.ItemUID;
+            string callaza_l_sItemUID = pVal.ItemUID;
 
             // index 1: OK Button: - FormMode 1 = Ok. after success saving new parameters.
-            if (s_zipCode == "1" && pVal.FormMode == 1)
+            if (callaza_l_sItemUID == "1" && pVal.FormMode == (int)BoFormMode.fm_OK_MODE)
             {
                 CALLAZA_p_AddOn.CALLAZA_m_HandleVseobecneNastavenia();
             }
         }
 
         /// <summary>
-        /// Method - Checking Zipcode selections for FormUID "136" and we do the necessary setup.
+        /// Method - Checking the pressed item on form type "136" and we do the necessary setup.
         /// </summary>
         private void CALLAZA_m_HandleForm136(ItemEvent pVal)
         {
-            string s_zipCode = pVal.ItemUID;
+            string callaza_l_sItemUID = pVal.ItemUID;
 
             // index 1: OK Button: - FormMode 1 = Ok. after success saving new parameters.
-            if (s_zipCode == "1" && pVal.FormMode == 1)
+            if (callaza_l_sItemUID == "1" && pVal.FormMode == (int)BoFormMode.fm_OK_MODE)
             {
                 // Item "69" is read from the pressed form and stored as text on the add-on.
                 CALLAZA_p_AddOn.CALLAZA_p_CompanyICO = CALLAZA_p_Bussiness.CALLAZA_m_GetItemValue(pVal.FormUID, "69").ToString();
