@@ -57,17 +57,17 @@ namespace CALLAZA.Base.Form
         {
             get
             {
-                CALLAZA_AdditiveValue callaza_l_clsMappingMtx = null;
+                CALLAZA_AdditiveValue callaza_l_clsAdditiveValue = null;
                 // Looks the identifier up in the name list and then uses that index in the item
                 // list, which relies on both lists staying aligned.
                 Int32 callaza_l_iIndex = callaza_i_alNames.IndexOf(callaza_a_sIdentifier);
                 if (callaza_l_iIndex != -1)
                 {
-                    callaza_l_clsMappingMtx = (CALLAZA_AdditiveValue)this.List[callaza_l_iIndex];
+                    callaza_l_clsAdditiveValue = (CALLAZA_AdditiveValue)this.List[callaza_l_iIndex];
                 }
                 else
                     throw new IndexOutOfRangeException(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_AdditiveValue_01"));
-                return (callaza_l_clsMappingMtx);
+                return (callaza_l_clsAdditiveValue);
             }
         }
 
@@ -78,16 +78,16 @@ namespace CALLAZA.Base.Form
         {
             get
             {
-                CALLAZA_AdditiveValue callaza_l_clsMappingMtx = null;
+                CALLAZA_AdditiveValue callaza_l_clsAdditiveValue = null;
                 // An index outside the list raises IndexOutOfRangeException with a localized
                 // message instead of the framework's own argument exception.
                 if (callaza_a_iIndex >= 0 && callaza_a_iIndex < this.List.Count)
                 {
-                    callaza_l_clsMappingMtx = (CALLAZA_AdditiveValue)this.List[callaza_a_iIndex];
+                    callaza_l_clsAdditiveValue = (CALLAZA_AdditiveValue)this.List[callaza_a_iIndex];
                 }
                 else
                     throw new IndexOutOfRangeException(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_AdditiveValue_02"));
-                return (callaza_l_clsMappingMtx);
+                return (callaza_l_clsAdditiveValue);
             }
         }
 
@@ -98,17 +98,17 @@ namespace CALLAZA.Base.Form
         {
             get
             {
-                CALLAZA_AdditiveValue callaza_l_clsMappingMtx = null;
+                CALLAZA_AdditiveValue callaza_l_clsAdditiveValue = null;
                 // Matches by object reference, not by identifier, so an equal but separate
                 // instance is not found.
                 Int32 callaza_l_iIndex = this.List.IndexOf(callaza_a_clsAdditiveValue);
                 if (callaza_l_iIndex != -1)
                 {
-                    callaza_l_clsMappingMtx = (CALLAZA_AdditiveValue)this.List[callaza_l_iIndex];
+                    callaza_l_clsAdditiveValue = (CALLAZA_AdditiveValue)this.List[callaza_l_iIndex];
                 }
                 else
                     throw new IndexOutOfRangeException(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_AdditiveValue_03"));
-                return (callaza_l_clsMappingMtx);
+                return (callaza_l_clsAdditiveValue);
             }
         }
 

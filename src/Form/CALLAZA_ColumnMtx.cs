@@ -229,7 +229,7 @@ namespace CALLAZA.Base.Form
             {
                 // Returns the raw database text, unlike CALLAZA_p_Value which converts it to
                 // screen format.
-                String callaza_callaza_l_sReturn = callaza_i_sboUserDataSource.ValueEx;
+                String callaza_l_sReturn = callaza_i_sboUserDataSource.ValueEx;
                 switch (callaza_i_sboUserDataSource.DataType)
                 {
                     case BoDataType.dt_LONG_NUMBER:
@@ -242,13 +242,13 @@ namespace CALLAZA.Base.Form
                     case BoDataType.dt_PERCENT:
                         // Here the separator is always a period, the database format, so ".25"
                         // becomes "0.25".
-                        if (callaza_callaza_l_sReturn.StartsWith("."))
+                        if (callaza_l_sReturn.StartsWith("."))
                         {
-                            callaza_callaza_l_sReturn = "0" + callaza_callaza_l_sReturn;
+                            callaza_l_sReturn = "0" + callaza_l_sReturn;
                         }
                         break;
                 }
-                return callaza_callaza_l_sReturn;
+                return callaza_l_sReturn;
             }
             set
             {

@@ -67,22 +67,22 @@ namespace CALLAZA.Base.Form
             {
                 // Foreign key items come out sorted by their index text, so "10" comes before "2";
                 // a repeated index makes Add throw.
-                SortedList callaza_l_colTreeList = new SortedList();
-                CALLAZA_Items callaza_i_clsItems = new CALLAZA_Items(callaza_i_clsForm);
+                SortedList callaza_l_slForeignKeyItems = new SortedList();
+                CALLAZA_Items callaza_l_clsItems = new CALLAZA_Items(callaza_i_clsForm);
                 foreach (CALLAZA_Item callaza_l_clsItem in this)
                 {
                     if (callaza_l_clsItem.CALLAZA_p_ForeignKey)
                     {
-                        callaza_l_colTreeList.Add(callaza_l_clsItem.CALLAZA_p_ForeignKeyIndex, callaza_l_clsItem);
+                        callaza_l_slForeignKeyItems.Add(callaza_l_clsItem.CALLAZA_p_ForeignKeyIndex, callaza_l_clsItem);
                     }
                 }
 
-                for (int callaza_l_iIndex = 0; callaza_l_iIndex < callaza_l_colTreeList.Count; callaza_l_iIndex++)
+                for (int callaza_l_iIndex = 0; callaza_l_iIndex < callaza_l_slForeignKeyItems.Count; callaza_l_iIndex++)
                 {
-                    callaza_i_clsItems.CALLAZA_m_Add((CALLAZA_Item)callaza_l_colTreeList.GetByIndex(callaza_l_iIndex));
+                    callaza_l_clsItems.CALLAZA_m_Add((CALLAZA_Item)callaza_l_slForeignKeyItems.GetByIndex(callaza_l_iIndex));
                 }
 
-                return callaza_i_clsItems;
+                return callaza_l_clsItems;
             }
         }
         
@@ -114,12 +114,12 @@ namespace CALLAZA.Base.Form
         {
             get
             {
-                CALLAZA_Item callaza_i_clsItem = null;
+                CALLAZA_Item callaza_l_clsItem = null;
                 int callaza_l_iIndex = callaza_i_alNames.IndexOf(callaza_a_sItemUID);
 
                 if (callaza_l_iIndex != -1)
                 {
-                    callaza_i_clsItem = (CALLAZA_Item)List[callaza_l_iIndex];
+                    callaza_l_clsItem = (CALLAZA_Item)List[callaza_l_iIndex];
                 }
                 else
                 {
@@ -127,7 +127,7 @@ namespace CALLAZA.Base.Form
                     throw new IndexOutOfRangeException(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_Item_01") + " {" + callaza_a_sItemUID + "} !");
                 }
 
-                return callaza_i_clsItem;
+                return callaza_l_clsItem;
             }
         }
         
@@ -135,18 +135,18 @@ namespace CALLAZA.Base.Form
         {
             get
             {
-                CALLAZA_Item callaza_i_clsItem = null;
+                CALLAZA_Item callaza_l_clsItem = null;
 
                 if (callaza_a_iIndex >= 0 && callaza_a_iIndex < List.Count)
                 {
-                    callaza_i_clsItem = (CALLAZA_Item)List[callaza_a_iIndex];
+                    callaza_l_clsItem = (CALLAZA_Item)List[callaza_a_iIndex];
                 }
                 else
                 {
                     throw new IndexOutOfRangeException(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_Item_02") + " [" + callaza_a_iIndex.ToString() + "] !");
                 }
 
-                return callaza_i_clsItem;
+                return callaza_l_clsItem;
             }
         }
         
@@ -154,19 +154,19 @@ namespace CALLAZA.Base.Form
         {
             get
             {
-                CALLAZA_Item callaza_i_clsItem = null;
+                CALLAZA_Item callaza_l_clsItem = null;
                 int callaza_l_iIndex = List.IndexOf(callaza_a_clsItem);
 
                 if (callaza_l_iIndex != -1)
                 {
-                    callaza_i_clsItem = (CALLAZA_Item)List[callaza_l_iIndex];
+                    callaza_l_clsItem = (CALLAZA_Item)List[callaza_l_iIndex];
                 }
                 else
                 {
                     throw new IndexOutOfRangeException(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_Item_03") + " {" + callaza_a_clsItem.CALLAZA_p_ItemUID + "} !");
                 }
 
-                return callaza_i_clsItem;
+                return callaza_l_clsItem;
             }
         }
         
