@@ -300,9 +300,9 @@ namespace CALLAZA.Base.Form
             try
             {
                 // Columns
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnAlias;
+                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnMtx.CALLAZA_p_ColumnAlias;
                 }
 
                 // Rows
@@ -360,9 +360,9 @@ namespace CALLAZA.Base.Form
             try
             {
                 // Columns
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnAlias;
+                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnMtx.CALLAZA_p_ColumnAlias;
                 }
 
                 // Rows
@@ -397,9 +397,9 @@ namespace CALLAZA.Base.Form
             try
             {
                 // Columns
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    callaza_l_dtRecord.Columns.Add(callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnAlias;
+                    callaza_l_dtRecord.Columns.Add(callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnMtx.CALLAZA_p_ColumnAlias;
                 }
 
                 // Row
@@ -432,11 +432,11 @@ namespace CALLAZA.Base.Form
             {
                 callaza_i_sboMatrix.GetLineData(callaza_a_iRow);
 
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
                     string callaza_l_sRecordValue = "";
 
-                    callaza_l_sRecordValue = callaza_i_clsColumnsMtx[callaza_l_clsColumnsMatrix].CALLAZA_p_Value;
+                    callaza_l_sRecordValue = callaza_i_clsColumnsMtx[callaza_l_clsColumnMtx].CALLAZA_p_Value;
 
                     callaza_l_alRecordValues.Add(callaza_l_sRecordValue);
                 }
@@ -818,11 +818,11 @@ namespace CALLAZA.Base.Form
             {
                 callaza_l_iRows = callaza_l_iRows - 1;
 
-                for (int callaza_i = 1; callaza_i <= callaza_l_iRows; callaza_i++)
+                for (int callaza_l_iRowNumber = 1; callaza_l_iRowNumber <= callaza_l_iRows; callaza_l_iRowNumber++)
                 {
-                    this.CALLAZA_m_GetLineData(callaza_i);
-                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_i.ToString();
-                    this.CALLAZA_m_SetLineData(callaza_i);
+                    this.CALLAZA_m_GetLineData(callaza_l_iRowNumber);
+                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_l_iRowNumber.ToString();
+                    this.CALLAZA_m_SetLineData(callaza_l_iRowNumber);
                 }
             }
             else if (callaza_l_iRows == 1)
@@ -858,11 +858,11 @@ namespace CALLAZA.Base.Form
             {
                 callaza_l_iRows = callaza_l_iRowsAfter;
 
-                for (int callaza_i = 1; callaza_i <= callaza_l_iRows; callaza_i++)
+                for (int callaza_l_iRowNumber = 1; callaza_l_iRowNumber <= callaza_l_iRows; callaza_l_iRowNumber++)
                 {
-                    this.CALLAZA_m_GetLineData(callaza_i);
-                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_i.ToString();
-                    this.CALLAZA_m_SetLineData(callaza_i);
+                    this.CALLAZA_m_GetLineData(callaza_l_iRowNumber);
+                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_l_iRowNumber.ToString();
+                    this.CALLAZA_m_SetLineData(callaza_l_iRowNumber);
                 }
             }
             else if (callaza_l_iRowsAfter == 0)
