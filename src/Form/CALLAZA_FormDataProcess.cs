@@ -99,11 +99,11 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
                 // Exceptions from the insert pass straight to the caller, and the flag is left as
                 // it was.
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
         }
 
@@ -166,9 +166,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -222,9 +222,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -276,9 +276,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -315,9 +315,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -591,11 +591,11 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_bMandatoryAreFilled;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
                 // COM errors, for example an alias that is missing from the data sources, are
                 // passed on to the caller.
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
         }
 
@@ -707,9 +707,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_bMandatoryAreFilled;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
         }
 
