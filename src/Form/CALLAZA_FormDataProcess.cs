@@ -916,13 +916,13 @@ namespace CALLAZA.Base.Form
                         string callaza_l_sValue; // besides duplication for format fields
                         // Date items are converted in their own way before storing. All other
                         // types use the generic converted value.
-                        if (((CALLAZA_Item)callaza_l_clsItem).CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
+                        if (callaza_l_clsItem.CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
                         {
                             callaza_l_sValue = callaza_l_clsItem.CALLAZA_m_ValueDateConverted(true);
                         }
                         else
                         {
-                            callaza_l_sValue = ((CALLAZA_Item)callaza_l_clsItem).CALLAZA_p_ValueConverted;
+                            callaza_l_sValue = callaza_l_clsItem.CALLAZA_p_ValueConverted;
                         }
 
                         callaza_a_clsRecord.CALLAZA_m_SetUserFieldAndValue(callaza_l_sFieldName, callaza_l_sValue);
@@ -955,13 +955,13 @@ namespace CALLAZA.Base.Form
                         string callaza_l_sValue; // besides duplication for format fields
                         // Date columns are converted by the date routine, and other columns use
                         // their converted value.
-                        if (((CALLAZA_ColumnMtx)callaza_l_clsColumnMtx).CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
+                        if (callaza_l_clsColumnMtx.CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
                         {
                             callaza_l_sValue = callaza_l_clsColumnMtx.CALLAZA_m_ValueDateConverted(true);
                         }
                         else
                         {
-                            callaza_l_sValue = ((CALLAZA_ColumnMtx)callaza_l_clsColumnMtx).CALLAZA_p_ValueConverted;
+                            callaza_l_sValue = callaza_l_clsColumnMtx.CALLAZA_p_ValueConverted;
                         }
 
                         callaza_a_clsRecord.CALLAZA_m_SetUserFieldAndValue(callaza_l_sFieldName, callaza_l_sValue);
