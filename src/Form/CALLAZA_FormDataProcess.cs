@@ -910,7 +910,6 @@ namespace CALLAZA.Base.Form
                     // tables are skipped.
                     if (callaza_l_clsItem.CALLAZA_p_Mapping.CALLAZA_m_Contains(callaza_l_sUserTable))
                     {
-                        string callaza_l_sItemUID = callaza_l_clsItem.CALLAZA_p_ItemUID;
                         string callaza_l_sFieldName = callaza_l_clsItem.CALLAZA_p_Mapping[callaza_l_sUserTable].CALLAZA_p_FieldName;
 
                         string callaza_l_sValue; // besides duplication for format fields
@@ -949,7 +948,6 @@ namespace CALLAZA.Base.Form
                 {
                     if (callaza_l_clsColumnMtx.CALLAZA_p_MappingMtx.CALLAZA_m_Contains(callaza_l_sUserTable))
                     {
-                        string callaza_l_sItemUID = callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID;
                         string callaza_l_sFieldName = callaza_l_clsColumnMtx.CALLAZA_p_MappingMtx[callaza_l_sUserTable].CALLAZA_p_FieldName;
 
                         string callaza_l_sValue; // besides duplication for format fields

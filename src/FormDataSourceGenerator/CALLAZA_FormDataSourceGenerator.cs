@@ -699,7 +699,6 @@ namespace CALLAZA.Base.FormDataSourceGenerator
         private UserDataSource CALLAZA_m_GetUserDataSource(string callaza_a_sAlias, string callaza_a_sDatatype, string callaza_a_sSize)
         {
             int l_iSize = 0;
-            string l_sMessage = string.Empty;
             UserDataSource clsUserDataSource;
 
             try
@@ -744,8 +743,6 @@ namespace CALLAZA.Base.FormDataSourceGenerator
         /// </summary>
         private BoDataType CALLAZA_m_GetDataType(string callaza_a_sDataType)
         {
-            string l_sMessage = string.Empty;
-
             switch (callaza_a_sDataType)
             {
                 case "dt_LONG_NUMBER":
