@@ -192,9 +192,7 @@ namespace CALLAZA.Base.Form
         {
             try
             {
-                ArrayList callaza_l_alRowsToSelect = CALLAZA_m_GetRowsEqualValue(callaza_a_oColumnIndex, callaza_a_sValue);
-
-                CALLAZA_m_SelectRows(callaza_l_alRowsToSelect);
+                CALLAZA_m_SelectRows(CALLAZA_m_GetRowsEqualValue(callaza_a_oColumnIndex, callaza_a_sValue));
             }
             catch (Exception callaza_l_clsException)
             {
@@ -434,11 +432,7 @@ namespace CALLAZA.Base.Form
 
                 foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    string callaza_l_sRecordValue = "";
-
-                    callaza_l_sRecordValue = callaza_i_clsColumnsMtx[callaza_l_clsColumnMtx].CALLAZA_p_Value;
-
-                    callaza_l_alRecordValues.Add(callaza_l_sRecordValue);
+                    callaza_l_alRecordValues.Add(callaza_i_clsColumnsMtx[callaza_l_clsColumnMtx].CALLAZA_p_Value);
                 }
             }
             catch (Exception callaza_l_clsException)
