@@ -317,10 +317,10 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                     // its rows are added, and the finally block below disposes one left by an error.
                     clsDataSupply = callaza_i_clsForm.CALLAZA_p_Bussiness.CALLAZA_m_GetDataSupply(l_sSqlQuery);
 
-                    foreach (CALLAZA.Base.DataSupply.CALLAZA_Row l_drcRow in clsDataSupply.CALLAZA_p_Rows)
+                    foreach (CALLAZA.Base.DataSupply.CALLAZA_Row l_clsRow in clsDataSupply.CALLAZA_p_Rows)
                     {
-                        string l_sFieldValue = l_drcRow.CALLAZA_p_Columns[l_sAliasValue].CALLAZA_p_Value;
-                        string l_sFieldDescription = l_drcRow.CALLAZA_p_Columns[l_sAliasDescription].CALLAZA_p_Value;
+                        string l_sFieldValue = l_clsRow.CALLAZA_p_Columns[l_sAliasValue].CALLAZA_p_Value;
+                        string l_sFieldDescription = l_clsRow.CALLAZA_p_Columns[l_sAliasDescription].CALLAZA_p_Value;
 
                         // Descriptions longer than 50 characters are shortened to 46 characters
                         // plus " ...", which makes exactly 50. For example, a 60-character text
@@ -532,10 +532,10 @@ namespace CALLAZA.Base.FormDataSourceGenerator
 
                     clsDataSupply = callaza_i_clsForm.CALLAZA_p_Bussiness.CALLAZA_m_GetDataSupply(l_sSqlQuery);
 
-                    foreach (CALLAZA.Base.DataSupply.CALLAZA_Row l_drcRow in clsDataSupply.CALLAZA_p_Rows)
+                    foreach (CALLAZA.Base.DataSupply.CALLAZA_Row l_clsRow in clsDataSupply.CALLAZA_p_Rows)
                     {
-                        string l_sFieldValue = l_drcRow.CALLAZA_p_Columns[l_sAliasValue].CALLAZA_p_Value;
-                        string l_sFieldDescription = l_drcRow.CALLAZA_p_Columns[l_sAliasDescription].CALLAZA_p_Value;
+                        string l_sFieldValue = l_clsRow.CALLAZA_p_Columns[l_sAliasValue].CALLAZA_p_Value;
+                        string l_sFieldDescription = l_clsRow.CALLAZA_p_Columns[l_sAliasDescription].CALLAZA_p_Value;
 
                         if (l_sFieldDescription.Length > 50)
                         {
@@ -586,26 +586,26 @@ namespace CALLAZA.Base.FormDataSourceGenerator
         /// </summary>
         private void CALLAZA_m_HandleGroup(string callaza_a_sTableName)
         {
-            string l_sTableNameRadioItem = "group_item";
-            bool l_boRadioItem = false;
+            string l_sTableNameGroupItem = "group_item";
+            bool l_boGroupItem = false;
 
             string l_sUID = "";
 
             try
             {
-                if (callaza_i_dsFormDataSources.Tables.Contains(l_sTableNameRadioItem))
-                    l_boRadioItem = true;
+                if (callaza_i_dsFormDataSources.Tables.Contains(l_sTableNameGroupItem))
+                    l_boGroupItem = true;
 
-                foreach (DataRow l_drGroupItem in callaza_i_dsFormDataSources.Tables[callaza_a_sTableName].Select())
+                foreach (DataRow l_drGroup in callaza_i_dsFormDataSources.Tables[callaza_a_sTableName].Select())
                 {
                     // Trim makes a uid written with surrounding whitespace in the XML still match
                     // the key the items are stored under.
-                    l_sUID = l_drGroupItem["uid"].ToString().Trim();
+                    l_sUID = l_drGroup["uid"].ToString().Trim();
 
-                    if (l_boRadioItem)
+                    if (l_boGroupItem)
                     {
-                        DataRow[] drcGroupItem = l_drGroupItem.GetChildRows(callaza_a_sTableName + "_" + l_sTableNameRadioItem);
-                        CALLAZA_m_HandleGroupItem(drcGroupItem, l_sTableNameRadioItem, l_sUID);
+                        DataRow[] drcGroupItem = l_drGroup.GetChildRows(callaza_a_sTableName + "_" + l_sTableNameGroupItem);
+                        CALLAZA_m_HandleGroupItem(drcGroupItem, l_sTableNameGroupItem, l_sUID);
                     }
                 }
             }
@@ -624,7 +624,7 @@ namespace CALLAZA.Base.FormDataSourceGenerator
             int l_iRow = 0;
             SAPbouiCOM.OptionBtn l_sboOptionBtn = null;
             SAPbouiCOM.Folder l_sboFolder = null;
-            bool l_boGroupItemEnabled = false;
+            bool l_boAnchorWasDisabled = false;
 
             try
             {
@@ -634,9 +634,9 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                     string l_sUID = l_drGroupItem["uid"].ToString().Trim();
 
                     CALLAZA_Item l_clsItem = callaza_i_clsForm.CALLAZA_p_Items[l_sUID];
-                    SAPbouiCOM.BoFormItemTypes l_sBoFormItemTypes = l_clsItem.CALLAZA_p_SboBoFormItemTypes;
+                    SAPbouiCOM.BoFormItemTypes l_eItemType = l_clsItem.CALLAZA_p_SboBoFormItemTypes;
 
-                    switch (l_sBoFormItemTypes)
+                    switch (l_eItemType)
                     {
                         // OPTION BUTTON
                         case SAPbouiCOM.BoFormItemTypes.it_OPTION_BUTTON:
@@ -670,7 +670,7 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                 {
                     if (callaza_i_clsForm.CALLAZA_p_Items[callaza_a_sGroupUID].CALLAZA_p_SboItem.Enabled == false)
                     {
-                        l_boGroupItemEnabled = true;
+                        l_boAnchorWasDisabled = true;
                         callaza_i_clsForm.CALLAZA_p_Items[callaza_a_sGroupUID].CALLAZA_p_SboItem.Enabled = true;
                     }
                 }
@@ -683,7 +683,7 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                 if (l_sboFolder != null)
                     l_sboFolder.Select();
 
-                if (l_boGroupItemEnabled)
+                if (l_boAnchorWasDisabled)
                     callaza_i_clsForm.CALLAZA_p_Items[callaza_a_sGroupUID].CALLAZA_p_SboItem.Enabled = false;
             }
             catch (System.Exception exc)
@@ -717,7 +717,7 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                     throw new System.Exception(CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_m_GetUserDataSource_02").Replace("%par1%", callaza_a_sSize));
                 }
 
-                BoDataType l_boDataType = CALLAZA_m_GetDataType(callaza_a_sDatatype);
+                BoDataType l_eDataType = CALLAZA_m_GetDataType(callaza_a_sDatatype);
 
                 // On reuse, the type and size given in this row are ignored. The data source keeps
                 // those from the row that first created it.
@@ -725,7 +725,7 @@ namespace CALLAZA.Base.FormDataSourceGenerator
                     clsUserDataSource = callaza_i_sboUserDataSources.Item(callaza_a_sAlias);
                 else
                 {
-                    clsUserDataSource = callaza_i_sboUserDataSources.Add(callaza_a_sAlias, l_boDataType, l_iSize);
+                    clsUserDataSource = callaza_i_sboUserDataSources.Add(callaza_a_sAlias, l_eDataType, l_iSize);
                     callaza_i_alAliases.Add(callaza_a_sAlias);
                 }
             }
