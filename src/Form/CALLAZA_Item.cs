@@ -392,7 +392,7 @@ namespace CALLAZA.Base.Form
             set
             {
                 string callaza_l_sItemValue = "";
-                string callaza_l_sAnswer = string.Empty;
+                string callaza_l_sErrMsg = string.Empty;
                 try
                 {
                     // With no data source the write is ignored and the changed flag is not set.
@@ -442,10 +442,10 @@ namespace CALLAZA.Base.Form
                 }
                 catch (Exception callaza_l_clsException)
                 {
-                    callaza_l_sAnswer = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_p_Value_01");
+                    callaza_l_sErrMsg = CALLAZA_Lang.CALLAZA_m_GetErrMsgBaseBusiness(callaza_i_sBaseFormName, "CALLAZA_p_Value_01");
                     // The item UID and the value given are added to the message so the failing
                     // field can be found.
-                    throw new Exception(callaza_l_sAnswer + " :: {" + callaza_i_sItemUID + " = " + value + "} :: " + callaza_l_clsException.Message);
+                    throw new Exception(callaza_l_sErrMsg + " :: {" + callaza_i_sItemUID + " = " + value + "} :: " + callaza_l_clsException.Message);
                 }
             }
         }
