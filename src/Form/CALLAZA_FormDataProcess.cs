@@ -99,11 +99,11 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
                 // Exceptions from the insert pass straight to the caller, and the flag is left as
                 // it was.
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
         }
 
@@ -166,9 +166,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -222,9 +222,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -276,9 +276,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -315,9 +315,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_clsRecordResult;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
             finally
             {
@@ -591,11 +591,11 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_bMandatoryAreFilled;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
                 // COM errors, for example an alias that is missing from the data sources, are
                 // passed on to the caller.
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
         }
 
@@ -707,9 +707,9 @@ namespace CALLAZA.Base.Form
 
                 return callaza_l_bMandatoryAreFilled;
             }
-            catch (Exception callaza_a_clsEx)
+            catch (Exception callaza_l_clsException)
             {
-                throw (callaza_a_clsEx);
+                throw (callaza_l_clsException);
             }
         }
 
@@ -910,19 +910,18 @@ namespace CALLAZA.Base.Form
                     // tables are skipped.
                     if (callaza_l_clsItem.CALLAZA_p_Mapping.CALLAZA_m_Contains(callaza_l_sUserTable))
                     {
-                        string callaza_l_sItemUID = callaza_l_clsItem.CALLAZA_p_ItemUID;
                         string callaza_l_sFieldName = callaza_l_clsItem.CALLAZA_p_Mapping[callaza_l_sUserTable].CALLAZA_p_FieldName;
 
                         string callaza_l_sValue; // besides duplication for format fields
                         // Date items are converted in their own way before storing. All other
                         // types use the generic converted value.
-                        if (((CALLAZA_Item)callaza_l_clsItem).CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
+                        if (callaza_l_clsItem.CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
                         {
                             callaza_l_sValue = callaza_l_clsItem.CALLAZA_m_ValueDateConverted(true);
                         }
                         else
                         {
-                            callaza_l_sValue = ((CALLAZA_Item)callaza_l_clsItem).CALLAZA_p_ValueConverted;
+                            callaza_l_sValue = callaza_l_clsItem.CALLAZA_p_ValueConverted;
                         }
 
                         callaza_a_clsRecord.CALLAZA_m_SetUserFieldAndValue(callaza_l_sFieldName, callaza_l_sValue);
@@ -949,19 +948,18 @@ namespace CALLAZA.Base.Form
                 {
                     if (callaza_l_clsColumnMtx.CALLAZA_p_MappingMtx.CALLAZA_m_Contains(callaza_l_sUserTable))
                     {
-                        string callaza_l_sItemUID = callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID;
                         string callaza_l_sFieldName = callaza_l_clsColumnMtx.CALLAZA_p_MappingMtx[callaza_l_sUserTable].CALLAZA_p_FieldName;
 
                         string callaza_l_sValue; // besides duplication for format fields
                         // Date columns are converted by the date routine, and other columns use
                         // their converted value.
-                        if (((CALLAZA_ColumnMtx)callaza_l_clsColumnMtx).CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
+                        if (callaza_l_clsColumnMtx.CALLAZA_p_SboUserDataSource.DataType == BoDataType.dt_DATE)
                         {
                             callaza_l_sValue = callaza_l_clsColumnMtx.CALLAZA_m_ValueDateConverted(true);
                         }
                         else
                         {
-                            callaza_l_sValue = ((CALLAZA_ColumnMtx)callaza_l_clsColumnMtx).CALLAZA_p_ValueConverted;
+                            callaza_l_sValue = callaza_l_clsColumnMtx.CALLAZA_p_ValueConverted;
                         }
 
                         callaza_a_clsRecord.CALLAZA_m_SetUserFieldAndValue(callaza_l_sFieldName, callaza_l_sValue);

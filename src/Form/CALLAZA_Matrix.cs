@@ -192,9 +192,7 @@ namespace CALLAZA.Base.Form
         {
             try
             {
-                ArrayList callaza_l_alRowsToSelect = CALLAZA_m_GetRowsEqualValue(callaza_a_oColumnIndex, callaza_a_sValue);
-
-                CALLAZA_m_SelectRows(callaza_l_alRowsToSelect);
+                CALLAZA_m_SelectRows(CALLAZA_m_GetRowsEqualValue(callaza_a_oColumnIndex, callaza_a_sValue));
             }
             catch (Exception callaza_l_clsException)
             {
@@ -300,9 +298,9 @@ namespace CALLAZA.Base.Form
             try
             {
                 // Columns
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnAlias;
+                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnMtx.CALLAZA_p_ColumnAlias;
                 }
 
                 // Rows
@@ -360,9 +358,9 @@ namespace CALLAZA.Base.Form
             try
             {
                 // Columns
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnAlias;
+                    callaza_l_dtRecords.Columns.Add(callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnMtx.CALLAZA_p_ColumnAlias;
                 }
 
                 // Rows
@@ -397,9 +395,9 @@ namespace CALLAZA.Base.Form
             try
             {
                 // Columns
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    callaza_l_dtRecord.Columns.Add(callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnsMatrix.CALLAZA_p_ColumnAlias;
+                    callaza_l_dtRecord.Columns.Add(callaza_l_clsColumnMtx.CALLAZA_p_ColumnUID).Caption = callaza_l_clsColumnMtx.CALLAZA_p_ColumnAlias;
                 }
 
                 // Row
@@ -432,13 +430,9 @@ namespace CALLAZA.Base.Form
             {
                 callaza_i_sboMatrix.GetLineData(callaza_a_iRow);
 
-                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnsMatrix in callaza_i_clsColumnsMtx)
+                foreach (CALLAZA_ColumnMtx callaza_l_clsColumnMtx in callaza_i_clsColumnsMtx)
                 {
-                    string callaza_l_sRecordValue = "";
-
-                    callaza_l_sRecordValue = callaza_i_clsColumnsMtx[callaza_l_clsColumnsMatrix].CALLAZA_p_Value;
-
-                    callaza_l_alRecordValues.Add(callaza_l_sRecordValue);
+                    callaza_l_alRecordValues.Add(callaza_i_clsColumnsMtx[callaza_l_clsColumnMtx].CALLAZA_p_Value);
                 }
             }
             catch (Exception callaza_l_clsException)
@@ -818,11 +812,11 @@ namespace CALLAZA.Base.Form
             {
                 callaza_l_iRows = callaza_l_iRows - 1;
 
-                for (int callaza_i = 1; callaza_i <= callaza_l_iRows; callaza_i++)
+                for (int callaza_l_iRowNumber = 1; callaza_l_iRowNumber <= callaza_l_iRows; callaza_l_iRowNumber++)
                 {
-                    this.CALLAZA_m_GetLineData(callaza_i);
-                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_i.ToString();
-                    this.CALLAZA_m_SetLineData(callaza_i);
+                    this.CALLAZA_m_GetLineData(callaza_l_iRowNumber);
+                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_l_iRowNumber.ToString();
+                    this.CALLAZA_m_SetLineData(callaza_l_iRowNumber);
                 }
             }
             else if (callaza_l_iRows == 1)
@@ -858,11 +852,11 @@ namespace CALLAZA.Base.Form
             {
                 callaza_l_iRows = callaza_l_iRowsAfter;
 
-                for (int callaza_i = 1; callaza_i <= callaza_l_iRows; callaza_i++)
+                for (int callaza_l_iRowNumber = 1; callaza_l_iRowNumber <= callaza_l_iRows; callaza_l_iRowNumber++)
                 {
-                    this.CALLAZA_m_GetLineData(callaza_i);
-                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_i.ToString();
-                    this.CALLAZA_m_SetLineData(callaza_i);
+                    this.CALLAZA_m_GetLineData(callaza_l_iRowNumber);
+                    callaza_i_clsColumnsMtx[0].CALLAZA_p_Value = callaza_l_iRowNumber.ToString();
+                    this.CALLAZA_m_SetLineData(callaza_l_iRowNumber);
                 }
             }
             else if (callaza_l_iRowsAfter == 0)
