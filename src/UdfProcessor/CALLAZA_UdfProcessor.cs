@@ -335,7 +335,7 @@ namespace CALLAZA.Base.UdfProcessor
                                     sCurrentFormID = drForm.ItemArray.GetValue(0).ToString();
                                     if (sCurrentFormID.Equals("SelectFormId") == true)
                                     {
-                                        sCurrentFormID = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sQueryFormId.Replace("callaza_parameter", sTableNameFormatted.Replace("'", "''")));
+                                        sCurrentFormID = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sQueryFormId.Replace("callaza_parameter", sTableNameFormatted.Replace("'", "''")));
                                     }
                                     alFormId.Add(sCurrentFormID);
                                 }
@@ -354,7 +354,7 @@ namespace CALLAZA.Base.UdfProcessor
                                     // SQL.
                                     if (sCurrentFormID.Equals("SelectFormId") == true)
                                     {
-                                        sCurrentFormID = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sQueryFormId.Replace("callaza_parameter", sTableNameFormatted.Replace("'", "''")));
+                                        sCurrentFormID = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sQueryFormId.Replace("callaza_parameter", sTableNameFormatted.Replace("'", "''")));
                                     }
 
                                     // Each form runs in its own transaction, so a failure on a
@@ -645,7 +645,7 @@ namespace CALLAZA.Base.UdfProcessor
                     bExists = false;
 
                     sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                    sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                     if (sCategoryCnId != "")
                     {
@@ -674,7 +674,7 @@ namespace CALLAZA.Base.UdfProcessor
                     // because that id is needed for the query lookup and for QueryCategory.
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
                         iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
                     }
                 }
@@ -688,7 +688,7 @@ namespace CALLAZA.Base.UdfProcessor
                     // The query is looked up within its category, so the same code under another
                     // category is not found and a new query would be added.
                     sSql = @"SELECT ""IntrnalKey"" FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND ""U_CALLAZA_CODE""='" + sQCode.Replace("'", "''") + @"'";
-                    sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                     if (sCategoryCnId != "")
                     {
@@ -705,7 +705,7 @@ namespace CALLAZA.Base.UdfProcessor
                         // appending the add-on name in brackets; the code value, not the name,
                         // remains the key.
                         sSql2 = @"SELECT COUNT(*) FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND ""QName""=N'" + sQName.Replace("'", "''") + @"'";
-                        if ((string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
+                        if (callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
                         {
                             sQName = sQName + " (" + callaza_i_clsAddOn.CALLAZA_p_MainAddOn.CALLAZA_p_AddOnName + ")";
                         }
@@ -718,7 +718,7 @@ namespace CALLAZA.Base.UdfProcessor
                     else
                     {
                         sSql2 = @"SELECT COUNT(*) FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND ""QName""=N'" + sQName.Replace("'", "''") + @"' AND ""IntrnalKey""!=" + iQueryId;
-                        if ((string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
+                        if (callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
                         {
                             sQName = sQName + " (" + callaza_i_clsAddOn.CALLAZA_p_MainAddOn.CALLAZA_p_AddOnName + ")";
                         }
@@ -731,7 +731,7 @@ namespace CALLAZA.Base.UdfProcessor
                     // it as QueryID.
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
                         iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
                     }
                 }
@@ -759,7 +759,7 @@ namespace CALLAZA.Base.UdfProcessor
                     bExists = false;
 
                     sSql = @"SELECT ""IndexID"" FROM ""CSHS"" WHERE ""FormID""='" + callaza_a_sFormId.Replace("'", "''") + @"' AND ""ItemID""='" + sActualUd.Replace("'", "''") + @"' AND ""ColID""='" + sActualCol.Replace("'", "''") + @"'";
-                    sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                     if (sCategoryCnId != "")
                     {
@@ -916,7 +916,7 @@ namespace CALLAZA.Base.UdfProcessor
                 sboQueryCategories = (SAPbobsCOM.QueryCategories)callaza_i_clsBusiness.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oQueryCategories);
 
                 sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                 if (sCategoryCnId != "")
                 {
@@ -960,7 +960,7 @@ namespace CALLAZA.Base.UdfProcessor
                                 foreach (string sFormId in callaza_a_alFormId)
                                 {
                                     sSql = @"SELECT ""IndexID"" FROM ""CSHS"" WHERE ""FormID""=N'" + sFormId.Replace("'", "''") + @"' AND ""ItemID""=N'" + sActualUd.Replace("'", "''") + @"' AND ""ColID""=N'" + sActualCol.Replace("'", "''") + @"'";
-                                    sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                                     if (sCategoryCnId != "")
                                     {
@@ -1057,7 +1057,7 @@ namespace CALLAZA.Base.UdfProcessor
                     bExists = false;
 
                     sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + callaza_a_sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                    sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                     if (sCategoryCnId != "")
                     {
@@ -1082,7 +1082,7 @@ namespace CALLAZA.Base.UdfProcessor
 
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
                         iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
                     }
                 }
@@ -1096,7 +1096,7 @@ namespace CALLAZA.Base.UdfProcessor
                     // Unlike the other statements, the code column here is not in double quotes,
                     // so it depends on how the database handles unquoted names.
                     sSql = @"SELECT ""IntrnalKey"" FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND U_CALLAZA_CODE='" + callaza_a_sQCode.Replace("'", "''") + @"'";
-                    sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                     if (sCategoryCnId != "")
                     {
@@ -1110,7 +1110,7 @@ namespace CALLAZA.Base.UdfProcessor
                     if (bExists == false)
                     {
                         sSql2 = @"SELECT COUNT(*) FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND ""QName""=N'" + callaza_a_sQName.Replace("'", "''") + @"'";
-                        if ((string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
+                        if (callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
                         {
                             callaza_a_sQName = callaza_a_sQName + " (" + callaza_i_clsAddOn.CALLAZA_p_MainAddOn.CALLAZA_p_AddOnName + ")";
                         }
@@ -1123,7 +1123,7 @@ namespace CALLAZA.Base.UdfProcessor
                     else
                     {
                         sSql2 = @"SELECT COUNT(*) FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND ""QName""=N'" + callaza_a_sQName.Replace("'", "''") + @"' AND ""IntrnalKey""!=" + iQueryId;
-                        if ((string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
+                        if (callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql2) != "0")
                         {
                             callaza_a_sQName = callaza_a_sQName + " (" + callaza_i_clsAddOn.CALLAZA_p_MainAddOn.CALLAZA_p_AddOnName + ")";
                         }
@@ -1134,7 +1134,7 @@ namespace CALLAZA.Base.UdfProcessor
 
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
                         iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
                     }
                 }
@@ -1211,7 +1211,7 @@ namespace CALLAZA.Base.UdfProcessor
                 sboQueryCategories = (SAPbobsCOM.QueryCategories)callaza_i_clsBusiness.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oQueryCategories);
 
                 sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + callaza_a_sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                sCategoryCnId = (string)callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
                 if (sCategoryCnId != "")
                 {
