@@ -447,8 +447,7 @@ namespace CALLAZA.Base.CodeListSql
                         // failed, so progress stays aligned with the count of one per table.
                         callaza_a_iIncrementCount = callaza_a_iIncrementCount + 1;
                         lDoneRows = callaza_a_iIncrementCount;
-                        CALLAZA_DeletingEventArgs Data_Ea = new CALLAZA_DeletingEventArgs(lAllRows, lDoneRows, sTableName, sMsg);
-                        this.CALLAZA_m_OnDeleting(Data_Ea);
+                        this.CALLAZA_m_OnDeleting(new CALLAZA_DeletingEventArgs(lAllRows, lDoneRows, sTableName, sMsg));
                     }
                 }
                 #endregion
@@ -594,8 +593,7 @@ namespace CALLAZA.Base.CodeListSql
 
                                     callaza_a_iIncrementCount = callaza_a_iIncrementCount + 1;
                                     lDoneRows = callaza_a_iIncrementCount;
-                                    CALLAZA_InsertingEventArgs Data_Ea = new CALLAZA_InsertingEventArgs(lAllRows, lDoneRows, sTableName, sTableNameDone, lTableRowsAll, lTableRowsDone);
-                                    this.CALLAZA_m_OnInserting(Data_Ea);
+                                    this.CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(lAllRows, lDoneRows, sTableName, sTableNameDone, lTableRowsAll, lTableRowsDone));
                                 }
                             }
 

@@ -440,8 +440,7 @@ namespace CALLAZA.Base.DBGenerSql
             // caller's start value toward the caller's total and never resets per step.
             callaza_a_iIncrementCount++;
             callaza_o_iTablesCount = callaza_a_iIncrementCount;
-            CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iTablesMax, callaza_o_iTablesCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-            CALLAZA_m_OnInserting(callaza_e_eArgs);
+            CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iTablesMax, callaza_o_iTablesCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
           }
         }
       }
@@ -635,8 +634,7 @@ namespace CALLAZA.Base.DBGenerSql
 
                 callaza_a_iIncrementCount++;
                 callaza_o_iFieldsCount = callaza_a_iIncrementCount;
-                CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iFieldsMax, callaza_o_iFieldsCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-                CALLAZA_m_OnInserting(callaza_e_eArgs);
+                CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iFieldsMax, callaza_o_iFieldsCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
               }
             }
           }
@@ -1069,8 +1067,7 @@ namespace CALLAZA.Base.DBGenerSql
 
             callaza_a_iIncrementCount++;
             callaza_o_iSPCount = callaza_a_iIncrementCount;
-            CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-            CALLAZA_m_OnInserting(callaza_e_eArgs);
+            CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
           }
         }
       }
@@ -1085,8 +1082,7 @@ namespace CALLAZA.Base.DBGenerSql
           callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sSPName + callaza_i_sDistance + callaza_i_sGenChyba, callaza_i_sDistance);
           callaza_a_iIncrementCount++;
           callaza_o_iSPCount = callaza_a_iIncrementCount;
-          CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-          CALLAZA_m_OnInserting(callaza_e_eArgs);
+          CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
         }
 
         callaza_a_sErrorMessage = callaza_a_eError.Message;
@@ -1149,8 +1145,7 @@ namespace CALLAZA.Base.DBGenerSql
 
             callaza_a_iIncrementCount++;
             callaza_o_iSPCount = callaza_a_iIncrementCount;
-            CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-            CALLAZA_m_OnInserting(callaza_e_eArgs);
+            CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
           }
         }
       }
@@ -1163,8 +1158,7 @@ namespace CALLAZA.Base.DBGenerSql
           callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sSPName + callaza_i_sDistance + callaza_i_sGenChyba, callaza_i_sDistance);
           callaza_a_iIncrementCount++;
           callaza_o_iSPCount = callaza_a_iIncrementCount;
-          CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-          CALLAZA_m_OnInserting(callaza_e_eArgs);
+          CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
         }
 
         callaza_a_sErrorMessage = callaza_a_eError.Message;
@@ -1222,8 +1216,7 @@ namespace CALLAZA.Base.DBGenerSql
 
           callaza_a_iIncrementCount++;
           callaza_o_iSPCount = callaza_a_iIncrementCount;
-          CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-          CALLAZA_m_OnInserting(callaza_e_eArgs);
+          CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
         }
       }
       catch (System.Exception callaza_a_eError)
@@ -1235,8 +1228,7 @@ namespace CALLAZA.Base.DBGenerSql
           callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sName + callaza_i_sDistance + callaza_i_sGenChyba, callaza_i_sDistance);
           callaza_a_iIncrementCount++;
           callaza_o_iSPCount = callaza_a_iIncrementCount;
-          CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-          CALLAZA_m_OnInserting(callaza_e_eArgs);
+          CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
         }
 
         callaza_a_sErrorMessage = callaza_a_eError.Message;
@@ -1380,8 +1372,7 @@ namespace CALLAZA.Base.DBGenerSql
 
             callaza_a_iIncrementCount++;
             callaza_o_iSPCount = callaza_a_iIncrementCount;
-            CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-            CALLAZA_m_OnInserting(callaza_e_eArgs);
+            CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
           }
         }
       }
@@ -1394,8 +1385,7 @@ namespace CALLAZA.Base.DBGenerSql
           callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sSPName + callaza_i_sDistance + callaza_i_sGenChyba, callaza_i_sDistance);
           callaza_a_iIncrementCount++;
           callaza_o_iSPCount = callaza_a_iIncrementCount;
-          CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-          CALLAZA_m_OnInserting(callaza_e_eArgs);
+          CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iSPMax, callaza_o_iSPCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
         }
 
         callaza_a_sErrorMessage = callaza_a_eError.Message;
@@ -2031,8 +2021,7 @@ namespace CALLAZA.Base.DBGenerSql
 
           callaza_a_iIncrementCount++;
           callaza_o_iUDOsCount = callaza_a_iIncrementCount;
-          CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iUDOsMax, callaza_o_iUDOsCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-          CALLAZA_m_OnInserting(callaza_e_eArgs);
+          CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iUDOsMax, callaza_o_iUDOsCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
         }
       }
       catch (System.Exception callaza_a_eError)
@@ -2197,8 +2186,7 @@ namespace CALLAZA.Base.DBGenerSql
 
             callaza_a_iIncrementCount++;
             callaza_o_iPermissionsCount = callaza_a_iIncrementCount;
-            CALLAZA_InsertingEventArgs callaza_e_eArgs = new CALLAZA_InsertingEventArgs(callaza_o_iPermissionsMax, callaza_o_iPermissionsCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage);
-            CALLAZA_m_OnInserting(callaza_e_eArgs);
+            CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(callaza_o_iPermissionsMax, callaza_o_iPermissionsCount, callaza_o_sInsertingCurrent, callaza_o_sInsertingCurrentMessage));
           }
         }
       }

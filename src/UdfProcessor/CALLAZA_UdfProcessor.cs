@@ -455,8 +455,7 @@ namespace CALLAZA.Base.UdfProcessor
                         callaza_a_iIncrementCount++;
                         lIncrementCount = callaza_a_iIncrementCount;
                         sCtrlemp = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenOK), callaza_i_sDistance);
-                        CALLAZA_InsertingEventArgs eventArgs = new CALLAZA_InsertingEventArgs(lMaxCounter, lIncrementCount, sMessage, sCtrlemp);
-                        CALLAZA_m_OnInserting(eventArgs);
+                        CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(lMaxCounter, lIncrementCount, sMessage, sCtrlemp));
                     }
                     catch (Exception ex)
                     {
