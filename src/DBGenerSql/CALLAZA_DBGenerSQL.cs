@@ -1759,8 +1759,7 @@ namespace CALLAZA.Base.DBGenerSql
               System.String callaza_o_sSQLCommand1 = "DELETE FROM \"UDO2\" WHERE \"Code\"='" + callaza_o_sCode.Replace("'", "''") + "'";
               // The DataSupply instance runs the delete in its constructor and is disposed
               // immediately. Only its side effect is needed.
-              CALLAZA.Base.DataSupply.CALLAZA_DataSupply callaza_o_DataSupply = new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(callaza_i_sboCompany, callaza_o_sSQLCommand1);
-              callaza_o_DataSupply.Dispose();
+              new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(callaza_i_sboCompany, callaza_o_sSQLCommand1).Dispose();
               callaza_o_sSQLCommand = "DELETE FROM \"UDO3\" WHERE \"Code\"=N'" + callaza_o_sCode.Replace("'", "''") + "'";
               callaza_i_clsAddOn.CALLAZA_p_Bussiness.CALLAZA_m_ExecSQLCommand(callaza_o_sSQLCommand);
 
