@@ -11,7 +11,7 @@ namespace CALLAZA.Base.DBGenerSql
   /// </summary>
   public class CALLAZA_DBGenerSQL
   {
-    #region MembersNo2
+    #region Members
     private CALLAZA.Base.AddOn.CALLAZA_AddOn callaza_i_clsAddOn;
     private SAPbobsCOM.Company callaza_i_sboCompany;
     private System.String callaza_i_sPrefixNamespace = "";
@@ -337,7 +337,7 @@ namespace CALLAZA.Base.DBGenerSql
       System.String callaza_o_sCLCriteria = "CLCreate" + callaza_i_clsAddOn.CALLAZA_p_CLCReq;
       System.Boolean callaza_o_bCreate = true;
       // A table row without a BoUTBTableType column is created with no object type.
-      System.String callaza_o_bTableTypesDefault = "bott_NoObject";
+      System.String callaza_o_sTableTypeDefault = "bott_NoObject";
       System.String callaza_o_sTableType = String.Empty;
 
       SAPbobsCOM.UserTablesMD callaza_o_sboUserTablesMD = null;
@@ -378,7 +378,7 @@ namespace CALLAZA.Base.DBGenerSql
             {
               callaza_o_sDescription = callaza_o_drRow["Description"].ToString();
             }
-            callaza_o_sTableType = callaza_o_bTableTypesDefault;
+            callaza_o_sTableType = callaza_o_sTableTypeDefault;
             if (callaza_o_drRow.Table.Columns.Contains("BoUTBTableType"))
             {
               callaza_o_sTableType = callaza_o_drRow["BoUTBTableType"].ToString();
@@ -1722,15 +1722,15 @@ namespace CALLAZA.Base.DBGenerSql
               {
                 if (callaza_o_bHaveFormSRF)
                 {
-                  System.String callaza_o_sDFMUpdateFormSrfProcess = CALLAZA_m_UpdateFormSrf(callaza_o_sCode, callaza_o_FormSRF);
+                  System.String callaza_o_sFormSrfError = CALLAZA_m_UpdateFormSrf(callaza_o_sCode, callaza_o_FormSRF);
                   // A non-empty string returned from the form update is the error text. It is
                   // logged beneath the failure entry for this object.
-                  if (callaza_o_sDFMUpdateFormSrfProcess != "")
+                  if (callaza_o_sFormSrfError != "")
                   {
                     callaza_a_bReturn = false;
 
                     callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sCode + callaza_i_sDistance + callaza_i_sGenChyba, callaza_i_sDistance);
-                    callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sDFMUpdateFormSrfProcess, callaza_i_sDistance);
+                    callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sFormSrfError, callaza_i_sDistance);
                   }
                   else
                   {
@@ -1756,10 +1756,10 @@ namespace CALLAZA.Base.DBGenerSql
               // package replace the old ones instead of adding to them.
               System.Runtime.InteropServices.Marshal.ReleaseComObject(callaza_o_sboUserObjectsMD);
               callaza_o_sboUserObjectsMD = null;
-              System.String callaza_o_sSQLCommand1 = "DELETE FROM \"UDO2\" WHERE \"Code\"='" + callaza_o_sCode.Replace("'", "''") + "'";
+              System.String callaza_o_sSQLCommandDeleteUDO2 = "DELETE FROM \"UDO2\" WHERE \"Code\"='" + callaza_o_sCode.Replace("'", "''") + "'";
               // The DataSupply instance runs the delete in its constructor and is disposed
               // immediately. Only its side effect is needed.
-              new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(callaza_i_sboCompany, callaza_o_sSQLCommand1).Dispose();
+              new CALLAZA.Base.DataSupply.CALLAZA_DataSupply(callaza_i_sboCompany, callaza_o_sSQLCommandDeleteUDO2).Dispose();
               callaza_o_sSQLCommand = "DELETE FROM \"UDO3\" WHERE \"Code\"=N'" + callaza_o_sCode.Replace("'", "''") + "'";
               callaza_i_clsAddOn.CALLAZA_p_Bussiness.CALLAZA_m_ExecSQLCommand(callaza_o_sSQLCommand);
 
@@ -1986,13 +1986,13 @@ namespace CALLAZA.Base.DBGenerSql
                 {
                   if (callaza_o_bHaveFormSRF)
                   {
-                    System.String callaza_o_DFMUpdateFormSrfProcess = CALLAZA_m_UpdateFormSrf(callaza_o_sCode, callaza_o_FormSRF);
-                    if (callaza_o_DFMUpdateFormSrfProcess != "")
+                    System.String callaza_o_sFormSrfError = CALLAZA_m_UpdateFormSrf(callaza_o_sCode, callaza_o_FormSRF);
+                    if (callaza_o_sFormSrfError != "")
                     {
                       callaza_a_bReturn = false;
 
                       callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sCode + callaza_i_sDistance + callaza_i_sGenChyba, callaza_i_sDistance);
-                      callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_DFMUpdateFormSrfProcess, callaza_i_sDistance);
+                      callaza_o_sInsertingCurrentMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, callaza_o_sFormSrfError, callaza_i_sDistance);
                     }
                     else
                     {
