@@ -175,7 +175,7 @@ namespace CALLAZA.Base.UdfProcessor
             // values.
             long lMaxCounter = callaza_a_iMaxCounter;
             long lIncrementCount = callaza_a_iIncrementCount;
-            string sCtrlemp = "";
+            string sAlignedMessage = "";
             string sMessage = "";
             string sTableCl = "UDF";
             string sChildTableValidValues = "ValidValues";
@@ -454,15 +454,15 @@ namespace CALLAZA.Base.UdfProcessor
                         // a failing row is logged but not counted.
                         callaza_a_iIncrementCount++;
                         lIncrementCount = callaza_a_iIncrementCount;
-                        sCtrlemp = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenOK), callaza_i_sDistance);
-                        CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(lMaxCounter, lIncrementCount, sMessage, sCtrlemp));
+                        sAlignedMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenOK), callaza_i_sDistance);
+                        CALLAZA_m_OnInserting(new CALLAZA_InsertingEventArgs(lMaxCounter, lIncrementCount, sMessage, sAlignedMessage));
                     }
                     catch (Exception ex)
                     {
                         // The exception's message is logged after the method name; the failing
                         // row makes the processing false once the remaining rows ran.
                         bError = true;
-                        sCtrlemp = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenChyba), callaza_i_sDistance);
+                        sAlignedMessage = CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_AlignMessage(callaza_i_swLog, callaza_i_clsAddOn, callaza_i_iProcessMessageWidth, (sMessage + callaza_i_sDistance + callaza_i_sGenChyba), callaza_i_sDistance);
                         CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_ErrorWriteLog(callaza_i_swLog, callaza_i_clsAddOn, "ProcessCodeListUdf");
                         CALLAZA.Base.UpgradeLog.CALLAZA_UpgradeLog.CALLAZA_m_WriteLog(callaza_i_swLog, callaza_i_clsAddOn, ex.Message);
                     }
@@ -611,7 +611,7 @@ namespace CALLAZA.Base.UdfProcessor
             bool bExists = false;
             string sSql = "";
             string sSql2 = "";
-            string sCategoryCnId;
+            string sFoundKey;
             int iCategoryId = 0;
             int iQueryId = 0;
             int iIndexId = 0;
@@ -644,11 +644,11 @@ namespace CALLAZA.Base.UdfProcessor
                     bExists = false;
 
                     sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                    if (sCategoryCnId != "")
+                    if (sFoundKey != "")
                     {
-                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                         bExists = sboQueryCategories.GetByKey(iCategoryId);
                     }
 
@@ -673,8 +673,8 @@ namespace CALLAZA.Base.UdfProcessor
                     // because that id is needed for the query lookup and for QueryCategory.
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
-                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                     }
                 }
 
@@ -687,11 +687,11 @@ namespace CALLAZA.Base.UdfProcessor
                     // The query is looked up within its category, so the same code under another
                     // category is not found and a new query would be added.
                     sSql = @"SELECT ""IntrnalKey"" FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND ""U_CALLAZA_CODE""='" + sQCode.Replace("'", "''") + @"'";
-                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                    if (sCategoryCnId != "")
+                    if (sFoundKey != "")
                     {
-                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                         bExists = sboUserQueries.GetByKey(iQueryId, iCategoryId);
                     }
 
@@ -730,39 +730,39 @@ namespace CALLAZA.Base.UdfProcessor
                     // it as QueryID.
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
-                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                     }
                 }
 
                 // Formatted Search
                 if (lRetCode == 0)
                 {
-                    string sActualUd = "";
+                    string sActualItem = "";
                     string sActualCol = "";
                     // With Item given the search sits on a matrix column (item is the matrix,
                     // column is the field); without it the field itself is the item and the column
                     // is "-1".
                     if (sItem != "")
                     {
-                        sActualUd = sItem;
+                        sActualItem = sItem;
                         sActualCol = callaza_a_sFieldName;
                     }
                     else
                     {
-                        sActualUd = callaza_a_sFieldName;
+                        sActualItem = callaza_a_sFieldName;
                         sActualCol = "-1";
                     }
 
                     sboFormattedSearches = (SAPbobsCOM.FormattedSearches)callaza_i_clsBusiness.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oFormattedSearches);
                     bExists = false;
 
-                    sSql = @"SELECT ""IndexID"" FROM ""CSHS"" WHERE ""FormID""='" + callaza_a_sFormId.Replace("'", "''") + @"' AND ""ItemID""='" + sActualUd.Replace("'", "''") + @"' AND ""ColID""='" + sActualCol.Replace("'", "''") + @"'";
-                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sSql = @"SELECT ""IndexID"" FROM ""CSHS"" WHERE ""FormID""='" + callaza_a_sFormId.Replace("'", "''") + @"' AND ""ItemID""='" + sActualItem.Replace("'", "''") + @"' AND ""ColID""='" + sActualCol.Replace("'", "''") + @"'";
+                    sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                    if (sCategoryCnId != "")
+                    if (sFoundKey != "")
                     {
-                        iIndexId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        iIndexId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                         bExists = sboFormattedSearches.GetByKey(iIndexId);
                     }
 
@@ -817,7 +817,7 @@ namespace CALLAZA.Base.UdfProcessor
                     if (bExists == false)
                     {
                         sboFormattedSearches.FormID = callaza_a_sFormId;
-                        sboFormattedSearches.ItemID = sActualUd;
+                        sboFormattedSearches.ItemID = sActualItem;
                         sboFormattedSearches.ColumnID = sActualCol;
                         lRetCode = sboFormattedSearches.Add();
                     }
@@ -894,9 +894,9 @@ namespace CALLAZA.Base.UdfProcessor
         {
             int iCodeMaxLength = 7;
             int lRetCode = 0;
-            bool bExists = false;
+            bool bRemoveFailed = false;
             string sSql = "";
-            string sCategoryCnId;
+            string sFoundKey;
             int iCategoryId = 0;
             int iQueryId = 0;
             int iIndexId = 0;
@@ -915,11 +915,11 @@ namespace CALLAZA.Base.UdfProcessor
                 sboQueryCategories = (SAPbobsCOM.QueryCategories)callaza_i_clsBusiness.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oQueryCategories);
 
                 sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                if (sCategoryCnId != "")
+                if (sFoundKey != "")
                 {
-                    iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                    iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                     sboQueryCategories.GetByKey(iCategoryId);
                 }
 
@@ -936,40 +936,39 @@ namespace CALLAZA.Base.UdfProcessor
                     {
                         sboFormattedSearches = (SAPbobsCOM.FormattedSearches)callaza_i_clsBusiness.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oFormattedSearches);
 
-                        string sActualUd = "";
+                        string sActualItem = "";
                         string sActualCol = "";
                         if (sItem != "")
                         {
-                            sActualUd = sItem;
+                            sActualItem = sItem;
                             sActualCol = callaza_a_sFieldName;
                         }
                         else
                         {
-                            sActualUd = callaza_a_sFieldName;
+                            sActualItem = callaza_a_sFieldName;
                             sActualCol = "-1";
                         }
 
                         foreach (DataRow dr in dtQryId.Rows)
                         {
-                            sCategoryCnId = dr["IntrnalKey"].ToString();
-                            iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                            sFoundKey = dr["IntrnalKey"].ToString();
+                            iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
 
                             if (sboUserQueries.GetByKey(iQueryId, iCategoryId) == true)
                             {
                                 foreach (string sFormId in callaza_a_alFormId)
                                 {
-                                    sSql = @"SELECT ""IndexID"" FROM ""CSHS"" WHERE ""FormID""=N'" + sFormId.Replace("'", "''") + @"' AND ""ItemID""=N'" + sActualUd.Replace("'", "''") + @"' AND ""ColID""=N'" + sActualCol.Replace("'", "''") + @"'";
-                                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                                    sSql = @"SELECT ""IndexID"" FROM ""CSHS"" WHERE ""FormID""=N'" + sFormId.Replace("'", "''") + @"' AND ""ItemID""=N'" + sActualItem.Replace("'", "''") + @"' AND ""ColID""=N'" + sActualCol.Replace("'", "''") + @"'";
+                                    sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                                    if (sCategoryCnId != "")
+                                    if (sFoundKey != "")
                                     {
-                                        iIndexId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                                        iIndexId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                                         if (sboFormattedSearches.GetByKey(iIndexId) == true)
                                         {
                                             lRetCode = sboFormattedSearches.Remove();
-                                            // bExists here collects failures: it becomes true once
-                                            // any Remove returns non-zero, and stays true.
-                                            bExists = bExists || (lRetCode != 0);
+                                            // It becomes true once any Remove returns non-zero, and stays true.
+                                            bRemoveFailed = bRemoveFailed || (lRetCode != 0);
                                         }
                                     }
                                 }
@@ -977,7 +976,7 @@ namespace CALLAZA.Base.UdfProcessor
                                 // The searches are removed before the query because a search
                                 // refers to the query by its id.
                                 lRetCode = sboUserQueries.Remove();
-                                bExists = bExists || (lRetCode != 0);
+                                bRemoveFailed = bRemoveFailed || (lRetCode != 0);
                             }
                         }
                     }
@@ -985,7 +984,7 @@ namespace CALLAZA.Base.UdfProcessor
 
                 // Commits only when every removal succeeded; otherwise everything is rolled back,
                 // including the searches already removed.
-                if (bExists == false)
+                if (bRemoveFailed == false)
                 {
                     callaza_i_clsBusiness.CALLAZA_p_AddOn.CALLAZA_p_SboCompany.EndTransaction(SAPbobsCOM.BoWfTransOpt.wf_Commit);
                 }
@@ -1038,7 +1037,7 @@ namespace CALLAZA.Base.UdfProcessor
             bool bExists = false;
             string sSql = "";
             string sSql2 = "";
-            string sCategoryCnId;
+            string sFoundKey;
             int iCategoryId = 0;
             int iQueryId = 0;
             SAPbobsCOM.QueryCategories sboQueryCategories = null;
@@ -1056,11 +1055,11 @@ namespace CALLAZA.Base.UdfProcessor
                     bExists = false;
 
                     sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + callaza_a_sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                    if (sCategoryCnId != "")
+                    if (sFoundKey != "")
                     {
-                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                         bExists = sboQueryCategories.GetByKey(iCategoryId);
                     }
 
@@ -1081,8 +1080,8 @@ namespace CALLAZA.Base.UdfProcessor
 
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
-                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                     }
                 }
 
@@ -1095,11 +1094,11 @@ namespace CALLAZA.Base.UdfProcessor
                     // Unlike the other statements, the code column here is not in double quotes,
                     // so it depends on how the database handles unquoted names.
                     sSql = @"SELECT ""IntrnalKey"" FROM ""OUQR"" WHERE ""QCategory""=" + iCategoryId + @" AND U_CALLAZA_CODE='" + callaza_a_sQCode.Replace("'", "''") + @"'";
-                    sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                    sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                    if (sCategoryCnId != "")
+                    if (sFoundKey != "")
                     {
-                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                         bExists = sboUserQueries.GetByKey(iQueryId, iCategoryId);
                     }
 
@@ -1133,8 +1132,8 @@ namespace CALLAZA.Base.UdfProcessor
 
                     if (lRetCode == 0 && bExists == false)
                     {
-                        sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
-                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                        sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                        iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                     }
                 }
 
@@ -1194,9 +1193,9 @@ namespace CALLAZA.Base.UdfProcessor
         {
             int iCodeMaxLength = 7;
             int lRetCode = 0;
-            bool bExists = false;
+            bool bRemoveFailed = false;
             string sSql = "";
-            string sCategoryCnId;
+            string sFoundKey;
             int iCategoryId = 0;
             int iQueryId = 0;
             DataTable dtQryId;
@@ -1210,11 +1209,11 @@ namespace CALLAZA.Base.UdfProcessor
                 sboQueryCategories = (SAPbobsCOM.QueryCategories)callaza_i_clsBusiness.CALLAZA_p_SboCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oQueryCategories);
 
                 sSql = @"SELECT ""CategoryId"" FROM ""OQCN"" WHERE ""U_CALLAZA_CODE""='" + callaza_a_sQCode.Substring(0, iCodeMaxLength).Replace("'", "''") + @"'";
-                sCategoryCnId = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
+                sFoundKey = callaza_i_clsBusiness.CALLAZA_m_GetFirstValueFromRecord(sSql);
 
-                if (sCategoryCnId != "")
+                if (sFoundKey != "")
                 {
-                    iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                    iCategoryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
                     sboQueryCategories.GetByKey(iCategoryId);
                 }
 
@@ -1229,21 +1228,20 @@ namespace CALLAZA.Base.UdfProcessor
                     {
                         foreach (DataRow dr in dtQryId.Rows)
                         {
-                            sCategoryCnId = dr["IntrnalKey"].ToString();
-                            iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sCategoryCnId);
+                            sFoundKey = dr["IntrnalKey"].ToString();
+                            iQueryId = callaza_i_clsBusiness.CALLAZA_m_ParseInt(sFoundKey);
 
                             if (sboUserQueries.GetByKey(iQueryId, iCategoryId) == true)
                             {
                                 lRetCode = sboUserQueries.Remove();
-                                // bExists tracks whether any Remove failed; one failure rolls back
-                                // all removals of this call.
-                                bExists = bExists || (lRetCode != 0);
+                                // One failed Remove rolls back all removals of this call.
+                                bRemoveFailed = bRemoveFailed || (lRetCode != 0);
                             }
                         }
                     }
                 }
 
-                if (bExists == false)
+                if (bRemoveFailed == false)
                 {
                     callaza_i_clsBusiness.CALLAZA_p_AddOn.CALLAZA_p_SboCompany.EndTransaction(SAPbobsCOM.BoWfTransOpt.wf_Commit);
                 }
