@@ -733,13 +733,13 @@ namespace CALLAZA.Base.CodeListSql
         /// <returns></returns>
         private string CALLAZA_m_GetSqlInsertHeader(DataTable callaza_a_dtCodeList)
         {
-            string sId = "";
+            string sSql = "";
 
             try
             {
                 string sTableName = callaza_a_dtCodeList.TableName;
                 this.CALLAZA_m_GetValidTableName(ref sTableName);
-                sId = "INSERT INTO \"@" + sTableName + "\" (";
+                sSql = "INSERT INTO \"@" + sTableName + "\" (";
                
                 foreach (DataColumn dc in callaza_a_dtCodeList.Columns)
                 {
@@ -747,11 +747,11 @@ namespace CALLAZA.Base.CodeListSql
                     // the parenthesis, and the VALUES part relies on that same order.
                     if(callaza_a_dtCodeList.Columns.IndexOf(dc.ColumnName) < callaza_a_dtCodeList.Columns.Count - 1)
                     {
-                        sId = sId + " \"" + dc.ColumnName + "\",";
+                        sSql = sSql + " \"" + dc.ColumnName + "\",";
                     }
                     else
                     {
-                        sId = sId + " \"" + dc.ColumnName + "\")";
+                        sSql = sSql + " \"" + dc.ColumnName + "\")";
                     }
                 }
             }
@@ -760,7 +760,7 @@ namespace CALLAZA.Base.CodeListSql
                 throw exp;
             }
 
-            return sId;
+            return sSql;
         }
 
         /// <summary>
@@ -770,13 +770,13 @@ namespace CALLAZA.Base.CodeListSql
         /// <returns></returns>
         private string CALLAZA_m_GetSqlInsertValues(DataRow callaza_a_drCodeList)
         {
-            string sId = " VALUES (";
+            string sSql = " VALUES (";
 
             try
             {
                 foreach (DataColumn dc in callaza_a_drCodeList.Table.Columns)
                 {
-                    sId = sId + this.CALLAZA_m_GetValueFromColumn(callaza_a_drCodeList, dc);
+                    sSql = sSql + this.CALLAZA_m_GetValueFromColumn(callaza_a_drCodeList, dc);
                 }
             }
             catch (Exception exp)
@@ -784,7 +784,7 @@ namespace CALLAZA.Base.CodeListSql
                 throw exp;
             }
 
-            return sId;
+            return sSql;
         }
 
         private string CALLAZA_m_GetValueFromColumn(DataRow callaza_a_drCodeList, DataColumn callaza_a_dcCodeList)
@@ -904,20 +904,20 @@ namespace CALLAZA.Base.CodeListSql
         /// <returns></returns>
         private string CALLAZA_m_GetSqlDeleteCommand(DataTable callaza_a_dtCodeList)
         {
-            string sId = "";
+            string sSql = "";
 
             try
             {
                 string sTableName = callaza_a_dtCodeList.TableName;
                 this.CALLAZA_m_GetValidTableName(ref sTableName);
-                sId = "DELETE FROM \"@" + sTableName + "\" ";
+                sSql = "DELETE FROM \"@" + sTableName + "\" ";
             }
             catch (Exception exp)
             {
                 throw exp;
             }
 
-            return sId;
+            return sSql;
         }
 
         /// <summary>
@@ -929,7 +929,7 @@ namespace CALLAZA.Base.CodeListSql
         /// <returns></returns>
         private string CALLAZA_m_GetSqlDeleteCommand(DataTable callaza_a_dtCodeList, string callaza_a_sUserFieldName, string callaza_a_sOnlyWithFlag)
         {
-            string sId = "";
+            string sSql = "";
 
             try
             {
@@ -940,12 +940,12 @@ namespace CALLAZA.Base.CodeListSql
                 // every row of the table is deleted. A null flag compares with an empty string.
                 if (callaza_a_dtCodeList.Columns.Contains(callaza_a_sUserFieldName))
                 {
-                    sId = "DELETE FROM \"@" + sTableName + "\" WHERE "
+                    sSql = "DELETE FROM \"@" + sTableName + "\" WHERE "
                         + " \"" + callaza_a_sUserFieldName + "\" = N'" + (callaza_a_sOnlyWithFlag ?? "").Replace("'", "''") + "'";
                 }
                 else
                 {
-                    sId = "DELETE FROM \"@" + sTableName + "\"";
+                    sSql = "DELETE FROM \"@" + sTableName + "\"";
                 }
             }
             catch (Exception exp)
@@ -953,7 +953,7 @@ namespace CALLAZA.Base.CodeListSql
                 throw exp;
             }
 
-            return sId;
+            return sSql;
         }
 
         /// <summary>
@@ -965,7 +965,7 @@ namespace CALLAZA.Base.CodeListSql
         /// <returns></returns>
         private string CALLAZA_m_GetSqlSelectCommand(DataTable callaza_a_dtCodeList, string callaza_a_sUserFieldName, string callaza_a_sOnlyWithFlag)
         {
-            string sId = "";
+            string sSql = "";
 
             try
             {
@@ -973,7 +973,7 @@ namespace CALLAZA.Base.CodeListSql
                 this.CALLAZA_m_GetValidTableName(ref sTableName);
                 string sColumnName = this.CALLAZA_m_GetValidColumnName(sTableName);
                 
-                sId = "SELECT"
+                sSql = "SELECT"
                     + " \"" + sColumnName + "\" "
                     + "FROM \"@" + sTableName + "\" WHERE"
                     + " \"" + callaza_a_sUserFieldName + "\"='" + callaza_a_sOnlyWithFlag + "'";
@@ -983,7 +983,7 @@ namespace CALLAZA.Base.CodeListSql
                 throw exp;
             }
 
-            return sId;
+            return sSql;
         }
 
         /// <summary>
@@ -1117,7 +1117,7 @@ namespace CALLAZA.Base.CodeListSql
         {
             // This stays empty when neither prefix occurs in the name. A caller then indexes
             // columns by an empty name.
-            string sTemp = "";
+            string sColumnName = "";
             try
             {
                 if (callaza_a_sTableName.IndexOf(this.callaza_i_sPrefixNamespace) != -1)
@@ -1126,11 +1126,11 @@ namespace CALLAZA.Base.CodeListSql
                     // more character. This assumes the table name starts with the prefix followed
                     // by one separator character. A name that holds the prefix elsewhere gives a
                     // wrong column, and a name no longer than the prefix throws.
-                    sTemp = "U_" + this.callaza_i_sPrefixNamespace + callaza_a_sTableName.Substring(this.callaza_i_sPrefixNamespace.Length + 1);
+                    sColumnName = "U_" + this.callaza_i_sPrefixNamespace + callaza_a_sTableName.Substring(this.callaza_i_sPrefixNamespace.Length + 1);
                 }
                 else if (callaza_a_sTableName.IndexOf(this.callaza_i_sPrefixNamespace2) != -1)
                 {
-                    sTemp = "U_" + this.callaza_i_sPrefixNamespace2 + callaza_a_sTableName.Substring(this.callaza_i_sPrefixNamespace2.Length + 1);
+                    sColumnName = "U_" + this.callaza_i_sPrefixNamespace2 + callaza_a_sTableName.Substring(this.callaza_i_sPrefixNamespace2.Length + 1);
                 }
             }
             catch (Exception exp)
@@ -1138,7 +1138,7 @@ namespace CALLAZA.Base.CodeListSql
                 throw exp;
             }
 
-            return sTemp;
+            return sColumnName;
         }
         #endregion
     }
