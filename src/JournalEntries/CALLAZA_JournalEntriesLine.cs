@@ -9,7 +9,7 @@ namespace CALLAZA.Base.JournalEntries
         private double callaza_i_dCreditSys;
         private double callaza_i_dDebitSys;
         private bool callaza_i_bSystemCurrency;        
-        private callaza_enum_JournalEntriesLineOperation callaza_i_enum;
+        private callaza_enum_JournalEntriesLineOperation callaza_i_enumOperation;
 
         private string callaza_i_sShortName = "";
         private string callaza_i_sContraAccount = "";
@@ -33,7 +33,7 @@ namespace CALLAZA.Base.JournalEntries
 
         public CALLAZA_JournalEntriesLine(callaza_enum_JournalEntriesLineOperation callaza_a_enum)
         {
-            this.callaza_i_enum = callaza_a_enum;
+            this.callaza_i_enumOperation = callaza_a_enum;
         }
 
         public string CALLAZA_p_ShortName
@@ -52,9 +52,9 @@ namespace CALLAZA.Base.JournalEntries
         {
             set
             {
-                if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.MD)
+                if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.MD)
                     this.callaza_i_dCredit = 0;
-                else if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.DAL)
+                else if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.DAL)
                     this.callaza_i_dCredit = value;
             }
             get { return this.callaza_i_dCredit; }
@@ -64,9 +64,9 @@ namespace CALLAZA.Base.JournalEntries
         {
             set
             {
-                if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.DAL)
+                if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.DAL)
                     this.callaza_i_dDebit = 0;
-                else if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.MD)
+                else if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.MD)
                     this.callaza_i_dDebit = value;
             }
             get { return this.callaza_i_dDebit; }
@@ -77,9 +77,9 @@ namespace CALLAZA.Base.JournalEntries
             set
             {
                 this.callaza_i_bSystemCurrency = true;
-                if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.MD)
+                if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.MD)
                     this.callaza_i_dCreditSys = 0;
-                else if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.DAL)
+                else if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.DAL)
                     this.callaza_i_dCreditSys = value;
             }
             get { return this.callaza_i_dCreditSys; }
@@ -90,9 +90,9 @@ namespace CALLAZA.Base.JournalEntries
             set
             {
                 this.callaza_i_bSystemCurrency = true;
-                if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.DAL)
+                if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.DAL)
                     this.callaza_i_dDebitSys = 0;
-                else if (this.callaza_i_enum == callaza_enum_JournalEntriesLineOperation.MD)
+                else if (this.callaza_i_enumOperation == callaza_enum_JournalEntriesLineOperation.MD)
                     this.callaza_i_dDebitSys = value;
             }
             get { return this.callaza_i_dDebitSys; }
