@@ -3609,7 +3609,7 @@ namespace CALLAZA.Base.Form
                             CALLAZA_ColumnsMtx callaza_l_clsColumns = callaza_l_clsMatrix.CALLAZA_p_ColumnsMtx;
                             foreach (SAPbouiCOM.Column boColumn in boColumns)
                             {
-                                callaza_l_clsColumns.CALLAZA_m_Add(boColumn.UniqueID).CALLAZA_p_SboColumn = boColumn; ;
+                                callaza_l_clsColumns.CALLAZA_m_Add(boColumn.UniqueID).CALLAZA_p_SboColumn = boColumn;
                             }
                             break;
                     }
